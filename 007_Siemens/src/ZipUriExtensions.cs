@@ -1,0 +1,19 @@
+using System.IO.Compression;
+using System.Net.Http;
+using Siemens.Collaboration.Net;
+using Siemens.Collaboration.Net.CoreExtensions;
+
+public static class ZipUriExtensions
+{
+    public static async Task<DirectoryInfo> DownloadAndExtractZipAsync(this Uri uri, DirectoryInfo targetDirectory = null)
+    {
+        targetDirectory = targetDirectory ?? Api.Global.System().TempDirectory().CombineDirectory(Guid.NewGuid().ToString());
+
+        using var httpClient = Api.Create.HttpClient(true, CertificateCheckMode.Default, null, true, null);
+
+        var chromeDriverZip = await httpClient.GetByteArrayAsync(uri);
+
+        await Task.Run(() => chromeDriverZip.ZipArchive(a => a.Unzip(targetDirectory)));
+        return targetDirectory;
+    }
+}
