@@ -1,0 +1,174 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Service = ExportArchiveDataService.ExportArchiveDataService;
+
+// Parts 003 (scheduler service, in-process behind the expiry check) and 002 (the exporter, run as
+// its own exe). Logs go to MONO_EVENTLOG_TYPE=local:<folder>, one file per entry; the schedules
+// folder is a temporary one given as the service's subfolder (CommonDocuments is "" on Mono).
+// One class: the tests share the process-wide MONO_EVENTLOG_TYPE and run one after another.
+public class ExportArchiveDataTests : IDisposable
+{
+    const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+    static readonly Type ProgramType = typeof(Service).Assembly.GetType("ExportArchiveDataService.Program");
+    readonly string root = Path.Combine(Path.GetTempPath(), "ead-test-" + Guid.NewGuid().ToString("N"));
+    readonly string logDir, schedules, subdir;
+
+    public ExportArchiveDataTests()
+    {
+        logDir = Path.Combine(root, "log");
+        schedules = Path.Combine(root, "Schedules");
+        // "" + @"\" + subdir maps to the folder above under MONO_IOMAP=all.
+        subdir = schedules.TrimStart('/').Replace('/', '\\');
+        Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + logDir);
+    }
+
+    public void Dispose() => Directory.Delete(root, true);
+
+    string[] Log(string log) => Directory.Exists(Path.Combine(logDir, log))
+        ? Directory.GetFiles(Path.Combine(logDir, log), "*.log")
+            .OrderBy(f => int.Parse(Path.GetFileNameWithoutExtension(f))).Select(File.ReadAllText).ToArray()
+        : new string[0];
+
+    static void Has(string[] log, string type, string text) =>
+        Assert.Contains(log, e => e.Contains("EntryType: " + type + "\n") && e.Contains(text));
+
+    static object Call(Type t, object target, string name, params object[] args) =>
+        t.GetMethod(name, Any).Invoke(target, args);
+
+    static object Field(Type t, object target, string name) => t.GetField(name, Any).GetValue(target);
+
+    string Template(string name, bool running)
+    {
+        Directory.CreateDirectory(schedules);
+        string file = Path.Combine(schedules, name);
+        File.WriteAllText(file, "{\"IsRunning\":" + (running ? "true" : "false") +
+            ",\"NextRun\":\"2020-01-13T06:00:00\",\"ResultFile\":\"" + Path.Combine(root, "out", "Weekly.csv") +
+            "\",\"TagNames\":[\"Plant\\\\Tank_1.Level\"],\"DtFrom\":\"2020-01-06T00:00:00\",\"DtTo\":\"2020-01-13T00:00:00\"}");
+        return file;
+    }
+
+    // Service job 1: start creates the schedules folder, logs the start and runs the 20 s timer;
+    // an expired subscription (bStopExecuting true) stops it again at once.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ServiceStartCreatesFolderLogsAndStopsWhenExpired(bool expired)
+    {
+        using (var svc = new Service(expired, subdir))
+        {
+            Call(typeof(Service), svc, "OnStart", (object)new string[0]);
+            var timer = (System.Timers.Timer)Field(typeof(Service), svc, "timer");
+            Assert.Equal(!expired, timer.Enabled);
+            timer.Stop();
+        }
+        Assert.True(Directory.Exists(schedules));
+        string[] log = Log("EAD_Scheduler_Log");
+        Has(log, "4", "Export Archive Data Scheduler service started");
+        Has(log, "4", "Schedules subdirectory has been created");
+        Assert.Equal(expired, log.Any(e => e.Contains("service stopped")));
+    }
+
+    // Service job 1, start-up: ResetIsRunning clears IsRunning left by an interrupted run and skips
+    // files that are not JSON or empty.
+    [Fact]
+    public void ResetIsRunningClearsLeftFlagsAndSkipsBadFiles()
+    {
+        string running = Template("Weekly.json", true), idle = Template("Idle.json", false);
+        File.WriteAllText(Path.Combine(schedules, "Broken.json"), "not json");
+        File.WriteAllText(Path.Combine(schedules, "Empty.json"), "");
+        string idleText = File.ReadAllText(idle);
+        var field = ProgramType.GetField("subdirSchedules", Any);
+        object saved = field.GetValue(null);
+        field.SetValue(null, subdir);
+        try { Call(ProgramType, null, "ResetIsRunning"); } finally { field.SetValue(null, saved); }
+
+        var json = JObject.Parse(File.ReadAllText(running));
+        Assert.False((bool)json["IsRunning"]);
+        Assert.Equal(new DateTime(2020, 1, 6), (DateTime)json["DtFrom"]);
+        Assert.Equal(idleText, File.ReadAllText(idle));
+        Assert.Equal("not json", File.ReadAllText(Path.Combine(schedules, "Broken.json")));
+        Assert.Equal("", File.ReadAllText(Path.Combine(schedules, "Empty.json")));
+    }
+
+    // Service job 2: the tick's WinCC check cannot reach WinCC (no COM under Mono), logs why and
+    // goes to sleep; no due schedule is started.
+    [Fact]
+    public void TickWithoutWinccLogsAndStartsNothing()
+    {
+        string due = Template("Due.json", false), before = File.ReadAllText(due);
+        using (var svc = new Service(false, subdir))
+        {
+            Call(typeof(Service), svc, "OnStart", (object)new string[0]);
+            ((System.Timers.Timer)Field(typeof(Service), svc, "timer")).Stop();
+            typeof(Service).GetField("bWinccActive", Any).SetValue(svc, true);
+            Call(typeof(Service), svc, "OnTimer", null, null);
+            Assert.False((bool)Field(typeof(Service), svc, "bWinccActive"));
+        }
+        string[] log = Log("EAD_Scheduler_Log");
+        Has(log, "1", "Unmanaged activation is not supported");
+        Has(log, "4", "WinCC Runtime is NOT active...Scheduler is going to sleep");
+        Assert.Equal(before, File.ReadAllText(due));
+    }
+
+    // Service job 3: the subscription reminder logs a warning with the expiry date and sets the
+    // reminder interval to 10 minutes.
+    [Fact]
+    public void SubscriptionReminderWarnsWithExpiryDate()
+    {
+        ProgramType.GetField("dtExpireDate", Any).SetValue(null, new DateTime(2030, 5, 1));
+        Call(ProgramType, null, "OnSubscriptionTimer", null, null);
+        Has(Log("EAD_Scheduler_Log"), "2", "is ending on 2030-05-01");
+        Assert.Equal(600000.0, ((System.Timers.Timer)Field(ProgramType, null, "timerSubscriptionInfo")).Interval);
+    }
+
+    string[] RunExporter(params string[] args)
+    {
+        string exe = Path.Combine(Path.GetDirectoryName(typeof(ExportArchiveDataTests).Assembly.Location), "ExportArchiveDataAuto.exe");
+        var psi = new ProcessStartInfo("mono", "\"" + exe + "\"" + string.Concat(args.Select(a => " \"" + a + "\"")))
+            { UseShellExecute = false };
+        psi.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + logDir;
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        using (var p = Process.Start(psi))
+            Assert.True(p.WaitForExit(60000));
+        return Log("EAD_Auto_Log");
+    }
+
+    // Exporter job 1: no argument or more than one logs one argument error and touches nothing.
+    [Theory]
+    [InlineData(0, "must be called with 1 parameters")]
+    [InlineData(2, "2. param :  ")]
+    public void ExporterArgumentErrorTouchesNothing(int count, string text)
+    {
+        string file = Template("Weekly.json", false), before = File.ReadAllText(file);
+        string[] log = RunExporter(Enumerable.Repeat(file, count).ToArray());
+        Assert.Single(log);
+        Has(log, "1", "Argument error in call of ExportArchiveDataAuto.exe !");
+        Has(log, "1", text);
+        Assert.Equal(before, File.ReadAllText(file));
+    }
+
+    // Exporter job 2: a run marks the template running, fails at the WinCC lookup (no COM here),
+    // logs it, and writes the template back with IsRunning false and the window unchanged.
+    [Fact]
+    public void ExporterRunEndsInWinccErrorAndKeepsWindow()
+    {
+        string file = Template("Weekly.json", false);
+        string[] log = RunExporter(file);
+        Has(log, "4", "started with schedule template :\n\n" + file);
+        Has(log, "1", "Unmanaged activation is not supported");
+        Has(log, "1", "ExportArchiveDataAuto.exe finished with errors");
+        string text = File.ReadAllText(file);
+        Assert.Contains("\n  \"ViewChoice\": 0", text); // written back by the exporter, indented
+        var json = JObject.Parse(text);
+        Assert.False((bool)json["IsRunning"]);
+        Assert.Equal(new DateTime(2020, 1, 6), (DateTime)json["DtFrom"]);
+        Assert.Equal(new DateTime(2020, 1, 13), (DateTime)json["DtTo"]);
+        Assert.Equal(new DateTime(2020, 1, 13, 6, 0, 0), (DateTime)json["NextRun"]);
+        Assert.False(Directory.Exists(Path.Combine(root, "out")));
+    }
+}
