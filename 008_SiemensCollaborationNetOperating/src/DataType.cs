@@ -11,7 +11,7 @@ namespace Siemens.Collaboration.Net.OperatingSystem.Windows.ScheduledTasks
     [GeneratedCodeAttribute("XmlSchemaClassGenerator", "2.0.792.0")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute("dataType", Namespace = "https://schemas.microsoft.com/windows/2004/02/mit/task")]
+    [XmlTypeAttribute("dataType", Namespace = "http://schemas.microsoft.com/windows/2004/02/mit/task")]
     public class DataType : Model
     {
         /// <remarks/>

@@ -9,7 +9,7 @@ namespace Siemens.Collaboration.Net.OperatingSystem.Windows.ScheduledTasks
     [GeneratedCodeAttribute("XmlSchemaClassGenerator", "2.0.792.0")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute("idleSettingsType", Namespace = "https://schemas.microsoft.com/windows/2004/02/mit/task")]
+    [XmlTypeAttribute("idleSettingsType", Namespace = "http://schemas.microsoft.com/windows/2004/02/mit/task")]
     public class IdleSettingsType : Model
     {
         [XmlIgnoreAttribute]

@@ -11,7 +11,7 @@ namespace Siemens.Collaboration.Net.OperatingSystem.Windows.ScheduledTasks
     [GeneratedCodeAttribute("XmlSchemaClassGenerator", "2.0.792.0")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute("monthlyDayOfWeekScheduleType", Namespace = "https://schemas.microsoft.com/windows/2004/02/mit/task")]
+    [XmlTypeAttribute("monthlyDayOfWeekScheduleType", Namespace = "http://schemas.microsoft.com/windows/2004/02/mit/task")]
     public class MonthlyDayOfWeekScheduleType: Model
     {
         [XmlIgnoreAttribute]
@@ -19,7 +19,7 @@ namespace Siemens.Collaboration.Net.OperatingSystem.Windows.ScheduledTasks
 
         /// <remarks/>
         [XmlArrayAttribute("Weeks")]
-        [XmlArrayItemAttribute("Week", Namespace = "https://schemas.microsoft.com/windows/2004/02/mit/task")]
+        [XmlArrayItemAttribute("Week", Namespace = "http://schemas.microsoft.com/windows/2004/02/mit/task")]
         [RegularExpressionAttribute("[1-4]|Last")]
         public Collection<string> Weeks
         {

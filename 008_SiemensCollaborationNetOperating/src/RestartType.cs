@@ -10,7 +10,7 @@ namespace Siemens.Collaboration.Net.OperatingSystem.Windows.ScheduledTasks
     [GeneratedCodeAttribute("XmlSchemaClassGenerator", "2.0.792.0")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute("restartType", Namespace = "https://schemas.microsoft.com/windows/2004/02/mit/task")]
+    [XmlTypeAttribute("restartType", Namespace = "http://schemas.microsoft.com/windows/2004/02/mit/task")]
     public class RestartType : Model
     {
         /// <remarks/>
