@@ -16,7 +16,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
         public Func<byte[]> TakeScreenshot { get; }
         public ScreenshotFormat Format { get; }
 
-        public (ScreenshotFormat format, byte[] picture)? TryCapture(int? offsetX = 0, int? offsetY = 0,
+        public (ScreenshotFormat format, byte[] imageData)? TryCapture(int? offsetX = 0, int? offsetY = 0,
             int? width = null, int? height = null,
             ScreenshotFormat? preferredFormat = null)
         {

@@ -162,9 +162,9 @@ namespace Siemens.Collaboration.Net.Logging.Core
                 throw new ArgumentException("The number of parameters does not match to the number of the delegate's method parameters.", nameof(parameters));
             }
 
-            // Argument text is escaped before being formatted into the pattern, so braces in
-            // values do not break string.Format; null is shown as "<null>".
-            object[] prettyParameters = parameters.Select(p => p == null ? "<null>" : LogExtension.EscapeForFormat(p.ToString())).Cast<object>().ToArray();
+            // Argument text goes in as it is (string.Format does not read braces in values, and
+            // the entry is logged without arguments, so it is not formatted again); null is shown as "<null>".
+            object[] prettyParameters = parameters.Select(p => p == null ? "<null>" : p.ToString()).Cast<object>().ToArray();
             string methodString = string.Format(info.Pattern, prettyParameters);
 
             int entryLogStackLevel = m_logStackLevel;

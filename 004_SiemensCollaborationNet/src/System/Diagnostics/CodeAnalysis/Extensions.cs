@@ -685,6 +685,11 @@ namespace System.Diagnostics.CodeAnalysis {
 
 namespace System.Runtime.CompilerServices {
 #pragma warning disable
+    /// <summary>Needed by the compiler for records and init setters; public so the parts that reference this library use it too.</summary>
+    public static class IsExternalInit
+    {
+    }
+
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
     sealed class ModuleInitializerAttribute : Attribute
     {

@@ -25,3 +25,13 @@ namespace Siemens.Collaboration.Net
         IExtendableObject Cache { get; }
     }
 }
+
+namespace Siemens.Collaboration.Net
+{
+    /// <summary>
+    /// An extendable object typed by the source it extends.
+    /// </summary>
+    public interface IExtendableObject<TSource> : IExtendableObject
+    {
+    }
+}
