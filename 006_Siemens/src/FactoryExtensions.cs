@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Siemens.Collaboration.Net;
 using Siemens.Collaboration.Net.CoreExtensions;
@@ -23,6 +25,17 @@ public static class FactoryExtensions
     public static IDisposable Disposable(this IFactory factory, Action onDispose) => new Disposable(onDispose);
 
     public static IDisposable<T> Disposable<T>(this IFactory factory, T value, Action onDispose) => new Disposable<T>(value, onDispose);
+
+    /// <summary>
+    /// A named property reading through get and writing through set; each Set raises ValueChanged.
+    /// </summary>
+    public static IProperty<T> Property<T>(this IFactory factory, string name, Func<T> get, Action<T> set = null) => new GenericProperty<T>(name, get, set);
+
+    /// <summary>
+    /// The integers from one bound to the other, both included, counting down if to is below from.
+    /// </summary>
+    public static IEnumerable<int> Range(this IFactory factory, int from, int to)
+        => Enumerable.Range(Math.Min(from, to), Math.Abs(to - from) + 1).Select(i => from <= to ? i : from + to - i);
 }
 
 /// <summary>
@@ -45,4 +58,12 @@ public static class ExtendableObjectExtensions
             return (T)value;
         }
     }
+
+    /// <summary>
+    /// The property cached on the object under the name of the extension method given as key
+    /// (e.g. <c>global.Property&lt;IGlobal, T&gt;(MyProperty)</c> inside MyProperty), starting with getDefault's value.
+    /// </summary>
+    public static IProperty<TValue> Property<TSource, TValue>(this TSource source, Func<TSource, IProperty<TValue>> key, Func<TValue> getDefault = null)
+        where TSource : IExtendableObject
+        => source.Get<IProperty<TValue>>(() => new Property<TValue>(getDefault == null ? default : getDefault(), key.Method.Name), key.Method.Name);
 }

@@ -205,7 +205,7 @@ public static class RectangleExtensions
         var xOffset = 0d;
         var yOffset = 0d;
 
-        if (keepAspectRatio != AspectRatioMode.Ignore)
+        if (keepAspectRatio != AspectRatioMode.None)
         {
             // check whether width or height is decisive
             var opponent1 = keepAspectRatio == AspectRatioMode.Source ? sourceAspectRatio : targetAspectRatio;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Siemens.Collaboration.Net.CoreExtensions.DesignPatterns.Factory;
 using IHasName = Siemens.Collaboration.Net.CoreExtensions.INameProvider;
 
 

@@ -1,5 +1,5 @@
 using System.Linq.Expressions;
-using static ExpressionExtensions;
+using static Siemens.Collaboration.Net.CoreExtensions.ExpressionExtensions;
 
 namespace Siemens.Collaboration.Net.CoreExtensions
 {

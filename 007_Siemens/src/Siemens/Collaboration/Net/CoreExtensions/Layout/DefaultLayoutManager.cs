@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Spinnaker.Shared.Extensions.General.Layout;
 
 namespace Siemens.Collaboration.Net.CoreExtensions.Layout
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Security;
-using Siemens.Collaboration.Net.CoreExtensions.TraceUtilities;
 
 namespace Siemens.Collaboration.Net.Extensions.Core
 {

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// String helpers.
+/// </summary>
+public static class StringExtensions
+{
+    /// <summary>
+    /// Indents every line after the first by count spaces, so a multi-line text appended to a
+    /// header line stays under it.
+    /// </summary>
+    public static string Indent(this string value, int count) => value?.Replace("\n", "\n" + new string(' ', count));
+
+    /// <summary>
+    /// The value with a new line before and after it.
+    /// </summary>
+    public static string SurroundWithNewline(this string value) => Environment.NewLine + value + Environment.NewLine;
+
+    /// <summary>
+    /// The characters joined into a string.
+    /// </summary>
+    public static string ToStringValue(this IEnumerable<char> characters) => new string(characters.ToArray());
+}
