@@ -58,13 +58,13 @@ public static class ExceptionExtensions
                  return innerExceptions;
             });
 
+        // The root is the first element before any reversal, so Skip(1) drops the root.
+        result = result.Skip(includeSelf ? 0 : 1);
         // Reversing each level's children and then the whole sequence yields the deepest
         // exceptions first, with the root last when included.
         if (reverseHierarchy)
             result = result.Reverse();
-        // The root is the first element unless reversed; with reverseHierarchy it is last, so
-        // Skip(1) then drops a leaf, not the root.
-        return result.Skip(includeSelf ? 0 : 1);
+        return result;
     }
 
     /// <summary> Returns the inner exceptions (AggregateException-aware) </summary>
