@@ -13,10 +13,9 @@ public static class StringExtensions
     /// </summary>
     public static string Indent(this string value, int count) => value?.Replace("\n", "\n" + new string(' ', count));
 
-    /// <summary>
-    /// The value with a new line before and after it.
-    /// </summary>
-    public static string SurroundWithNewline(this string value) => Environment.NewLine + value + Environment.NewLine;
+    public static string SurroundWithNewline(this string value, int newLinesBefore = 1, int newLinesAfter = 1)
+        => string.Concat(Enumerable.Repeat(Environment.NewLine, newLinesBefore)) + value
+           + string.Concat(Enumerable.Repeat(Environment.NewLine, newLinesAfter));
 
     /// <summary>
     /// The characters joined into a string.

@@ -4,41 +4,42 @@ using System.Threading.Tasks;
 namespace Siemens.Collaboration.Net.Extensions
 {
     /// <summary>
-    /// Waits for events of the source (see ExplicitExtensions.Events).
+    /// The events of one object (<c>source.Events()</c>), to be awaited.
     /// </summary>
     public class EventContainer<TSource>
     {
-        public EventContainer(TSource item)
+        public TSource Source { get; }
+
+        public EventContainer(TSource source)
         {
-            Item = item;
+            this.Source = source;
         }
 
-        public TSource Item { get; }
-
         /// <summary>
-        /// Subscribes the handler made by createHandler, completes with the result the handler sets
-        /// and unsubscribes again; a timeout that passes first throws a TimeoutException.
+        /// Subscribes the handler made by getSetResultHandler, waits until it sets the result or the timeout
+        /// (null: no timeout) runs out, and unsubscribes on the way out. A timeout throws.
         /// </summary>
-        public async Task<TResult> WaitForEventAsync<THandler, TResult>(
-            Func<TaskCompletionSource<TResult>, THandler> createHandler,
-            Action<(TSource item, THandler eventHandler)> subscribe,
-            Action<(TSource item, THandler eventHandler)> unsubscribe,
+        public async Task<TEventArgs> WaitForEventAsync<TEventHandler, TEventArgs>(
+            Func<TaskCompletionSource<TEventArgs>, TEventHandler> getSetResultHandler,
+            Action<(TSource item, TEventHandler eventHandler)> add,
+            Action<(TSource item, TEventHandler eventHandler)> remove,
             TimeSpan? timeout = null)
         {
-            var completion = new TaskCompletionSource<TResult>();
-            var handler = createHandler(completion);
-            subscribe((Item, handler));
+            var resultSource = new TaskCompletionSource<TEventArgs>();
+            var handler = (Source, getSetResultHandler(resultSource));
+            add(handler);
             try
             {
-                if (timeout != null && await Task.WhenAny(completion.Task, Task.Delay(timeout.Value)) != completion.Task)
+                if (timeout != null && await Task.WhenAny(resultSource.Task, Task.Delay(timeout.Value)) != resultSource.Task)
                 {
-                    throw new TimeoutException($"The event did not fire within {timeout}.");
+                    throw Api.Create.Exception("The event has not been raised within the specified timeout");
                 }
-                return await completion.Task;
+
+                return await resultSource.Task;
             }
             finally
             {
-                unsubscribe((Item, handler));
+                remove(handler);
             }
         }
     }
