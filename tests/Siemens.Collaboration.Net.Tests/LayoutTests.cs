@@ -23,23 +23,23 @@ public class LayoutTests
 
     static ILayoutGrid<ILayoutContext> Grid(Item[] items, bool horizontal = false)
     {
-        var surface = new Rectangle(0, 0, 300, 200);
+        var surface = new Rectangle(100, 100, 300, 200);
         return LayoutExtensions.LayoutGrid(Api.Create.LayoutContext(surface, items, i => (ILayoutItem)i), 3, 2, surface, 10, 10, horizontal);
     }
 
     [Fact]
     public void LayoutGrid_PlacesItemsInFreeSlots()
     {
-        var fixedItem = new Item("fixed", 5, 5);
+        var fixedItem = new Item("fixed", 105, 105);
         var items = new[] { new Item("a", 200, 100), new Item("b", 200, 100), new Item("c", 200, 100) };
         Grid(items.Append(fixedItem).ToArray()).Layout(items, fit: false);
-        Assert.Equal(new[] { (0, 100), (100, 0), (100, 100) }, items.Select(i => (i.X, i.Y)));
+        Assert.Equal(new[] { (100, 200), (200, 100), (200, 200) }, items.Select(i => (i.X, i.Y)));
         Assert.All(items, i => Assert.Equal((90, 90, false), (i.W, i.H, i.Fit)));
 
         // Row by row; fitted items keep their size unless a custom size is smaller.
         var wide = new[] { new Item("a"), new Item("b") { W = 120 } };
         Grid(wide, horizontal: true).Layout<Item>(customSize: new Size(100, 50), fit: true);
-        Assert.Equal(new[] { (0, 0, 30, true), (100, 0, 100, false) }, wide.Select(i => (i.X, i.Y, i.W, i.Fit)));
+        Assert.Equal(new[] { (100, 100, 30, true), (200, 100, 100, false) }, wide.Select(i => (i.X, i.Y, i.W, i.Fit)));
     }
 
     [Fact]

@@ -37,10 +37,10 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Layout
             var controlsBounds = screenControls.Select(i =>
                     {
                         var bounds = i.Bounds();
-                        bounds.Location.Offset(screenDesignerLocation.X, screenDesignerLocation.Y);
+                        bounds.Offset(screenDesignerLocation.X, screenDesignerLocation.Y);
 
-                        // The location is made relative to the surface by subtracting the surface
-                        // origin.
+                        // Subtracting the surface origin again undoes the offset, so the rectangle
+                        // stays in the items' coordinates, those of the grid slots.
                         var rectangle = new Rectangle(bounds.X - screenDesignerLocation.X, bounds.Y - screenDesignerLocation.Y, bounds.Width + MarginX, bounds.Height + MarginY);
                         var name = i.Name.Get();
                         return (name, rectangle);
