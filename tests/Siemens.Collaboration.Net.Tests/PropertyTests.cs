@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Siemens.Collaboration.Net;
 using Siemens.Collaboration.Net.CoreExtensions;
@@ -15,6 +16,12 @@ public class PropertyTests
 {
     class Base { private int secret = 1; }
     class Derived : Base { private string Hidden { get; set; } = "h"; private int Twice(int v) => 2 * v; }
+
+    readonly ExtendableObject cache = new ExtendableObject();
+    readonly List<string> named = new List<string>();
+#pragma warning disable CS0618
+    IProperty<string> Label => this.ExtensionProperty(cache, _ => _.Label, () => "none", (n, v) => named.Add(n + "=" + v));
+#pragma warning restore CS0618
 
     [Fact]
     public void Properties_SetGetAndRaiseValueChanged()
@@ -36,6 +43,11 @@ public class PropertyTests
         using (counter.SetTemporary(42)) Assert.Equal(0, changes);
         using (counter.SetTemporary(7)) Assert.Equal(7, Api.Global.Counter().Get());
         Assert.Equal((42, 2), (counter.Get(), changes));
+
+        // Extension property kept in a given cache under the calling member's name.
+        Assert.Equal("none", Label.Get());
+        Label.Set("x");
+        Assert.Equal(("x", "Label=x"), (Label.Get(), named.Single()));
     }
 
     [Fact]
