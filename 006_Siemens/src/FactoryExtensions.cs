@@ -45,4 +45,12 @@ public static class ExtendableObjectExtensions
             return (T)value;
         }
     }
+
+    /// <summary>
+    /// The property kept in the object's cache under the name of the method given as key (the
+    /// calling accessor), created with getDefault's value on first call.
+    /// </summary>
+    public static IProperty<TValue> Property<TSource, TValue>(this TSource source, Func<TSource, IProperty<TValue>> key, Func<TValue> getDefault = null)
+        where TSource : IExtendableObject
+        => source.Get<IProperty<TValue>>(() => new Property<TValue>(getDefault == null ? default : getDefault(), key.Method.Name), key.Method.Name);
 }
