@@ -164,4 +164,6 @@ public static class EnumerableExtensions
     }
 
     #endregion
+
+    public static IEnumerable<T> ToEmptyWhenNull<T>(this IEnumerable<T>? source) => source.EmptyIfNull();
 }

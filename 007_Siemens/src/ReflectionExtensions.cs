@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -56,5 +57,28 @@ public static class ReflectionExtensions
         {
             yield return baseType;
         }
+    }
+
+    /// <summary>
+    /// The name of the requested assembly.
+    /// </summary>
+    public static AssemblyName AssemblyName(this ResolveEventArgs args) => new AssemblyName(args.Name);
+
+    /// <summary>
+    /// The name of the assembly in the file, read without loading it; CodeBase is the file's URI.
+    /// </summary>
+    public static AssemblyName AssemblyName(this FileInfo file) => System.Reflection.AssemblyName.GetAssemblyName(file.FullName);
+
+    /// <summary>
+    /// Loads the assembly from the file Name.dll in the directory (and below when asked) whose version
+    /// is the requested one (any version when none is requested); null when there is none.
+    /// </summary>
+    public static Assembly? ResolveFrom(this AssemblyName assemblyName, DirectoryInfo directory, bool searchSubDirectories = true)
+    {
+        if (!directory.Exists) return null;
+        var file = directory.GetFiles(assemblyName.Name + ".dll",
+                searchSubDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
+            .FirstOrDefault(f => assemblyName.Version is null || f.AssemblyName().Version == assemblyName.Version);
+        return file is null ? null : Assembly.LoadFrom(file.FullName);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 /// <summary>
@@ -21,4 +22,17 @@ public static class StringExtensions
     /// The characters joined into a string.
     /// </summary>
     public static string ToStringValue(this IEnumerable<char> characters) => new string(characters.ToArray());
+
+    public static FileInfo ToFileInfo(this string path) => new FileInfo(path);
+
+    /// <summary>
+    /// Variables like %ProgramFiles% in the path are expanded first when asked for.
+    /// </summary>
+    public static DirectoryInfo ToDirectoryInfo(this string path, bool expandEnvironmentVariables = false)
+        => new DirectoryInfo(expandEnvironmentVariables ? Environment.ExpandEnvironmentVariables(path) : path);
+
+    /// <summary>
+    /// The version the text names, or null when it names none (also for null text).
+    /// </summary>
+    public static Version? TryToVersion(this string? text) => Version.TryParse(text, out var version) ? version : null;
 }

@@ -21,6 +21,7 @@ internal static class Program
         }
         TaskSettingsExample.Run();
         ExtensionsExample.Run();
+        TiaPortalExample.Run();
     }
 
     // A traced method: entry and exit (with the return value) are logged.
