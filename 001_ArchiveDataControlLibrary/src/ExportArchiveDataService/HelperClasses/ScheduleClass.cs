@@ -46,5 +46,10 @@ namespace ExportArchiveDataService.HelperClasses
         public int ViewChoice = 0;
         #endregion queryInfo
 
+        /// <summary>
+        /// Values of ViewChoice, as ExportArchiveDataAuto reads them: 1 custom only, 2 both.
+        /// </summary>
+        public enum ViewingChoice { STANDARD, SUMMARIZED, BOTH }
+
     }
 }
