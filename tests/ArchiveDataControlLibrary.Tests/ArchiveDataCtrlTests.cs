@@ -299,6 +299,7 @@ namespace ArchiveDataControlLibrary.Tests
             Open();
             Choose(0, 24, Temp);
             C<ComboBox>("cmbView").SelectedIndex = 2;
+            C<ComboBox>("cmbAggreg").Text = "AVG_INTERPOLATED";
             var seen = new List<string>();
             seen.AddRange(Modal(() => C<Button>("btnSchedule").PerformClick(), f =>
             {
@@ -329,6 +330,7 @@ namespace ArchiveDataControlLibrary.Tests
                 Assert.Equal(Local(24), (DateTime)s["DtFrom"]);
                 Assert.Equal(Local(48), (DateTime)s["DtTo"]);
                 Assert.Equal(DateTime.Today.AddDays(1), (DateTime)s["NextRun"]);
+                Assert.Equal(261, (int)s["AggrType"]);
             }
             finally { File.Delete(file); }
         }

@@ -55,10 +55,8 @@ namespace ArchiveDataControlLibrary
 
             {
                 var withBlock = cmbAggreg;
-                // SelectedIndex, not the numeric code, is what gets stored as AggrType. This
-                // array's order therefore fixes the meaning of saved templates. For example,
-                // FIRST_INTERPOLATED is saved as 8, not 257, so inserting or reordering entries
-                // changes the meaning of existing files.
+                // The numeric code (SelectedValue), not the list position, is stored as AggrType:
+                // ExportArchiveDataAuto sends it as the TIMESTEP type, e.g. 257 for FIRST_INTERPOLATED.
                 withBlock.DataSource = lstAggTypes;
                 withBlock.ValueMember = "No";
                 withBlock.DisplayMember = "Name";
@@ -105,7 +103,7 @@ namespace ArchiveDataControlLibrary
             dtpFrom.Value = schInfo.DtFrom;
             dtpTo.Value = schInfo.DtTo;
 
-            cmbAggreg.SelectedIndex = schInfo.AggrType;
+            cmbAggreg.SelectedValue = schInfo.AggrType;
             numUpDwSec.Value = (decimal) schInfo.AggrInterval;
 
             chkboxExtendedView.Checked = schInfo.ExtView;
@@ -218,7 +216,7 @@ namespace ArchiveDataControlLibrary
             schInfo.DtFrom = dtpFrom.Value;
             schInfo.DtTo = dtpTo.Value;
 
-            schInfo.AggrType = cmbAggreg.SelectedIndex;
+            schInfo.AggrType = (int)cmbAggreg.SelectedValue;
             schInfo.AggrInterval = (uint)numUpDwSec.Value;
 
             schInfo.ExtView = chkboxExtendedView.Checked;
@@ -393,7 +391,7 @@ namespace ArchiveDataControlLibrary
             dtpFrom.Value = scheduleTemplate.DtFrom;
             dtpTo.Value = scheduleTemplate.DtTo;
 
-            cmbAggreg.SelectedIndex = scheduleTemplate.AggrType;
+            cmbAggreg.SelectedValue = scheduleTemplate.AggrType;
             numUpDwSec.Value = (decimal)scheduleTemplate.AggrInterval;
 
             // The handler enables or disables the additional info group. The box values set below

@@ -357,7 +357,7 @@ namespace BrivaZa
                 form.schInfo.TagNames.AddRange(lsbTags.SelectedItems.Cast<object>().Select(o => o.ToString()));
                 form.schInfo.DtFrom = dtpFrom.Value;
                 form.schInfo.DtTo = dtpTo.Value;
-                form.schInfo.AggrType = cmbAggreg.SelectedIndex;
+                form.schInfo.AggrType = (int)cmbAggreg.SelectedValue;
                 form.schInfo.AggrInterval = (uint)numUpDwSec.Value;
                 form.schInfo.ExtView = chkboxExtendedView.Checked;
                 form.schInfo.ViewChoice = cmbView.SelectedIndex;
