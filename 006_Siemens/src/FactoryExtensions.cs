@@ -1,5 +1,8 @@
 using System;
+using System.Net;
+using System.Net.Http;
 using System.Runtime.CompilerServices;
+using System.Security.Cryptography.X509Certificates;
 using Siemens.Collaboration.Net;
 using Siemens.Collaboration.Net.CoreExtensions;
 using Siemens.Collaboration.Net.Factory;
@@ -23,6 +26,29 @@ public static class FactoryExtensions
     public static IDisposable Disposable(this IFactory factory, Action onDispose) => new Disposable(onDispose);
 
     public static IDisposable<T> Disposable<T>(this IFactory factory, T value, Action onDispose) => new Disposable<T>(value, onDispose);
+
+    /// <summary>
+    /// The lambda as a Func, to call extensions on it (e.g. <c>Create.Function(() => ready).WaitUntilTrue(...)</c>).
+    /// </summary>
+    public static Func<T> Function<T>(this IFactory factory, Func<T> function) => function;
+
+    /// <summary>
+    /// An HTTP client. The server certificate is checked as usual (Default), by validateCertificate (Custom)
+    /// or not at all (None); the system proxy is used when useProxy is set and no proxy is given.
+    /// </summary>
+    public static HttpClient HttpClient(this IFactory factory, bool useDefaultCredentials,
+        CertificateCheckMode certificateCheckMode = CertificateCheckMode.Default,
+        Func<X509Certificate2, bool> validateCertificate = null, bool useProxy = true, IWebProxy proxy = null)
+    {
+        var handler = new HttpClientHandler { UseDefaultCredentials = useDefaultCredentials, UseProxy = useProxy, Proxy = proxy };
+        if (certificateCheckMode != CertificateCheckMode.Default)
+        {
+            handler.ServerCertificateCustomValidationCallback = (_, certificate, _, _) =>
+                certificateCheckMode == CertificateCheckMode.None || validateCertificate(certificate);
+        }
+
+        return new HttpClient(handler);
+    }
 }
 
 /// <summary>

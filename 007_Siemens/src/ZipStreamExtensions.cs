@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.IO.Compression;
 
 public static class ZipStreamExtensions

@@ -1,7 +1,11 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
 using System.IO.Compression;
 using System.Net.Http;
 using Siemens.Collaboration.Net;
 using Siemens.Collaboration.Net.CoreExtensions;
+using Siemens.Collaboration.Net.CoreExtensions.Extensions;
 
 public static class ZipUriExtensions
 {

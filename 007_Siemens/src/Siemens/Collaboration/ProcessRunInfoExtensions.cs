@@ -1,6 +1,5 @@
 namespace Siemens.Collaboration
 {
-    using Siemens.Collaboration.Net.Abstractions.Net;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -9,10 +8,8 @@ namespace Siemens.Collaboration
     using Siemens.Collaboration.Net;
     using Siemens.Collaboration.Net.Extensions.ExplicitExtensions;
     using Siemens.Collaboration.Net.Extensions;
+    using Siemens.Collaboration.Net.CoreExtensions.Extensions;
     using static Siemens.Collaboration.Net.Api;
-#if NETFRAMEWORK
-    using static Siemens.Collaboration.Net.Extensions.ExplicitExtensions.TaskExtensions.ExceptionHandlingConvention;
-#endif
 
     public static class ProcessRunInfoExtensions
     {

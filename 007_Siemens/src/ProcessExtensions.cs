@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Siemens.Collaboration.Net;
+
+/// <summary>
+/// Process and port helpers of the process runner (global namespace, so every caller sees them).
+/// </summary>
+public static class ProcessExtensions
+{
+    /// <summary>The executable the process runs, or null when it cannot be read (e.g. a process of another user).</summary>
+    public static FileInfo ExecutableFile(this Process process)
+    {
+        try
+        {
+            return process.MainModule?.FileName.ToFileInfo();
+        }
+        catch (Exception e) when (e is InvalidOperationException || e is System.ComponentModel.Win32Exception || e is NotSupportedException)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>Passes each line the process writes to standard output (not the end-of-stream null) to onOutput, until disposed.</summary>
+    public static IDisposable OutputDataReceivedRegistration(this Process process, Action<string> onOutput)
+    {
+        DataReceivedEventHandler handler = (_, e) => { if (e.Data != null) onOutput(e.Data); };
+        process.OutputDataReceived += handler;
+        return Api.Create.Disposable(() => process.OutputDataReceived -= handler);
+    }
+
+    public static IDisposable ErrorDataReceivedRegistration(this Process process, Action<string> onError)
+    {
+        DataReceivedEventHandler handler = (_, e) => { if (e.Data != null) onError(e.Data); };
+        process.ErrorDataReceived += handler;
+        return Api.Create.Disposable(() => process.ErrorDataReceived -= handler);
+    }
+
+    public static IDisposable ExitedRegistration(this Process process, Action onExited)
+    {
+        EventHandler handler = (_, _) => onExited();
+        process.Exited += handler;
+        return Api.Create.Disposable(() => process.Exited -= handler);
+    }
+
+    /// <summary>
+    /// Waits for the exit (without end when timeout is null) and returns the exit code. A process still running
+    /// at the timeout is killed when killOnTimeout is set. With allowThrowException, a timeout or an exit code
+    /// other than 0 and the allowed codes throws, with the text of getErrorMessage appended.
+    /// </summary>
+    public static int WaitForExit(this Process process, TimeSpan? timeout = null, bool killOnTimeout = true, bool allowThrowException = true,
+        Func<string> getErrorMessage = null, params int[] allowedErrorCodes)
+    {
+        var milliseconds = timeout == null || timeout.Value.TotalMilliseconds >= int.MaxValue ? -1 : (int)timeout.Value.TotalMilliseconds;
+        var fileName = process.StartInfo.FileName;
+        if (!process.WaitForExit(milliseconds))
+        {
+            if (killOnTimeout)
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+
+            if (allowThrowException)
+            {
+                throw Api.Create.Exception($"The process '{fileName}' did not exit within {timeout}. {getErrorMessage?.Invoke()}");
+            }
+
+            return killOnTimeout ? process.ExitCode : -1;
+        }
+
+        // Waiting without a timeout as well lets the asynchronous output handlers finish.
+        process.WaitForExit();
+        var exitCode = process.ExitCode;
+        if (allowThrowException && exitCode != 0 && !(allowedErrorCodes ?? Array.Empty<int>()).Contains(exitCode))
+        {
+            throw Api.Create.Exception($"The process '{fileName}' exited with code {exitCode}. {getErrorMessage?.Invoke()}");
+        }
+
+        return exitCode;
+    }
+
+    /// <summary>True when nothing can listen on the end point (it is taken or reserved).</summary>
+    public static bool IsPortBlocked(this IPEndPoint endPoint)
+    {
+        var listener = new TcpListener(endPoint);
+        try
+        {
+            listener.Start();
+            return false;
+        }
+        catch (SocketException)
+        {
+            return true;
+        }
+        finally
+        {
+            listener.Stop();
+        }
+    }
+}
