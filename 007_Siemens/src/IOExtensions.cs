@@ -30,7 +30,6 @@ public static class IOExtensions
         {
             file.Delete();
         }
-        file.Refresh();
     }
 
     public static string ReadContent(this FileInfo file) => File.ReadAllText(file.FullName);

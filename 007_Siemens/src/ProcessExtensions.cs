@@ -56,26 +56,32 @@ public static class ProcessExtensions
     {
         var milliseconds = timeout == null || timeout.Value.TotalMilliseconds >= int.MaxValue ? -1 : (int)timeout.Value.TotalMilliseconds;
         var fileName = process.StartInfo.FileName;
-        if (!process.WaitForExit(milliseconds))
+        bool exited;
+        // Process raises Exited under a lock on itself: waiting under the same lock keeps these waits apart from
+        // an Exited handler's (Mono's wait for the end of the output fails when two threads run it at once).
+        lock (process)
         {
-            if (killOnTimeout)
+            exited = process.WaitForExit(milliseconds);
+            if (exited || killOnTimeout)
             {
-                process.Kill();
+                if (!exited) process.Kill();
+                // Waiting without a timeout also lets the asynchronous output handlers finish.
                 process.WaitForExit();
             }
-
-            if (allowThrowException)
-            {
-                throw Api.Create.Exception($"The process '{fileName}' did not exit within {timeout}. {getErrorMessage?.Invoke()}");
-            }
-
-            return killOnTimeout ? process.ExitCode : -1;
         }
 
-        // Waiting without a timeout as well lets the asynchronous output handlers finish.
-        process.WaitForExit();
+        if (!exited && allowThrowException)
+        {
+            throw Api.Create.Exception($"The process '{fileName}' did not exit within {timeout}. {getErrorMessage?.Invoke()}");
+        }
+
+        if (!exited && !killOnTimeout)
+        {
+            return -1;
+        }
+
         var exitCode = process.ExitCode;
-        if (allowThrowException && exitCode != 0 && !(allowedErrorCodes ?? Array.Empty<int>()).Contains(exitCode))
+        if (exited && allowThrowException && exitCode != 0 && !(allowedErrorCodes ?? Array.Empty<int>()).Contains(exitCode))
         {
             throw Api.Create.Exception($"The process '{fileName}' exited with code {exitCode}. {getErrorMessage?.Invoke()}");
         }

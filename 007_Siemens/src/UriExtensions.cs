@@ -66,6 +66,6 @@ public static class UriExtensions
 
     public static Uri Root(this Uri uri)
     {
-        return new Uri(uri.AbsoluteUri.Replace(uri.AbsolutePath, ""));
+        return new Uri(uri.GetLeftPart(UriPartial.Authority));
     }
 }
