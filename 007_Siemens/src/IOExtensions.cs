@@ -24,11 +24,12 @@ public static class IOExtensions
         return directory;
     }
 
+    /// <summary>Goes by path, so the FileInfo caches no state and shows the file made there afterwards.</summary>
     public static void DeleteIfExits(this FileInfo file)
     {
-        if (file.Exists)
+        if (File.Exists(file.FullName))
         {
-            file.Delete();
+            File.Delete(file.FullName);
         }
     }
 

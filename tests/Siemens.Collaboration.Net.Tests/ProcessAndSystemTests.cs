@@ -1,0 +1,97 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using Siemens.Collaboration;
+using Siemens.Collaboration.Net;
+using Siemens.Collaboration.Net.CoreExtensions;
+using Siemens.Collaboration.Net.CoreExtensions.Extensions;
+using Siemens.Collaboration.Net.Extensions;
+using Xunit;
+
+// Jobs 6 and 7: the process runner (bash here) and Api.Global.System().
+public class ProcessAndSystemTests
+{
+    static ProcessRunInfo Bash(string script) => "bash".ToProcessStartInfo("-c", script.SurroundWithQuotes()).WithOutput();
+
+    [Fact]
+    public void ProcessRunner_CapturesStandardAndErrorOutputAndExitCode()
+    {
+        for (var i = 0; i < 20; i++) // output lines once went missing when the process ended first
+        {
+            var output = Bash("echo hello; echo oops 1>&2").StartAndWait();
+            Assert.Equal(("hello", "oops", 0), (output.Standard.Trim(), output.Error.Trim(), output.ExitCode));
+        }
+
+        var log = new System.Collections.Generic.List<string>();
+        var executed = Api.Global.System().Local().Execute(Bash("echo a; echo b").WithProcessLogging(log.Add));
+        Assert.Equal("a\nb\n", executed.Standard.Replace(Environment.NewLine, "\n"));
+        Assert.Contains(log, l => l.Contains("started"));
+    }
+
+    [Fact]
+    public void ProcessRunner_NonZeroExitCodeIsReturnedOnlyWhenAllowed()
+    {
+        Assert.Equal(3, Bash("echo x; exit 3").WithAllowedErrorCodes(3, 4).StartAndWait().ExitCode);
+        Assert.Equal(3, Bash("exit 3").WithThrowException(false).StartAndWait().ExitCode);
+
+        var error = Assert.Throws<ApiException>(() => Bash("echo partial; exit 3").WithAllowedErrorCodes(4).StartAndWait());
+        Assert.Contains("code 3", error.Message);
+        Assert.Contains("partial", error.Message);
+    }
+
+    [Fact]
+    public void ProcessRunner_TimeoutKillsTheProcessAndThrows()
+    {
+        var watch = Stopwatch.StartNew();
+        var error = Assert.Throws<ApiException>(() => "sleep".ToProcessStartInfo("10").WithOutput().WithTimeout(1.Seconds()).StartAndWait());
+        Assert.Contains("did not exit", error.Message);
+        Assert.True(watch.Elapsed < 5.Seconds());
+    }
+
+    [Fact]
+    public void ProcessRunner_MissingExecutable()
+    {
+        Assert.Null("no-such-tool-issue5".ToProcessStartInfo().ResolveExecutable());
+        Assert.True("bash".ToProcessStartInfo().ResolveExecutable().Exists);
+        Assert.Throws<Win32Exception>(() => "no-such-tool-issue5".ToProcessStartInfo().WithOutput().StartAndWait());
+
+        "no-such-tool-issue5".ToProcessStartInfo().WithThrowException(false).StartAndWait(out var started);
+        Assert.False(started);
+    }
+
+    [Fact]
+    public void System_FreePortFoldersEnvironmentAndOs()
+    {
+        var system = Api.Global.System();
+        Assert.Same(system, Api.Global.System());
+
+        foreach (var port in new[] { system.FindFreeTcpPort(), system.FindFreeWebTcpPort() })
+        {
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            listener.Stop();
+        }
+
+        Assert.Equal(OSPlatform.Linux, system.OperatingSystem());
+        Assert.False(system.OperatingSystemIsWindows());
+        Assert.Equal("/bin/bash", system.ShellInfo().execInfo.FullName);
+        Assert.Equal(Environment.GetEnvironmentVariable("HOME"), system.HomeDirectory().FullName);
+        Assert.Equal(Path.GetTempPath(), system.TempDirectory().FullName);
+        var temp = system.GetTempFile();
+        Assert.True(temp.Exists);
+        temp.Delete();
+
+        Environment.SetEnvironmentVariable("ISSUE5_SET", "value");
+        Assert.Equal("value", system.GetEnvironmentVariable("ISSUE5_SET"));
+        Assert.Null(system.GetEnvironmentVariable("ISSUE5_UNSET", false));
+        Assert.Throws<ApiException>(() => system.GetEnvironmentVariable("ISSUE5_UNSET"));
+        using (system.BindToEnvironmentVariableRequested(name => name + "!"))
+        {
+            Assert.Equal("ISSUE5_UNSET!", system.GetEnvironmentVariable("ISSUE5_UNSET"));
+        }
+    }
+}
