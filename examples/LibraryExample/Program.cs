@@ -20,6 +20,7 @@ internal static class Program
             using (Log.Section("Timed section", measureTime: true)) { Thread.Sleep(50); }
         }
         TaskSettingsExample.Run();
+        SystemExample.Run();
     }
 
     // A traced method: entry and exit (with the return value) are logged.

@@ -20,7 +20,7 @@ public class ProcessAndSystemTests
     [Fact]
     public void ProcessRunner_CapturesStandardAndErrorOutputAndExitCode()
     {
-        for (var i = 0; i < 20; i++) // output lines once went missing when the process ended first
+        for (var i = 0; i < 40; i++) // output lines once went missing when the process ended first
         {
             var output = Bash("echo hello; echo oops 1>&2").StartAndWait();
             Assert.Equal(("hello", "oops", 0), (output.Standard.Trim(), output.Error.Trim(), output.ExitCode));
