@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Siemens.Collaboration.Net;
 
 /// <summary>
@@ -24,19 +25,28 @@ public static class ProcessExtensions
         }
     }
 
-    /// <summary>Passes each line the process writes to standard output (not the end-of-stream null) to onOutput, until disposed.</summary>
+    /// <summary>Passes each line the process writes to standard output to onOutput.</summary>
     public static IDisposable OutputDataReceivedRegistration(this Process process, Action<string> onOutput)
-    {
-        DataReceivedEventHandler handler = (_, e) => { if (e.Data != null) onOutput(e.Data); };
-        process.OutputDataReceived += handler;
-        return Api.Create.Disposable(() => process.OutputDataReceived -= handler);
-    }
+        => DataReceivedRegistration(h => process.OutputDataReceived += h, h => process.OutputDataReceived -= h, onOutput);
 
     public static IDisposable ErrorDataReceivedRegistration(this Process process, Action<string> onError)
+        => DataReceivedRegistration(h => process.ErrorDataReceived += h, h => process.ErrorDataReceived -= h, onError);
+
+    /// <summary>
+    /// The runner disposes the registration when the process exits, which can be before its output has been
+    /// read: disposed before the end of the output, the handler stays until that end, so no line is lost.
+    /// </summary>
+    static IDisposable DataReceivedRegistration(Action<DataReceivedEventHandler> add, Action<DataReceivedEventHandler> remove, Action<string> onData)
     {
-        DataReceivedEventHandler handler = (_, e) => { if (e.Data != null) onError(e.Data); };
-        process.ErrorDataReceived += handler;
-        return Api.Create.Disposable(() => process.ErrorDataReceived -= handler);
+        var state = 0; // 1: disposed, 2: end of output seen
+        DataReceivedEventHandler handler = null;
+        handler = (_, e) =>
+        {
+            if (e.Data != null) onData(e.Data);
+            else if (Interlocked.Exchange(ref state, 2) == 1) remove(handler);
+        };
+        add(handler);
+        return Api.Create.Disposable(() => { if (Interlocked.Exchange(ref state, 1) == 2) remove(handler); });
     }
 
     public static IDisposable ExitedRegistration(this Process process, Action onExited)
@@ -56,18 +66,12 @@ public static class ProcessExtensions
     {
         var milliseconds = timeout == null || timeout.Value.TotalMilliseconds >= int.MaxValue ? -1 : (int)timeout.Value.TotalMilliseconds;
         var fileName = process.StartInfo.FileName;
-        bool exited;
-        // Process raises Exited under a lock on itself: waiting under the same lock keeps these waits apart from
-        // an Exited handler's (Mono's wait for the end of the output fails when two threads run it at once).
-        lock (process)
+        var exited = process.WaitForExit(milliseconds);
+        if (exited || killOnTimeout)
         {
-            exited = process.WaitForExit(milliseconds);
-            if (exited || killOnTimeout)
-            {
-                if (!exited) process.Kill();
-                // Waiting without a timeout also lets the asynchronous output handlers finish.
-                process.WaitForExit();
-            }
+            if (!exited) process.Kill();
+            // Waiting without a timeout also lets the asynchronous output handlers finish.
+            process.WaitForExit();
         }
 
         if (!exited && allowThrowException)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
@@ -61,6 +62,19 @@ public class ProcessAndSystemTests
 
         "no-such-tool-issue5".ToProcessStartInfo().WithThrowException(false).StartAndWait(out var started);
         Assert.False(started);
+    }
+
+    [Fact]
+    public void ProcessRunner_SessionKillsTheProcessOnDispose()
+    {
+        int id;
+        using (var session = "sleep".ToProcessStartInfo("30").StartSession())
+        {
+            id = session.Value.Id;
+            Assert.False(session.Value.HasExited);
+        }
+
+        Assert.True(Api.Create.Function(() => Process.GetProcesses().All(p => p.Id != id)).WaitUntilTrue(5.Seconds(), null, false));
     }
 
     [Fact]

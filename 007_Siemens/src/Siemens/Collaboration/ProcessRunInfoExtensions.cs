@@ -642,8 +642,6 @@ namespace Siemens.Collaboration
                             {
                                 throw Create.Exception("The process didn't exit properly within 1 minute.");
                             }
-                            // waits for the end of the redirected output too, so no line is lost when the bindings are disposed
-                            process.WaitForExit();
                         }
                         catch
                         {
