@@ -5,6 +5,9 @@ using System.Runtime.CompilerServices;
 using Siemens.Collaboration.Net;
 using Siemens.Collaboration.Net.CoreExtensions;
 using Siemens.Collaboration.Net.Factory;
+using System.Net;
+using System.Net.Http;
+using System.Security.Cryptography.X509Certificates;
 
 /// <summary>
 /// Creation methods of the factory (<see cref="Api.Create"/>). Global namespace, so every caller sees them.
@@ -66,4 +69,27 @@ public static class ExtendableObjectExtensions
     public static IProperty<TValue> Property<TSource, TValue>(this TSource source, Func<TSource, IProperty<TValue>> key, Func<TValue> getDefault = null)
         where TSource : IExtendableObject
         => source.Get<IProperty<TValue>>(() => new Property<TValue>(getDefault == null ? default : getDefault(), key.Method.Name), key.Method.Name);
+
+    /// <summary>
+    /// The lambda as a Func, to call extensions on it (e.g. <c>Create.Function(() => ready).WaitUntilTrue(...)</c>).
+    /// </summary>
+    public static Func<T> Function<T>(this IFactory factory, Func<T> function) => function;
+
+    /// <summary>
+    /// An HTTP client. The server certificate is checked as usual (Default), by validateCertificate (Custom)
+    /// or not at all (None); the system proxy is used when useProxy is set and no proxy is given.
+    /// </summary>
+    public static HttpClient HttpClient(this IFactory factory, bool useDefaultCredentials,
+        CertificateCheckMode certificateCheckMode = CertificateCheckMode.Default,
+        Func<X509Certificate2, bool> validateCertificate = null, bool useProxy = true, IWebProxy proxy = null)
+    {
+        var handler = new HttpClientHandler { UseDefaultCredentials = useDefaultCredentials, UseProxy = useProxy, Proxy = proxy };
+        if (certificateCheckMode != CertificateCheckMode.Default)
+        {
+            handler.ServerCertificateCustomValidationCallback = (_, certificate, _, _) =>
+                certificateCheckMode == CertificateCheckMode.None || validateCertificate(certificate);
+        }
+
+        return new HttpClient(handler);
+    }
 }

@@ -166,4 +166,32 @@ public static class EnumerableExtensions
     #endregion
 
     public static IEnumerable<T> ToEmptyWhenNull<T>(this IEnumerable<T>? source) => source.EmptyIfNull();
+
+    /// <summary>Null instead of an empty sequence.</summary>
+    public static IEnumerable<T> NullIfEmpty<T>(this IEnumerable<T> source) => source != null && source.Any() ? source : null;
+
+    /// <summary>The elements of first whose key is not among the keys of second.</summary>
+    public static IEnumerable<T> Except<T, TKey>(this IEnumerable<T> first, IEnumerable<T> second, Func<T, TKey> keySelector)
+    {
+        var keys = new HashSet<TKey>(second.Select(keySelector));
+        return first.Where(x => !keys.Contains(keySelector(x)));
+    }
+
+    /// <summary>The only element; none or several throw with the message.</summary>
+    public static T Single<T>(this IEnumerable<T> source, string errorMessage) => source.Single(_ => true, errorMessage);
+
+    public static T Single<T>(this IEnumerable<T> source, Func<T, bool> predicate, string errorMessage)
+    {
+        var found = source.Where(predicate).Take(2).ToArray();
+        return found.Length == 1 ? found[0] : throw Api.Create.Exception(errorMessage);
+    }
+
+    /// <summary>The only element or default when there is none; several throw with the message.</summary>
+    public static T SingleOrDefault<T>(this IEnumerable<T> source, string errorMessage) => source.SingleOrDefault(_ => true, errorMessage);
+
+    public static T SingleOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate, string errorMessage)
+    {
+        var found = source.Where(predicate).Take(2).ToArray();
+        return found.Length < 2 ? found.FirstOrDefault() : throw Api.Create.Exception(errorMessage);
+    }
 }

@@ -9,8 +9,6 @@ public static class NumberExtensions
 
     public static TimeSpan Milliseconds(this int milliseconds) => TimeSpan.FromMilliseconds(milliseconds);
 
-    public static TimeSpan Milliseconds(this double milliseconds) => TimeSpan.FromMilliseconds(milliseconds);
-
     /// <summary>Bytes in the given number of kilobytes (1024 bytes each).</summary>
     public static long KiloByte(this int kiloBytes) => kiloBytes * 1024L;
 

@@ -22,6 +22,7 @@ internal static class Program
         TaskSettingsExample.Run();
         ExtensionsExample.Run();
         TiaPortalExample.Run();
+        SystemExample.Run();
     }
 
     // A traced method: entry and exit (with the return value) are logged.
