@@ -52,6 +52,21 @@ public class ExportArchiveDataTests : IDisposable
         return file;
     }
 
+    // Service job 4: the installer installs the service under the name it runs with, and sets up
+    // the event source the service logs to.
+    [Fact]
+    public void InstallerInstallsTheServiceUnderItsOwnName()
+    {
+        using (var svc = new Service(false, subdir))
+        using (var installer = new ExportArchiveDataService.ProjectInstaller())
+        {
+            var serviceInstaller = installer.Installers.OfType<System.ServiceProcess.ServiceInstaller>().Single();
+            Assert.Equal(svc.ServiceName, serviceInstaller.ServiceName);
+            Assert.Contains(installer.Installers.Cast<object>(), i => i is System.ServiceProcess.ServiceProcessInstaller);
+            Assert.True(EventLog.SourceExists("EAD_Scheduler"));
+        }
+    }
+
     // Service job 1: start creates the schedules folder, logs the start and runs the 20 s timer;
     // an expired subscription (bStopExecuting true) stops it again at once.
     [Theory]
