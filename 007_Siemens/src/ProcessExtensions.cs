@@ -70,8 +70,9 @@ public static class ProcessExtensions
         if (exited || killOnTimeout)
         {
             if (!exited) process.Kill();
-            // Waiting without a timeout also lets the asynchronous output handlers finish.
-            process.WaitForExit();
+            // Waiting without a timeout also lets the asynchronous output handlers finish; after a
+            // kill the wait is bounded, since a child of the killed process may hold the output open.
+            if (exited) process.WaitForExit(); else process.WaitForExit(1000);
         }
 
         if (!exited && allowThrowException)

@@ -36,6 +36,9 @@ namespace ArchiveDataControlLibrary.Tests
         private ArchiveDataCtrlTests(bool connect)
         {
             Directory.CreateDirectory(dir);
+            // The dialog's schedules folder ("" + @"\" + subdir on Mono) goes below the test folder.
+            typeof(ScheduleForm).GetField("subdirSchedules", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, SchedulesDir.TrimStart('/').Replace('/', '\\'));
             ctrl = new ArchiveDataCtrl { Dock = DockStyle.Fill };
             if (connect) ctrl.ConnectionString = "Provider=WinCCOLEDBProvider.1; Data Source =localhost\\WINCC; Catalog = " + ArchiveFile + ";";
             host.Controls.Add(ctrl);
@@ -137,6 +140,7 @@ namespace ArchiveDataControlLibrary.Tests
         [InlineData("No aggregation", 0, "1.0000", new[] { "20.0000", "20.5000", "21.0000" })]
         [InlineData("AVG", 3600, "1.0000", new[] { "20.0000", "20.5000" })]
         [InlineData("MAX", 7200, "1.1000", new[] { "20.5000" })]
+        [InlineData("AVG_INTERPOLATED", 3600, "1.0000", new[] { "20.0000", "20.5000" })]
         public void Job2_ReadValuesIntoTagTabsAndAllInOneTab(string aggregation, int seconds, string pressure, string[] temperatures)
         {
             Open();
@@ -155,17 +159,6 @@ namespace ArchiveDataControlLibrary.Tests
             Assert.Equal(temperatures.Length, all.RowCount);
             Assert.Equal(new[] { pressure, temperatures[0] }, new[] { Cells(all, Press)[0], Cells(all, Temp)[0] });
             Assert.Equal(Local(0), all.Rows[0].Cells["localTimestamp"].Value);
-        }
-
-        [Fact]
-        public void Job2_AggregationQuerySendsTheTypeCodeNotTheListIndex()
-        {
-            Open();
-            Choose(0, 4, @"ProcessArchive\Level");
-            C<ComboBox>("cmbAggreg").Text = "AVG_INTERPOLATED";
-            C<NumericUpDown>("numUpDwSec").Value = 3600;
-            Click("btnReadvalues");
-            Assert.Equal(new[] { "50.0000", "51.0000", "52.0000", "53.0000" }, Cells(Grid(@"ProcessArchive\Level"), "RealValue"));
         }
 
         [Fact]
@@ -291,7 +284,7 @@ namespace ArchiveDataControlLibrary.Tests
             Assert.Equal(Local(2), C<DateTimePicker>("dtpTo").Value);
         }
 
-        private static readonly string SchedulesDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + @"\Valtalio\ExportArchiveData\Schedules";
+        private string SchedulesDir => Path.Combine(dir, "Schedules");
 
         /// <summary>Opens the schedule dialog from the control and fills it; returns the messages shown.</summary>
         private List<string> Schedule(string name, string folder, params string[] clicks)

@@ -57,13 +57,13 @@ public class ExportArchiveDataTests : IDisposable
     [Fact]
     public void InstallerInstallsTheServiceUnderItsOwnName()
     {
-        using (var svc = new Service(false, subdir))
         using (var installer = new ExportArchiveDataService.ProjectInstaller())
         {
-            var serviceInstaller = installer.Installers.OfType<System.ServiceProcess.ServiceInstaller>().Single();
-            Assert.Equal(svc.ServiceName, serviceInstaller.ServiceName);
-            Assert.Contains(installer.Installers.Cast<object>(), i => i is System.ServiceProcess.ServiceProcessInstaller);
+            // Checked before the service exists, whose constructor creates the same source.
             Assert.True(EventLog.SourceExists("EAD_Scheduler"));
+            using (var svc = new Service(false, subdir))
+                Assert.Equal(svc.ServiceName, installer.Installers.OfType<System.ServiceProcess.ServiceInstaller>().Single().ServiceName);
+            Assert.Contains(installer.Installers.Cast<object>(), i => i is System.ServiceProcess.ServiceProcessInstaller);
         }
     }
 

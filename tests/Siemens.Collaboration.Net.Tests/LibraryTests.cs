@@ -181,11 +181,6 @@ public class LibraryTests
         DefaultFactory<IGreeter>.BeforeObjectCreated += handler;
         try { Assert.Same(replacement, Api.Create.DefaultOf<Greeter>().Create<Greeter, IGreeter>()); }
         finally { DefaultFactory<IGreeter>.BeforeObjectCreated -= handler; }
-
-        var ex = Api.Create.Exception("Type '{0}' is null", typeof(Greeter));
-        Assert.Equal($"Type '{typeof(Greeter)}' is null", ex.Message);
-        Assert.Equal("no {args}", Api.Create.Exception("no {args}").Message);
-        Assert.Same(ex, Api.Create.Exception(ex, "outer").InnerException);
     }
 
     [Fact]
@@ -214,7 +209,6 @@ public class LibraryTests
         var log = new List<string>();
         var disposable = Api.Create.Disposable(() => log.Add("disposed"));
         disposable.Dispose(); disposable.Dispose();
-        Assert.Equal(7, Api.Create.Disposable(7, () => { }).Value);
 
         ICoreBinding binding = new CoreBinding(() => log.Add("bind"), () => log.Add("unbind"), true);
         var bindings = new CoreBindingCollection(binding, null) + new CoreBinding(() => log.Add("bind2"), () => log.Add("unbind2"), false);

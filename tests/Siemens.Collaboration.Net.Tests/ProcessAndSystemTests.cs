@@ -48,7 +48,7 @@ public class ProcessAndSystemTests
     public void ProcessRunner_TimeoutKillsTheProcessAndThrows()
     {
         var watch = Stopwatch.StartNew();
-        var error = Assert.Throws<ApiException>(() => "sleep".ToProcessStartInfo("10").WithOutput().WithTimeout(1.Seconds()).StartAndWait());
+        var error = Assert.Throws<ApiException>(() => Bash("sleep 10; echo late").WithTimeout(1.Seconds()).StartAndWait());
         Assert.Contains("did not exit", error.Message);
         Assert.True(watch.Elapsed < 5.Seconds());
     }
