@@ -20,11 +20,11 @@ public static class XElementExtensions
         // so the path starts with "/rootName".
         Func<XElement, string> relativeXPath = e =>
                 {
-                    // Index comes from IndexPosition, counted among same-named siblings only, so
-                    // "/a/b[1]" means the second b under a, not the second child.
+                    // Index comes from IndexPosition, counted among same-named siblings only and
+                    // one-based as XPath counts, so "/a/b[2]" means the second b under a.
                     var position = e.IndexPosition();
                     var name = e.Name.LocalName;
-                    return position == -1 ? "/" + name : "/" + name + "[" + position.ToString() + "]";
+                    return position == -1 ? "/" + name : "/" + name + "[" + (position + 1).ToString() + "]";
                 };
 
         // Ancestors yields nearest parent first, so the steps are reversed before joining to run

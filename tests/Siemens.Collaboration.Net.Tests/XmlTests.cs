@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using System.Xml.XPath;
 using Xunit;
 
 public class XmlTests
@@ -19,7 +20,8 @@ public class XmlTests
         secondB.Value = "text";
 
         Assert.Equal(new[] { "c", "b", "b" }, a.Elements().Select(e => e.Name.LocalName));
-        Assert.Equal("/root/a[0]/b[1]", secondB.AbsoluteXPath());
+        Assert.Equal("/root/a[1]/b[2]", secondB.AbsoluteXPath());
+        Assert.Same(secondB, new XDocument(root).XPathSelectElement(secondB.AbsoluteXPath()));
         Assert.Equal("/root", root.AbsoluteXPath());
         Assert.Same(c, a.Elements().Where().Attribute("id", "5", "7").Single());
         Assert.Equal(2, a.Elements().Where().Names("b").Count());
