@@ -124,6 +124,7 @@ namespace System.Data.OleDb
             }
             string[] step = args[3].Substring(args[3].IndexOf('=') + 1).Split(',');
             int seconds = int.Parse(step[0]), type = int.Parse(step[1]);
+            if (seconds <= 0) throw new InvalidOperationException("Invalid TIMESTEP interval: " + seconds);
             for (DateTime start = from; start < to; start = start.AddSeconds(seconds))
             {
                 DateTime end = start.AddSeconds(seconds);

@@ -284,6 +284,21 @@ namespace ArchiveDataControlLibrary.Tests
             Assert.Equal(Local(2), C<DateTimePicker>("dtpTo").Value);
         }
 
+        [Fact]
+        public void Job7_TemplateWithUnknownAggregationKeepsTheFirstEntryAndReads()
+        {
+            Open();
+            string file = Path.Combine(dir, "old.json");
+            File.WriteAllText(file, "{ \"TagNames\": [ \"" + Temp.Replace(@"\", @"\\") + "\" ], \"DtFrom\": \"" + Local(0).ToString("o")
+                                    + "\", \"DtTo\": \"" + Local(2).ToString("o") + "\", \"AggrType\": \"\", \"ExportTo\": \"\" }");
+            C<ComboBox>("cmbAggreg").Text = "SUM";
+            C<TextBox>("tbTemplateFile").Text = file;
+            Assert.Empty(Click("btnLoadtemplate"));
+            Assert.Equal(new[] { "No aggregation", "Csv" }, new[] { C<ComboBox>("cmbAggreg").Text, C<ComboBox>("cmbExportTo").Text });
+            Assert.Empty(Click("btnReadvalues"));
+            Assert.Equal(3, Grid(Temp).RowCount);
+        }
+
         private string SchedulesDir => Path.Combine(dir, "Schedules");
 
         /// <summary>Opens the schedule dialog from the control and fills it; returns the messages shown.</summary>

@@ -44,10 +44,10 @@ namespace BrivaZa
         private readonly Panel pnlButtons = new Panel { Left = 5, Width = 300, Height = 92 };
         private TabControl tabControl = new TabControl { Name = "tabControl", Dock = DockStyle.Fill };
         private readonly ListBox lsbTags = new ListBox { Name = "lsbTags", SelectionMode = SelectionMode.MultiExtended, Height = 150 };
-        private readonly DateTimePicker dtpFrom = new DateTimePicker { Name = "dtpFrom", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd HH:mm:ss" };
-        private readonly DateTimePicker dtpTo = new DateTimePicker { Name = "dtpTo", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd HH:mm:ss" };
+        private readonly DateTimePicker dtpFrom = new DateTimePicker { Name = "dtpFrom", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd HH:mm:ss", MinDate = new DateTime(2019, 1, 1), MaxDate = new DateTime(2070, 12, 31) };
+        private readonly DateTimePicker dtpTo = new DateTimePicker { Name = "dtpTo", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd HH:mm:ss", MinDate = new DateTime(2019, 1, 1), MaxDate = new DateTime(2070, 12, 31) };
         private readonly ComboBox cmbAggreg = new ComboBox { Name = "cmbAggreg", DropDownStyle = ComboBoxStyle.DropDownList, Width = 180 };
-        private readonly NumericUpDown numUpDwSec = new NumericUpDown { Name = "numUpDwSec", Maximum = 31536000, Value = 3600, Width = 85 };
+        private readonly NumericUpDown numUpDwSec = new NumericUpDown { Name = "numUpDwSec", Maximum = 86400, Value = 3600, Width = 85 };
         private readonly CheckBox chkboxExtendedView = new CheckBox { Name = "chkboxExtendedView", Text = "Add additional info" };
         private readonly CheckBox chkboxAllInOne = new CheckBox { Name = "chkboxAllInOne", Text = "All in one view", Checked = true };
         private readonly NumericUpDown numMaxRows = new NumericUpDown { Name = "numMaxRows", Maximum = 10000000, Value = 100000 };
@@ -336,9 +336,9 @@ namespace BrivaZa
                     if (lsbTags.Items.Contains(tn)) lsbTags.SetSelected(lsbTags.Items.IndexOf(tn), true);
                 dtpFrom.Value = template.DtFrom;
                 dtpTo.Value = template.DtTo;
-                cmbAggreg.SelectedIndex = cmbAggreg.FindStringExact(template.AggrType);
+                cmbAggreg.SelectedIndex = Math.Max(0, cmbAggreg.FindStringExact(template.AggrType));
                 numUpDwSec.Value = template.AggrInterval;
-                cmbExportTo.SelectedIndex = cmbExportTo.FindStringExact(template.ExportTo);
+                cmbExportTo.SelectedIndex = Math.Max(0, cmbExportTo.FindStringExact(template.ExportTo));
                 chkboxExtendedView.Checked = template.ExtView;
                 chkboxAllInOne.Checked = template.AddAllView;
                 lblStatus.Text = "Template loaded: " + tbTemplateFile.Text;
