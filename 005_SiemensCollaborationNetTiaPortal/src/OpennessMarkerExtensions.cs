@@ -129,13 +129,8 @@ public static class OpennessMarkerExtensions
 
                     if (engineeringAssemblyInfo is not null)
                     {
-                        // The record returned to the caller was captured before this point, so
-                        // this reassignment only changes the local copy and the returned record is
-                        // not updated.
-                        resolverInfo = resolverInfo with
-                        {
-                            SiemensEngineeringFileInfo = engineeringAssemblyInfo
-                        };
+                        // The record returned to the caller is updated, so its handle tells which file was loaded.
+                        resolverInfo.SiemensEngineeringFileInfo = engineeringAssemblyInfo;
 
 
                         // The engineering assembly lies two levels below the TIA root. Its own
@@ -171,7 +166,7 @@ public static class OpennessMarkerExtensions
     /// Eg: VersionString = 16.0.0.0
     /// </summary>
     /// <param name="version">Version of the engineering assembly eg 16.0.0.0</param>
-    public static FileInfo FindSiemensEngineeringAssembly(this IOpennessMarker opennessMarker,
+    public static FileInfo? FindSiemensEngineeringAssembly(this IOpennessMarker opennessMarker,
         Version version,
         Func<AssemblyName?, bool>? matchVersion = null)
     {
@@ -182,11 +177,10 @@ public static class OpennessMarkerExtensions
         var infoForTiaPortalVersion =
             candidates.FirstOrDefault(info => matchVersion(info.assemblyName));
 
-        // If no candidate matches, the tuple is the default value and assemblyName is null, so
-        // this line throws a NullReferenceException.
-        var codeBase = infoForTiaPortalVersion.assemblyName.CodeBase;
+        // If no candidate matches, the tuple is the default value and no file is returned.
+        var codeBase = infoForTiaPortalVersion.assemblyName?.CodeBase;
 
-        var path = new Uri(codeBase).LocalPath.ToFileInfo();
+        var path = codeBase is null ? null : new Uri(codeBase).LocalPath.ToFileInfo();
         return path;
     }
 
@@ -289,5 +283,8 @@ public static class OpennessMarkerExtensions
         return key;
     }
 
-    public record OpennessResolverInfo(FileInfo? SiemensEngineeringFileInfo);
+    public record OpennessResolverInfo(FileInfo? SiemensEngineeringFileInfo)
+    {
+        public FileInfo? SiemensEngineeringFileInfo { get; set; } = SiemensEngineeringFileInfo;
+    }
 }

@@ -215,12 +215,6 @@ public static class CustomCollectionExtensions
         {
             newStartIndex = insertionIndex;
         }
-        else if (insertionIndex > endIndex)
-        {
-            // For an insertion behind the range the start becomes insertionIndex - endIndex + 1;
-            // e.g. insertion 8, end 4 gives 5.
-            newStartIndex = (insertionIndex - endIndex) + 1;
-        }
 
         // The range is removed by value before re-inserting, so the computed start refers to the
         // shortened list.

@@ -54,6 +54,7 @@ public class CollectionTests
     [InlineData(9, 2, 4, "0156789234")] // to the end
     [InlineData(0, 7, 9, "7890123456")] // to the start
     [InlineData(5, 0, 1, "2345601789")]
+    [InlineData(7, 3, 4, "0125678349")] // behind the range
     public void MoveRange_SameOrderOnEveryCollectionKind(int insertion, int start, int end, string expected)
     {
         IList<int> Digits() => Enumerable.Range(0, 10).ToList();

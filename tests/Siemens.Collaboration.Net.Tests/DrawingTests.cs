@@ -42,7 +42,7 @@ public class DrawingTests
         Assert.Equal(new Point(20, 10), new Point(10, 10).Transform(new Size(100, 100), new Size(200, 100), AspectRatioMode.None));
         Assert.Equal(new Rectangle(4, 5, 2, 3), new Size(2, 3).ToRectangle(new Point(4, 5)));
         Assert.Equal(new Point(2, 3), new Size(2, 3).ToPoint());
-        Assert.Equal(("3.25", "3.0"), (3.25.ToFormattedString(null, 2), 3d.ToFormattedString()));
+        Assert.Equal(("3.14", "3.0"), (3.14159.ToFormattedString(null, 2), 3d.ToFormattedString()));
     }
 
     [Theory]

@@ -105,6 +105,9 @@ public class LibraryTests
     [Fact]
     public void MethodTracing_LogsEntryAndExitIndentedByDepth()
     {
+        // A refused call (parameter count not matching) leaves the depth as it was.
+        var log = Api.Global.Log();
+        Assert.Throws<ArgumentException>(() => log.Manager.LogMethod<object>(log, "", 0, "", null, (Action)(() => { }), 1));
         var entries = Capture(() => Outer("{id}"));
         var id = Thread.CurrentThread.ManagedThreadId;
         Assert.Equal(new[]

@@ -15,7 +15,7 @@ public class OpennessResolverTests
 
     public class Domain : MarshalByRefObject
     {
-        readonly List<IDisposable> handles = new List<IDisposable>();
+        readonly List<IDisposable<OpennessMarkerExtensions.OpennessResolverInfo>> handles = new();
 
         // True when the handle carries resolver information (the hook was set by this call).
         public bool Initialize(string installation, int? tiaMajorVersion = null)
@@ -26,6 +26,8 @@ public class OpennessResolverTests
         }
 
         public void Dispose(int handle) => handles[handle].Dispose();
+
+        public string? LoadedFile(int handle) => handles[handle].Value.SiemensEngineeringFileInfo?.FullName;
 
         public string? Load(string assemblyName)
         {
@@ -46,6 +48,7 @@ public class OpennessResolverTests
         var domain = NewDomain();
         Assert.True(domain.Initialize(Installation, tiaMajorVersion));
         Assert.Equal(Path.Combine(Installation, "PublicAPI", "V16", "Siemens.Engineering.dll"), domain.Load(Engineering));
+        Assert.Equal(domain.Load(Engineering), domain.LoadedFile(0));
 
         domain = NewDomain();
         domain.Initialize(Installation, tiaMajorVersion);
@@ -76,6 +79,7 @@ public class OpennessResolverTests
         var domain = NewDomain();
         domain.Initialize(fromInstallation ? Installation : folderWithoutAssembly, tiaMajorVersion);
         Assert.Null(domain.Load(assemblyName));
+        Assert.Null(Api.Global.Openness().FindSiemensEngineeringAssembly(new Version(18, 0, 0, 0)));
         Directory.Delete(folderWithoutAssembly, true);
     }
 }

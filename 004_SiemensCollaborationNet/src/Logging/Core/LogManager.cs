@@ -133,8 +133,6 @@ namespace Siemens.Collaboration.Net.Logging.Core
             Delegate method,
             params object[] parameters)
         {
-            // Depth is raised before logging, so a top-level call has depth 1 and no indent.
-            m_logStackLevel++;
             var info = LoggedMethodInfoMap.GetOrAdd((lineNumber, memberName, filePath), t =>
             {
                 var infoElement = new LogMethodData();
@@ -161,6 +159,9 @@ namespace Siemens.Collaboration.Net.Logging.Core
             {
                 throw new ArgumentException("The number of parameters does not match to the number of the delegate's method parameters.", nameof(parameters));
             }
+
+            // Depth is raised once the call is accepted and before logging, so a top-level call has depth 1 and no indent.
+            m_logStackLevel++;
 
             // Argument text goes in as it is (string.Format does not read braces in values, and
             // the entry is logged without arguments, so it is not formatted again); null is shown as "<null>".
