@@ -42,6 +42,14 @@ public class LibraryTests
         }
         Assert.Matches(@"^\[\d\d:\d\d:\d\d\.\d\d\] <N>\(Db\) query\r?\n\[.*\] <H>\(Warning\) slow\r?\n$", output.ToString());
         Assert.EndsWith("<H>(Error) broken" + Environment.NewLine, errors.ToString());
+
+        // Another manager binds its own entries, and "only if none attached" asks that manager.
+        var own = Api.Create.NewLogManager();
+        var ownOutput = new StringWriter();
+        using (Manager.BindTo(_ => { }))
+        using (own.BindToConsole(bindOnlyIfNoLoggerAttached: true, writers: (ownOutput, ownOutput)))
+            own.Log(log, LogType.Message, LogPriority.Normal, "own");
+        Assert.EndsWith("own" + Environment.NewLine, ownOutput.ToString());
     }
 
     [Theory]

@@ -84,10 +84,9 @@ public static class LogProviderExtensions
         int? maxMessageLength = null, bool bindOnlyIfNoLoggerAttached = false,
         (TextWriter messageWriter, TextWriter errorWriter)? writers = null)
     {
-        // The check reads the global log manager, not the logManager argument. Returning an empty
-        // disposable lets callers dispose the result the same way whether or not a binding was
-        // made.
-        if (bindOnlyIfNoLoggerAttached && Api.Global.LogManager().HasBindings)
+        // Returning an empty disposable lets callers dispose the result the same way whether or
+        // not a binding was made.
+        if (bindOnlyIfNoLoggerAttached && logManager.HasBindings)
             return new Disposable(() =>
             {
             });
@@ -95,9 +94,9 @@ public static class LogProviderExtensions
         // The default message carries both the time stamp and the category prefix.
         getMessage ??= le => le.GetConsoleMessage(true, true);
 
-        // The binding is registered on the global log manager, not on the logManager argument. No
-        // re-entrance limit is passed, so nested logging from inside the binding is never cut off.
-        return Api.Global.LogManager().BindTo(BindingToConsole, null);
+        // No re-entrance limit is passed, so nested logging from inside the binding is never cut
+        // off.
+        return logManager.BindTo(BindingToConsole, null);
 
         void BindingToConsole(ILogEntry le)
         {
@@ -373,8 +372,8 @@ public static class LoggingExtensions
         logger.StartSection(message, enterPrefix, sectionId, priority, colorValue);
 
         // Without an explicit choice, timing is on only while at least one BindToPerformanceLogs
-        // registration is active on the global manager.
-        var measureTime2 = measureTime ?? Api.Global.LogManager().PerformanceLogRegistrationCounter > 0;
+        // registration is active on the logger's manager.
+        var measureTime2 = measureTime ?? logger.Manager.PerformanceLogRegistrationCounter > 0;
         var stopwatch = measureTime2 ? new Stopwatch() : null;
         stopwatch?.Start();
         return new Disposable(() =>

@@ -20,9 +20,9 @@ namespace Siemens.Collaboration.Net
 
         public void Bind(bool throwOnBound = true, bool triggerEvent = true)
         {
-            // Bind still raises Activated, so subscribers run even though the binding never
-            // becomes active.
-            Activated?.Invoke();
+            // Bind still raises Activated when asked, so subscribers run even though the binding
+            // never becomes active.
+            if (triggerEvent) { Activated?.Invoke(); }
         }
 
         public void Unbind(bool throwOnUnbound = true) { }
