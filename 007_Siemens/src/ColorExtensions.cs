@@ -8,8 +8,8 @@ public static class ColorExtensions
 {
     public static string ToHtmlArgb(this Color color)
     {
-        // Alpha is written as 0-255, not the 0-1 fraction a CSS rgba string normally uses.
-        return $"rgba({color.R},{color.G},{color.B},{color.A})";
+        // Alpha is written as the 0-1 fraction a CSS rgba string uses, with '.' whatever the culture.
+        return FormattableString.Invariant($"rgba({color.R},{color.G},{color.B},{color.A / 255d:0.###})");
     }
 
     public static string ToHexValue(this Color color)

@@ -71,8 +71,8 @@ public static class DoubleExtensions
 
     public static string ToFormattedString(this double value, IFormatProvider givenValueFormat = null, int? decimalPlaceCount = null)
     {
-        // The leading "0.0" always keeps one decimal digit, so 3 prints as "3.0"; a count of n gives at most n decimals.
-        var formatedString = "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
+        // The leading "0.0" keeps one decimal digit unless the count is 0, so 3 prints as "3.0"; a count of n gives at most n decimals.
+        var formatedString = decimalPlaceCount == 0 ? "0" : "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
         return value.ToString(formatedString, givenValueFormat ?? CultureInfo.InvariantCulture);
     }
 

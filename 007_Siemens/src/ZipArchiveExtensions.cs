@@ -161,9 +161,9 @@ public static class ZipArchiveExtensions
         var relativePath = entry.NormalizedFullName();
 
         if (entry.IsFolder())
-            return rootDirectory.CombineDirectory(relativePath).EnsureExists();
+            return rootDirectory.CombineDirectory(relativePath).Inside(rootDirectory).EnsureExists();
 
-        var file = rootDirectory.CombineFile(relativePath);
+        var file = rootDirectory.CombineFile(relativePath).Inside(rootDirectory);
         file.Directory.EnsureExists();
         entry.ExtractToFile(file.FullName, overwrite);
 
@@ -177,14 +177,16 @@ public static class ZipArchiveExtensions
     public static IEnumerable<(string Path, string Name, long Length, long CompressedLength, DateTimeOffset LastWriteTime)>
         Unzip(this ZipArchive archive, DirectoryInfo targetDirectory, Func<(ZipArchiveEntry entry, FileInfo file), bool> filter, bool? overwrite = null)
     {
+        // Filtered before extracting, so a filter on missing files still names the extracted ones.
+        var entries = archive.Entries.Filter(targetDirectory, filter).ToArray();
+
         if (filter == null && overwrite != true)
             archive.ExtractToDirectory(targetDirectory.FullName);
 
         else
-            archive.Entries.Filter(targetDirectory, filter)
-                .ForEach(e => e.ExtractToFileSystem(targetDirectory, overwrite ?? false));
+            entries.ForEach(e => e.ExtractToFileSystem(targetDirectory, overwrite ?? false));
 
-        return archive.Entries.Filter(targetDirectory, filter)
+        return entries
             .Select(x => (x.FullName, x.Name, x.Length, x.CompressedLength, x.LastWriteTime));
     }
 
@@ -203,8 +205,8 @@ public static class ZipArchiveExtensions
         var targetEntries = (fileFilterPattern == null ? archive.Entries : archive.FindEntries(fileFilterPattern).ToList().AsReadOnly())
             .Select(e =>
             {
-                FileSystemInfo fileSystemInfo = e.IsFolder() ? targetDirectory.CombineDirectory(e.NormalizedFullName())
-                    : targetDirectory.CombineFile(e.NormalizedFullName());
+                FileSystemInfo fileSystemInfo = e.IsFolder() ? targetDirectory.CombineDirectory(e.NormalizedFullName()).Inside(targetDirectory)
+                    : targetDirectory.CombineFile(e.NormalizedFullName()).Inside(targetDirectory);
 
                 return (Path: fileSystemInfo, e);
             })
@@ -246,6 +248,11 @@ public static class ZipArchiveExtensions
         => entries.Roots(x => x.FullName);
 
     #region Helpers
+
+    // An entry named e.g. "../x.txt" would land outside the target folder; such an archive is refused.
+    private static T Inside<T>(this T info, DirectoryInfo rootDirectory) where T : FileSystemInfo
+        => info.FullName.StartsWith(rootDirectory.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal)
+            ? info : throw new IOException($"The zip entry '{info.FullName}' lies outside the folder '{rootDirectory.FullName}'.");
 
     private static IEnumerable<IGrouping<string, T>> Roots<T>(this IEnumerable<T> entries, Func<T, string> getPath) =>
         entries.GroupBy(x => getPath(x).Split('/').ElementAtOrDefault(0));

@@ -45,7 +45,7 @@ public static class ZipAssemblyExtensions
 
     public static MemoryStream GetZippedResourceFileStream(this Assembly assembly, string zipFileName,
         string fileNamePattern)
-        => assembly.ZipArchive(a => a.FindEntry(fileNamePattern).ExtractToStream());
+        => assembly.ZipArchive(a => a.FindEntry(fileNamePattern).ExtractToStream(), zipFileName);
 
     public static DirectoryInfo UnzipResources(this Assembly assembly, string folderName, bool force = false)
         => assembly.ZipArchive(a => a.Unzip(assembly.Directory(), force), $"{folderName}.zip");

@@ -10,7 +10,7 @@ public class DrawingTests
     {
         var color = Color.FromArgb(200, 100, 50);
         Assert.Equal("#C86432", color.ToHexValue());
-        Assert.Equal("rgba(200,100,50,255)", color.ToHtmlArgb());
+        Assert.Equal("rgba(200,100,50,0.502)", Color.FromArgb(128, color).ToHtmlArgb());
         Assert.Equal((100, 50, 25), Rgb(color.WithBrightness(0.5)));
         Assert.Equal((55, 155, 205), Rgb(color.ComplementaryColor()));
         Assert.True(color.ToArgb().IsSimilarColor(Color.FromArgb(250, 150, 100).ToArgb(), 90));

@@ -48,17 +48,35 @@ public class ZipUriTests
         var reduced = zip.ZipArchive(a => a.Unzip(root.CombineDirectory("flat"), null, true, true));
         Assert.True(root.CombineFile("flat/sub/b.log").Exists);
         Assert.Equal(2, reduced.Count);
+        Assert.Equal(root.CombineDirectory("kept/data").FullName, zip.Unzip(root.CombineDirectory("kept"), false).FullName);
+        Assert.Equal("two", new StreamReader(typeof(ZipUriTests).Assembly.GetZippedResourceFileStream("two.zip", "x.txt")).ReadToEnd());
         root.Delete(true);
     }
 
     [Fact]
+    public void Zip_EntriesLeadingOutOfTheFolderAreRefused()
+    {
+        var root = NewFolder();
+        var stream = new MemoryStream();
+        using (var archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
+            using (var writer = new StreamWriter(archive.CreateEntry("../evil.txt").Open())) writer.Write("E");
+        Assert.Throws<IOException>(() => stream.ToArray().ZipArchive(a => a.Unzip(root.CombineDirectory("out"), true)));
+        Assert.Throws<IOException>(() => stream.ToArray().ZipArchive(a => a.Unzip(root.CombineDirectory("out"), null, true, false)));
+        Assert.False(root.CombineFile("evil.txt").Exists);
+        root.Delete(true);
+    }
+
+    // The Base64 of its assembly-qualified name holds a '/'.
+    [Serializable] struct Запись { }
+
+    [Fact]
     public void Zip_ObjectListRoundTripsThroughZipObjectEntries()
     {
-        var objects = new object[] { "text", 42, new DateTime(2020, 1, 2) };
+        var objects = new object[] { "text", 42, new DateTime(2020, 1, 2), new Запись() };
         var stream = new MemoryStream();
         using (var archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
         {
-            Assert.EndsWith("0002.obj", archive.ZipObjects(objects, (s, o) => new BinaryFormatter().Serialize(s, o)).Last());
+            Assert.EndsWith("0003.obj", archive.ZipObjects(objects, (s, o) => new BinaryFormatter().Serialize(s, o)).Last());
         }
 
         stream.Position = 0;

@@ -7,7 +7,8 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 {
     /// <summary>
     /// Names an object entry as a directory holding the Base64 of the type's assembly-qualified
-    /// name, with a file named by index. For example, index 7 gives "0007.obj".
+    /// name ('/' written as '_', so it is no separator), with a file named by index. For example,
+    /// index 7 gives "0007.obj".
     /// </summary>
     class ZipObjectEntry
     {
@@ -21,7 +22,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
             this.Entry = existingEntry;
             var parts = existingEntry.NormalizedFullName().Split(Path.DirectorySeparatorChar);
             // Type.GetType returns null when the name cannot be resolved.
-            this.Type = System.Type.GetType(parts[0].ToByteArray().ToUtf8String());
+            this.Type = System.Type.GetType(parts[0].Replace('_', '/').ToByteArray().ToUtf8String());
             var indexString = parts[1];
             // Strips ".obj" (4 characters). Indexes of 10000 or more have more digits but still
             // parse.
@@ -32,7 +33,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
         {
             this.Type = type;
             this.Index = index;
-            var directoryName = type.AssemblyQualifiedName.GetBytes().ToBase64String();
+            var directoryName = type.AssemblyQualifiedName.GetBytes().ToBase64String().Replace('/', '_');
             var fileName = Path.Combine(directoryName, $"{index:0000}{EntryExtension}");
             Entry = zipArchive.CreateEntry(fileName, CompressionLevel.Optimal);
         }
