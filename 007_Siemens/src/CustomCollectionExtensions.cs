@@ -216,9 +216,9 @@ public static class CustomCollectionExtensions
             newStartIndex = insertionIndex;
         }
 
-        // The range is removed by value before re-inserting, so the computed start refers to the
+        // The range is removed by position before re-inserting, so the computed start refers to the
         // shortened list.
-        collection.RemoveRange(result);
+        result.ForEach(_ => collection.RemoveAt(startIndex));
         collection.InsertRange(newStartIndex, result);
 
         return result;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
+using System.Threading;
+using Siemens.Collaboration.Net.CoreExtensions;
 using Siemens.Collaboration.Net.CoreExtensions.Collections;
 using Xunit;
 
@@ -27,6 +29,8 @@ public class CollectionTests
         Assert.Equal(1, disposed);
         Assert.Same(cached, cached.ToCachedEnumerable());
         Assert.Empty(new int[0].ToCachedEnumerable());
+        var nested = new[] { 1, 2, 3 }.ToCachedEnumerable();
+        Assert.Equal(new[] { 1, 2, 3 }, nested.Where(_ => nested.Skip(1).Any()));
 
         var items = new[] { "a", "b" };
         var record = items.ToReadOnlyRecord();
@@ -36,6 +40,8 @@ public class CollectionTests
         Assert.Equal(record.GetHashCode(), new[] { "a", "b" }.ToReadOnlyRecord().GetHashCode());
         Assert.False(record.Equals(new[] { "b", "a" }.ToReadOnlyRecord()));
         Assert.True(new int[0].ToReadOnlyRecord().Equals(new int[0].ToReadOnlyRecord()));
+        var withNull = new[] { "a", null };
+        Assert.Contains(withNull.ToReadOnlyRecord(), new HashSet<object> { withNull.ToReadOnlyRecord() });
     }
 
     [Fact]
@@ -48,6 +54,9 @@ public class CollectionTests
         Assert.Equal("cadb", new string(list.ToArray()));
         list.MoveToEnd('c');
         Assert.Equal("adbc", new string(list.ToArray()));
+        var twice = new List<char>("abac");
+        twice.MoveRange(0, 2, 2);
+        Assert.Equal("aabc", new string(twice.ToArray()));
     }
 
     [Theory]
@@ -83,5 +92,66 @@ public class CollectionTests
         var single = new List<int> { 1 };
         Assert.Empty(single.MoveRange(0, 0, 0));
         Assert.Equal(new[] { 1 }, single);
+    }
+
+    [Fact]
+    public void ObservableConcurrentQueue_RemoveAndReplaceTouchOnlyTheirItems()
+    {
+        var queue = new ObservableConcurrentQueue<int>(new[] { 1, 2, 1, 3, 3 }, false, null);
+        queue.Remove(1);
+        Assert.Equal(new[] { 2, 1, 3, 3 }, queue);
+        queue.RemoveRange(new[] { 2 });
+        Assert.Equal(new[] { 1, 3, 3 }, queue);
+        queue.Replace(3, 4);
+        Assert.Equal(new[] { 1, 4, 3 }, queue);
+    }
+
+    sealed class Probe
+    {
+        public Action Touch;
+        public override bool Equals(object other) { Touch?.Invoke(); return ReferenceEquals(this, other); }
+        public override int GetHashCode() => 0;
+    }
+
+    static Thread OnOtherThread(ThreadStart action)
+    {
+        var thread = new Thread(action);
+        thread.Start();
+        return thread;
+    }
+
+    [Fact]
+    public void ObservableConcurrentQueue_KeepsWhatOtherThreadsDoMeanwhile()
+    {
+        Thread other = null, third = null;
+        var p = new Probe();
+        var queue = new ObservableConcurrentQueue<Probe>(new[] { p }, false, null);
+        p.Touch = () => { p.Touch = null; other = OnOtherThread(() => queue.Add(new Probe())); other.Join(300); };
+        queue.Replace(p, new Probe());
+        other.Join();
+        Assert.Equal(2, queue.Count);
+
+        var (p1, p2, z) = (new Probe(), new Probe(), new Probe());
+        queue = new ObservableConcurrentQueue<Probe>(new[] { p1, p2 }, false, null);
+        p1.Touch = () => { p1.Touch = null; other = OnOtherThread(() => queue.Replace(p2, new Probe())); other.Join(300); };
+        z.Touch = () => { z.Touch = null; third = OnOtherThread(() => queue.Insert(0, new Probe())); third.Join(300); };
+        queue.Replace(p1, z);
+        other.Join();
+        third.Join();
+        Assert.Equal(3, queue.Count);
+
+        var events = new List<NotifyCollectionChangedAction>();
+        queue.CollectionChanged += (s, e) => events.Add(e.Action);
+        z.Touch = () => { z.Touch = null; OnOtherThread(() => queue.RaiseReset()).Join(); };
+        queue.Move(z, 0);
+        Assert.Contains(NotifyCollectionChangedAction.Reset, events);
+    }
+
+    [Fact]
+    public void ThreadStaticValue_AllCanBeReadWhileAnotherThreadSetsItsValue()
+    {
+        var value = new ThreadStaticValue<int> { Value = 1 };
+        foreach (var _ in value.All) OnOtherThread(() => value.Value = 2).Join();
+        Assert.Equal(new[] { 1, 2 }, value.All.OrderBy(v => v));
     }
 }

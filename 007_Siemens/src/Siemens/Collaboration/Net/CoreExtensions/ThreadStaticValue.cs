@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Siemens.Collaboration.Net.CoreExtensions
@@ -52,9 +53,9 @@ namespace Siemens.Collaboration.Net.CoreExtensions
         }
 
         /// <summary>
-        /// Returns the dictionary's live value collection, not a copy.
+        /// Returns a copy of the values, taken under the lock.
         /// </summary>
-        public IEnumerable<T> All => instances.Values;
+        public IEnumerable<T> All { get { lock (instances) { return instances.Values.ToList(); } } }
 
         private readonly Dictionary<int, T> instances = new Dictionary<int, T>();
     }

@@ -88,13 +88,14 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
             }
 
             // 2. 继续遍历未遍历的数据
-            for (; _enumerator != null && _enumerator.MoveNext(); i++)
+            // Items another enumeration cached meanwhile come first; only a position past the
+            // cache reads the source.
+            for (; i < _cache.Count || (_enumerator != null && _enumerator.MoveNext()); i++)
             {
-                var item = _enumerator.Current;
                 // The item is stored before it is yielded, so it stays cached even if the caller
                 // stops right after receiving it.
-                _cache.Add(item); // 添加缓存
-                yield return item;
+                if (i == _cache.Count) _cache.Add(_enumerator.Current); // 添加缓存
+                yield return _cache[i];
             }
             // Only an enumeration that runs the source to its end gets here, so a pass stopped
             // early leaves the source open. Later passes find the source already cleared and this
@@ -104,8 +105,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
             // 3. 继续遍历 cache 中剩余的数据，此时可能添加了新的数据
             for (; i < _cache.Count; i++)
             {
-                // This picks up items that other enumerations added to the shared cache after this
-                // one left the first loop.
+                // This picks up items added to the shared cache while the source was released.
                 yield return _cache[i];
             }
         }

@@ -10,8 +10,8 @@ using System.Threading;
 namespace Siemens.Collaboration.Net.CoreExtensions.Collections
 {
   /// <summary>
-  /// A ConcurrentQueue that is rebuilt whole under a lock for any positional change. Single
-  /// enqueues stay lock-free.
+  /// A ConcurrentQueue that is rebuilt whole under a lock for any positional change. Enqueues
+  /// take the same lock, so none goes into a queue that is being replaced.
   /// </summary>
   [Serializable]
   [System.Runtime.InteropServices.ComVisible(false)]
@@ -39,9 +39,11 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
 
     public event NotifyCollectionChangedEventHandler CollectionChanged;
     private ConcurrentQueue<T> m_innerCollection;
+    private readonly object m_lock = new object();
     /// <summary>
-    /// Nesting depth of SuppressNotifications. Events are raised only while it is zero or less,
-    /// unless they are forced.
+    /// Nesting depth of SuppressNotifications. Every scope holds the lock, so it silences only the
+    /// thread that holds it; events are raised while it is zero or less, or on other threads, or
+    /// when forced.
     /// </summary>
     private int suppressedCounter;
 
@@ -57,7 +59,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
 
     private void RaiseCollectionChangedEventOnDispatcher(NotifyCollectionChangedEventArgs e, bool forceOnSuppression = false)
     {
-      if (forceOnSuppression || suppressedCounter <= 0)
+      if (forceOnSuppression || suppressedCounter <= 0 || !Monitor.IsEntered(m_lock))
       {
         this.HandleCollectionChanged(CollectionChanged, e, Dispatch);
       }
@@ -70,9 +72,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     public void Reset(IEnumerable<T> items, bool? disposeDisposableElements)
     {
       var newCollection = CreateBag(items);
-      // Locks the old instance. Once it is replaced, writers waiting on the old reference can go
-      // on against a stale queue.
-      lock (m_innerCollection)
+      lock (m_lock)
       {
         if (disposeDisposableElements ?? true)
         {
@@ -91,13 +91,12 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
         new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 
-    /// <summary>
-    /// Enqueue needs no lock, so it can interleave with a Modify rebuild, and an item enqueued into
-    /// the old queue during the swap is lost.
-    /// </summary>
     public void Add(T item)
     {
-      m_innerCollection.Enqueue(item);
+      lock (m_lock)
+      {
+        m_innerCollection.Enqueue(item);
+      }
       RaiseCollectionChangedEventOnDispatcher(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item));
     }
 
@@ -123,9 +122,12 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
       if (cachedItems.Any())
       {
         var list = cachedItems.ToList();
-        foreach (var element in list)
+        lock (m_lock)
         {
-          m_innerCollection.Enqueue(element);
+          foreach (var element in list)
+          {
+            m_innerCollection.Enqueue(element);
+          }
         }
         RaiseCollectionChangedEventOnDispatcher(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list));
       }
@@ -219,7 +221,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     /// </summary>
     private void Modify(Func<ConcurrentQueue<T>, IEnumerable<T>> modification)
     {
-      lock (m_innerCollection)
+      lock (m_lock)
       {
         m_innerCollection = CreateBag(modification(m_innerCollection));
       }
@@ -248,9 +250,13 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
       {
         return false;
       }
-      // Except removes every equal occurrence and also collapses duplicates of the other items, so
-      // the event understates the change.
-      Modify(o => o.Except(new[] { item }));
+      // Only the first equal occurrence is removed.
+      Modify(o =>
+      {
+        var copy = o.ToList();
+        copy.Remove(item);
+        return copy;
+      });
       RaiseCollectionChangedEventOnDispatcher(
         new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item));
       return true;
@@ -265,7 +271,12 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
         // Returns false, with no event, when none of the items is present.
         if (this.ContainsOneOf(list))
         {
-          Modify(o => o.Except(list));
+          Modify(o =>
+          {
+            var copy = o.ToList();
+            list.ForEach(i => copy.Remove(i));
+            return copy;
+          });
           RaiseCollectionChangedEventOnDispatcher(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, list));
           return true;
         }
@@ -288,7 +299,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     public int Count => m_innerCollection.Count;
 
     /// <summary>
-    /// SyncRoot is this wrapper, while the internal locks use the inner queue, so an external lock
+    /// SyncRoot is this wrapper, while the internal locks use a private object, so an external lock
     /// on SyncRoot does not block them.
     /// </summary>
     object ICollection.SyncRoot { get => this; }
@@ -306,7 +317,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     public void Move(T element, int index)
     {
       int io;
-      lock (m_innerCollection)
+      lock (m_lock)
       {
         using (SuppressNotifications())
         {
@@ -321,7 +332,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     /// </summary>
     public void MoveToEnd(T element)
     {
-      lock (m_innerCollection)
+      lock (m_lock)
       {
         AsList.MoveToEnd(element, false);
       }
@@ -329,7 +340,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     public T Move(int oldIndex, int newIndex)
     {
       T item;
-      lock (m_innerCollection)
+      lock (m_lock)
       {
         using (SuppressNotifications())
         {
@@ -410,7 +421,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
       int? replaceIndex = null; //small imperative island (needed to return the index, we conciously violate the "no side effect in lambda" rule here)
       Modify(q => q.Select((it, i) =>
        {
-         if (index != null ? i == index : Comparer.Equals(it, oldItem))
+         if (replaceIndex == null && (index != null ? i == index : Comparer.Equals(it, oldItem)))
          {
            oldItem = it;
            replaceIndex = i;
@@ -435,7 +446,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
       // The event reports startIndex as the old index and insertionIndex as the new one for the
       // whole range.
       var range = Array.Empty<T>();
-      lock (m_innerCollection)
+      lock (m_lock)
       {
         using (SuppressNotifications())
         {

@@ -48,7 +48,7 @@ internal sealed record ReadOnlyListRecord<T> : IReadOnlyListRecord<T>
         int result = -234897289;
         foreach (var item in Items)
         {
-            result ^= item.GetHashCode();
+            result ^= EqualityComparer<T>.Default.GetHashCode(item);
         }
         return result;
     }
@@ -61,7 +61,7 @@ internal sealed record ReadOnlyListRecord<T> : IReadOnlyListRecord<T>
         // Items are compared position by position, so order matters here.
         for (int i = 0; i < Count; i++)
         {
-            if (!other[i].Equals(this[i]))
+            if (!EqualityComparer<T>.Default.Equals(other[i], this[i]))
                 return false;
         }
         return true;
