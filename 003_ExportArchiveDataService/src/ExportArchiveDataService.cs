@@ -103,11 +103,12 @@ namespace ExportArchiveDataService
                             eventLog1.WriteEntry("ExportArchiveDataAuto process killed automatically by \"EAD_Scheduler\" service.", EventLogEntryType.Error);
                         }
                     }
-                    else
+                    else if (!Array.Exists(processesEAD, p => p.Id == nPrevProcID))
                     {
                         nPrevProcID = procs.Id;
                     }
                 }
+                foreach (Process procs in processesEAD) procs.Dispose();
             }
             else
             {
@@ -174,7 +175,7 @@ namespace ExportArchiveDataService
                                 eads.Arguments = "\"" + fileInfo.FullName + "\"";
                                 try
                                 {
-                                    Process.Start(eads);
+                                    Process.Start(eads)?.Dispose();
                                 }
                                 catch (Exception ex)
                                 {

@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using Service = ExportArchiveDataService.ExportArchiveDataService;
@@ -27,7 +29,7 @@ public class ExportArchiveDataTests : IDisposable
         Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + logDir);
     }
 
-    public void Dispose() => Directory.Delete(root, true);
+    public void Dispose() { if (Directory.Exists(root)) Directory.Delete(root, true); }
 
     string[] Log(string log) => Directory.Exists(Path.Combine(logDir, log))
         ? Directory.GetFiles(Path.Combine(logDir, log), "*.log")
@@ -130,6 +132,28 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(before, File.ReadAllText(due));
     }
 
+    // Service job 2, watchdog: with two helper processes running, the one watched is killed once
+    // it is older than the limit.
+    [Fact]
+    public void TickKillsAnOverdueHelperOfTwo()
+    {
+        string exe = Path.Combine(root, "ExportArchiveDataAuto");
+        Directory.CreateDirectory(root);
+        File.Copy("/bin/sleep", exe);
+        var helpers = new[] { Process.Start(exe, "60"), Process.Start(exe, "60") };
+        try
+        {
+            Thread.Sleep(6500);
+            using (var svc = new Service(false, subdir))
+            {
+                typeof(Service).GetField("dblRunMaxMinutes", Any).SetValue(svc, 0.1);
+                for (int i = 0; i < 3; i++) Call(typeof(Service), svc, "OnTimer", null, null);
+            }
+            Has(Log("EAD_Scheduler_Log"), "1", "ExportArchiveDataAuto process killed automatically");
+        }
+        finally { foreach (var p in helpers) { if (!p.HasExited) p.Kill(); p.Dispose(); } }
+    }
+
     // Service job 3: the subscription reminder logs a warning with the expiry date and sets the
     // reminder interval to 10 minutes.
     [Fact]
@@ -151,6 +175,30 @@ public class ExportArchiveDataTests : IDisposable
         using (var p = Process.Start(psi))
             Assert.True(p.WaitForExit(60000));
         return Log("EAD_Auto_Log");
+    }
+
+    // Exporter job 2, query: the UTC bounds are written in the query's yyyy-MM-dd HH:mm:ss form.
+    [Fact]
+    public void ConvertToUtcGivesQueryFormat()
+    {
+        var helper = Type.GetType("ArchiveDataControlLibrary.HelperClass, ExportArchiveDataAuto");
+        var local = new DateTime(2020, 3, 5, 7, 4, 9, DateTimeKind.Local);
+        Assert.Equal(local.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
+            Call(helper, Activator.CreateInstance(helper), "ConvertToUtc", local));
+    }
+
+    // Exporter job 2, export: a result file that cannot be created fails the export, so the run
+    // does not move the window on.
+    [Fact]
+    public void ExportToMissingFolderFails()
+    {
+        var program = Type.GetType("ExportArchiveDataAuto.Program, ExportArchiveDataAuto");
+        program.GetField("_eventLog1", Any).SetValue(null, new EventLog("EAD_Auto_Log", ".", "EAD_Auto_Log"));
+        object New(string name) => Activator.CreateInstance(program.Assembly.GetType("ArchiveDataControlLibrary.HelperClasses." + name));
+        object export = New("InfoWorkerExport");
+        export.GetType().GetField("FileName").SetValue(export, Path.Combine(root, "out", "Weekly.csv"));
+        Assert.Throws<TargetInvocationException>(() => Call(program, null, "ArchiveTagValuesToCsv", New("InfoWorker"), export));
+        Has(Log("EAD_Auto_Log"), "1", "Exception in method: ArchiveTagValuesToCsv");
     }
 
     // Exporter job 1: no argument or more than one logs one argument error and touches nothing.

@@ -232,7 +232,7 @@ namespace ExportArchiveDataAuto
             {
                 if (bSuccess)
                 {
-                    AdjustScheduledTemplate(false);
+                    bSuccess = AdjustScheduledTemplate(false);
                 }
                 else
                 {
@@ -246,8 +246,7 @@ namespace ExportArchiveDataAuto
         /// <summary>
         /// Writes the standard rows (one row per value) while the queries run. The custom table
         /// (one column per tag) is written after all queries, below the standard block when both
-        /// views are on. Exceptions are logged here and not rethrown, so DoExportJob still reports
-        /// success.
+        /// views are on. Exceptions are logged here and rethrown, so DoExportJob reports failure.
         /// </summary>
         private static void ArchiveTagValuesToCsv(InfoWorker iw, InfoWorkerExport iwe)
         {
@@ -529,6 +528,7 @@ namespace ExportArchiveDataAuto
                                       MethodBase.GetCurrentMethod().Name +
                                       "\nException text: " +
                                       ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                throw;
             }
         }
 
@@ -537,7 +537,7 @@ namespace ExportArchiveDataAuto
         /// by its own length: a 7-day window from Jan 6 to Jan 13 becomes Jan 13 to Jan 20. NextRun
         /// is moved by the configured months, days, hours and minutes.
         /// </summary>
-        private static void AdjustScheduledTemplate(bool bValue, bool bAdjustTime = true)
+        private static bool AdjustScheduledTemplate(bool bValue, bool bAdjustTime = true)
         {
             try
             {
@@ -566,10 +566,11 @@ namespace ExportArchiveDataAuto
             }
             catch (Exception ex)
             {
-                // Errors are only logged, so a failed save leaves the schedule unchanged without
-                // the caller knowing.
+                // A failed save leaves the schedule unchanged; the caller gets false.
                 _eventLog1.WriteEntry(ex.Message, System.Diagnostics.EventLogEntryType.Error);
+                return false;
             }
+            return true;
         }
 
         private static bool GetWinccDbInfo()
