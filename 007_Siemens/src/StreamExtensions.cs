@@ -73,12 +73,13 @@ public static class StreamExtensions
   }
   /// <summary>
   /// In byte mode no predicate is passed, so only the read results end the loop; in message mode
-  /// IsMessageComplete also gates it.
+  /// the first read always runs and further reads follow while the message is incomplete.
   /// </summary>
   public static byte[] Read(this PipeStream stream, bool endPatternExpected = false, int? bufferSize = null)
   {
     var isMessageMode = stream.TransmissionMode == PipeTransmissionMode.Message;
-    var isDataAvailable = isMessageMode ? new Func<PipeStream, bool>(s => s.IsMessageComplete) : null;
+    var reads = 0;
+    var isDataAvailable = isMessageMode ? new Func<PipeStream, bool>(s => reads++ == 0 || !s.IsMessageComplete) : null;
     return stream.Read(isDataAvailable, endPatternExpected, bufferSize);
   }
   public static async Task<byte[]> ReadAsync(
@@ -88,7 +89,8 @@ public static class StreamExtensions
     CancellationToken cancellationToken = default(CancellationToken))
   {
     var isMessageMode = stream.TransmissionMode == PipeTransmissionMode.Message;
-    var isDataAvailable = isMessageMode ? new Func<PipeStream, bool>(s => s.IsMessageComplete) : null;
+    var reads = 0;
+    var isDataAvailable = isMessageMode ? new Func<PipeStream, bool>(s => reads++ == 0 || !s.IsMessageComplete) : null;
     return await stream.ReadAsync(isDataAvailable, endPatternExpected, bufferSize, cancellationToken);
   }
   public static async Task<byte[]> ReadAsync(
@@ -100,8 +102,8 @@ public static class StreamExtensions
   }
   /// <summary>
   /// Collects reads into one array. Without a terminator, a read shorter than the buffer ends the
-  /// message, e.g. 300 bytes against the default 10240. With one, a read whose bytes end with the
-  /// terminator ends it.
+  /// message, e.g. 300 bytes against the default 10240. With one, a read after which the collected
+  /// bytes end with the terminator ends it.
   /// </summary>
   static byte[] Read<TStream>(this TStream stream, Func<TStream, bool> isDataAvailable, bool expectEndPattern, int? bufferSize)
     where TStream : Stream
@@ -113,20 +115,21 @@ public static class StreamExtensions
       while (isDataAvailable is null || isDataAvailable(stream))
       {
         var bytesRead = stream.Read(buffer, 0, buffer.Length);
+        ms.Write(buffer, 0, bytesRead);
 
-        if (expectEndPattern && HasEndPattern(buffer, bytesRead) || !expectEndPattern && bytesRead < finalBufferSize)
+        if (expectEndPattern && HasEndPattern(ms.GetBuffer(), (int)ms.Length) || !expectEndPattern && bytesRead < finalBufferSize)
         {
-          // Drops the four terminator bytes; they are the tail of this read.
-          ms.Write(buffer, 0, bytesRead - (expectEndPattern ? endpattern.Length : 0));
+          // Drops the four terminator bytes; they are the tail of the bytes read, which may have
+          // come in two reads.
+          ms.SetLength(ms.Length - (expectEndPattern ? endpattern.Length : 0));
           break;
         }
-        // With a predicate, zero bytes from a read that was reported as available is treated as an
-        // error rather than looped on.
-        if (isDataAvailable is object && bytesRead == 0)
+        // Zero bytes before the terminator is treated as an error rather than looped on: with a
+        // predicate the data was reported as available, without one the stream has ended.
+        if (bytesRead == 0)
         {
           throw Api.Create.Exception("Data was available but no bytes has been read.");
         }
-        ms.Write(buffer, 0, bytesRead);
       }
       var result = ms.ToArray();
       return result;
@@ -147,17 +150,17 @@ public static class StreamExtensions
       while (isDataAvailable is null || isDataAvailable(stream))
       {
         var bytesRead = await stream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
+        await ms.WriteAsync(buffer, 0, bytesRead, cancellationToken);
 
-        if (expectEndPattern && HasEndPattern(buffer, bytesRead) || !expectEndPattern && bytesRead < finalBufferSize)
+        if (expectEndPattern && HasEndPattern(ms.GetBuffer(), (int)ms.Length) || !expectEndPattern && bytesRead < finalBufferSize)
         {
-          await ms.WriteAsync(buffer, 0, bytesRead - (expectEndPattern ? endpattern.Length : 0), cancellationToken);
+          ms.SetLength(ms.Length - (expectEndPattern ? endpattern.Length : 0));
           break;
         }
-        if (isDataAvailable is object && bytesRead == 0)
+        if (bytesRead == 0)
         {
           throw Api.Create.Exception("Data was available but no bytes has been read.");
         }
-        await ms.WriteAsync(buffer, 0, bytesRead, cancellationToken);
       }
       var result = ms.ToArray();
       return result;
@@ -232,10 +235,12 @@ public static class StreamExtensions
     var buffer = new byte[Marshal.SizeOf(typeof(TStruct))];
     var readBytes = 0;
     // A single Read may return fewer bytes than asked, so reading repeats until the struct is
-    // full.
+    // full; a stream that ends before that throws.
     while (readBytes < buffer.Length)
     {
-      readBytes += stream.Read(buffer, readBytes, buffer.Length - readBytes);
+      var read = stream.Read(buffer, readBytes, buffer.Length - readBytes);
+      if (read == 0) throw new EndOfStreamException();
+      readBytes += read;
     }
     // Pinned so the buffer's address stays fixed while PtrToStructure reads from it.
     var handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);

@@ -18,6 +18,12 @@ public class ProcessAndSystemTests
 {
     static ProcessRunInfo Bash(string script) => "bash".ToProcessStartInfo("-c", script.SurroundWithQuotes()).WithOutput();
 
+    class UnknownHost : IProcessExecutor // another machine, whose nslookup finds no such host (exit code 1)
+    {
+        public ProcessOutput Execute(ProcessRunInfo runInfo)
+            => runInfo.State.ThrowException ?? true ? throw Api.Create.Exception("exited with code 1") : new ProcessOutput { ExitCode = 1 };
+    }
+
     [Fact]
     public void ProcessRunner_CapturesStandardAndErrorOutputAndExitCode()
     {
@@ -31,6 +37,10 @@ public class ProcessAndSystemTests
         var executed = Api.Global.System().Local().Execute(Bash("echo a; echo b").WithProcessLogging(log.Add));
         Assert.Equal("a\nb\n", executed.Standard.Replace(Environment.NewLine, "\n"));
         Assert.Contains(log, l => l.Contains("started"));
+
+        var legacy = "echo".ToProcessStartInfo().WithOutput();
+        legacy.State.StartInfo.Arguments = "legacy";
+        Assert.Equal("legacy", legacy.StartAndWait().Standard.Trim());
     }
 
     [Fact]
@@ -67,14 +77,32 @@ public class ProcessAndSystemTests
     [Fact]
     public void ProcessRunner_SessionKillsTheProcessOnDispose()
     {
-        int id;
-        using (var session = "sleep".ToProcessStartInfo("30").StartSession())
+        File.Copy("/bin/sleep", Path.Combine(Path.GetTempPath(), "issue16child"), true); // a child of the shell, chosen by name
+        var shell = Bash($"sleep 0.7; PATH={Path.GetTempPath()}:$PATH; issue16child 30; true").WithChildProcessSelector("issue16child");
+        foreach (var run in new[] { "sleep".ToProcessStartInfo("30"), shell })
         {
-            id = session.Value.Id;
-            Assert.False(session.Value.HasExited);
-        }
+            int id;
+            using (var session = run.StartSession())
+            {
+                id = session.Value.Id;
+                Assert.False(session.Value.HasExited);
+                Assert.NotEqual("bash", session.Value.ProcessName); // the child, not the shell
+            }
 
-        Assert.True(Api.Create.Function(() => Process.GetProcesses().All(p => p.Id != id)).WaitUntilTrue(5.Seconds(), null, false));
+            Assert.True(Api.Create.Function(() => Process.GetProcesses().All(p => p.Id != id)).WaitUntilTrue(5.Seconds(), null, false));
+        }
+    }
+
+    [Fact]
+    public void ProcessRunner_CommandPromptAndShellExecute()
+    {
+        var legacy = "/opt/my tool".ToProcessStartInfo();
+        legacy.State.StartInfo.Arguments = "-x";
+        Assert.Equal("/bin/bash /s /c \" \"/opt/my tool\" -x \"", legacy.WithCommandPrompt().GetCommandLine());
+
+        string handed = null; // read from the command prompt's output file once the process has exited
+        "echo".ToProcessStartInfo("hi").WithShellExecute(true).WithOutputRedirection(s => handed = s).WithThrowException(false).StartAndWait();
+        Assert.True(Api.Create.Function(() => handed != null).WaitUntilTrue(5.Seconds(), null, false));
     }
 
     [Fact]
@@ -98,6 +126,7 @@ public class ProcessAndSystemTests
         var temp = system.GetTempFile();
         Assert.True(temp.Exists);
         temp.Delete();
+        Assert.False(new UnknownHost().TryResolveHostEntry("no-such-host.invalid", false));
 
         Environment.SetEnvironmentVariable("ISSUE5_SET", "value");
         Assert.Equal("value", system.GetEnvironmentVariable("ISSUE5_SET"));

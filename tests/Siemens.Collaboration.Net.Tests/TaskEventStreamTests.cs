@@ -23,6 +23,11 @@ public class TaskEventStreamTests
         public bool HasHandlers => PropertyChanged != null;
     }
 
+    class Later : SynchronizationContext // goes on a moment later, as a UI thread's message loop does
+    {
+        public override void Post(SendOrPostCallback d, object state) => Task.Delay(100).ContinueWith(_ => d(state));
+    }
+
     [Fact]
     public async Task Tasks_RunInParallelUpToTheDegreeAndWaitForAll()
     {
@@ -56,6 +61,16 @@ public class TaskEventStreamTests
         var error = await Assert.ThrowsAsync<ApiException>(() => source.Events().AwaitPropertyChangedAsync("Missing", 100.Milliseconds()));
         Assert.Contains("'Missing' did not fire", error.Message);
         Assert.False(source.HasHandlers);
+
+        var context = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(new Later());
+#pragma warning disable CS0618 // the older helper; its change is raised twice before the wait goes on
+        waiting = source.AwaitPropertyChangedAsync("Name");
+#pragma warning restore CS0618
+        SynchronizationContext.SetSynchronizationContext(context);
+        source.Raise("Name");
+        source.Raise("Name");
+        Assert.Equal("Name", await waiting);
     }
 
     [Fact]
@@ -68,14 +83,25 @@ public class TaskEventStreamTests
         using var server = listener.AcceptTcpClient();
         listener.Stop();
 
-        var message = "begin" + new string('x', 30000); // larger than the read buffer
-        client.GetStream().Write(Encoding.UTF8.GetBytes(message), true);
-        Assert.Equal(message, server.GetStream().ReadString(endPatternExpected: true));
+        // larger than the read buffer; one whose terminator is split over two reads
+        foreach (var message in new[] { "begin" + new string('x', 30000), new string('y', 10238) })
+        {
+            client.GetStream().Write(Encoding.UTF8.GetBytes(message), true);
+            Assert.Equal(message, server.GetStream().ReadString(endPatternExpected: true));
+        }
 
         using var pipeOut = new AnonymousPipeServerStream(PipeDirection.Out);
         using var pipeIn = new AnonymousPipeClientStream(PipeDirection.In, pipeOut.ClientSafePipeHandle);
         pipeOut.Write(Encoding.UTF8.GetBytes("framed"), true);
         Assert.Equal("framed", Encoding.UTF8.GetString(pipeIn.Read(true)));
+
+        var cutOut = new AnonymousPipeServerStream(PipeDirection.Out); // closed before the terminator
+        using var cutIn = new AnonymousPipeClientStream(PipeDirection.In, cutOut.ClientSafePipeHandle);
+        cutOut.Write(Encoding.UTF8.GetBytes("cut"));
+        cutOut.Dispose();
+        Assert.Throws<AggregateException>(() => Task.Run(() => cutIn.Read(true)).Wait(5000));
+        Assert.Throws<AggregateException>(() => Task.Run(() => cutIn.ReadAsync(true)).Wait(5000));
+        Assert.Throws<AggregateException>(() => Task.Run(() => new MemoryStream(new byte[2]).ReadStruct<int>()).Wait(5000));
 
         var hash = new MemoryStream(Encoding.UTF8.GetBytes("abc")).CreateHash();
         Assert.Equal("900150983CD24FB0D6963F7D28E17F72", BitConverter.ToString(hash).Replace("-", ""));

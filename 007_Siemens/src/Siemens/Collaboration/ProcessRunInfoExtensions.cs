@@ -399,13 +399,14 @@ namespace Siemens.Collaboration
                 {
                     return runInfo;
                 }
-                var fileName = startInfo.FileName.Contains(Path.PathSeparator) ? startInfo.FileName.SurroundWithQuotes() : startInfo.FileName;
+                var fileName = startInfo.FileName.Contains(' ') ? startInfo.FileName.SurroundWithQuotes() : startInfo.FileName;
                 startInfo.FileName = cmd;
 
 
                 if (!state.Arguments.Any() && !startInfo.Arguments.IsNullOrEmpty())
                 {
                     state.Arguments.Add(startInfo.Arguments);
+                    startInfo.Arguments = string.Empty;
                 }
 
                 var competeArgs = escapeQuotes ? state.Arguments.Select((x) => x.Replace(@"""", @"\""")).ToArray() : state.Arguments.ToArray();
@@ -461,7 +462,7 @@ namespace Siemens.Collaboration
                 }
             }
 
-            if (runInfo.State.Arguments != null && !startInfo.Arguments.IsNullOrEmpty())
+            if (runInfo.State.Arguments.Any() && !startInfo.Arguments.IsNullOrEmpty())
             {
                 throw Create.Exception("Invalid state: Only legacy OR new argument handling is permitted.");
             }
@@ -631,7 +632,7 @@ namespace Siemens.Collaboration
             }
 
             process.StartInfo = startInfo;
-            process.EnableRaisingEvents = startInfo.RedirectStandardError || startInfo.RedirectStandardOutput;
+            process.EnableRaisingEvents = true;
             disposables
                 .Add(
                     process.ExitedRegistration(() =>
@@ -679,7 +680,7 @@ namespace Siemens.Collaboration
 
                     runInfo.State.AttachDebugger?.Invoke(childProcess);
                     runInfo.State.LogMessage($"Process with id Process'{process.Id}' and Child process '{childProcess?.Id}' started.");
-                    return process;
+                    return childProcess;
                 }
             }
             catch (Exception)

@@ -88,10 +88,11 @@ namespace Siemens.Collaboration.Net.CoreExtensions.ExplicitExtensions
         static void SetResult<TResult>(this TaskCompletionSource<TResult> taskCompletionSource, TResult result,
             Func<TResult, bool> condition = null)
         {
-            // A null condition counts as met.
+            // A null condition counts as met. A later call, before the wait has removed the handler,
+            // changes nothing.
             if (condition?.Invoke(result) ?? true)
             {
-                taskCompletionSource.SetResult(result);
+                taskCompletionSource.TrySetResult(result);
             }
         }
 
@@ -117,7 +118,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.ExplicitExtensions
         {
             // Completes on the first raise, whatever the arguments.
             return await WaitForEventAsync<TSource, EventHandler<TEventArgs>, TEventArgs>(source,
-                s => (_, args) => s.SetResult(args),
+                s => (_, args) => s.TrySetResult(args),
                 add, remove, timeout);
         }
 
@@ -143,7 +144,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.ExplicitExtensions
         {
             // Completes on the first call, with its argument as the result.
             return await WaitForEventAsync<TSource, Action<TEventData>, TEventData>(source,
-                s => s.SetResult,
+                s => x => s.TrySetResult(x),
                 add, remove, timeout);
         }
 
@@ -169,7 +170,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.ExplicitExtensions
             // Event arguments are typed as object here and dropped, so callers only learn that the
             // event fired.
             await WaitForEventAsync<TSource, EventHandler, object>(source,
-                s => (_, args) => s.SetResult(args),
+                s => (_, args) => s.TrySetResult(args),
                 add, remove, timeout);
         }
 

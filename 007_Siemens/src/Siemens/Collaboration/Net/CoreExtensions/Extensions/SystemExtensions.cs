@@ -180,7 +180,7 @@ public static partial class SystemExtensions
     {
         public ProcessOutput Execute(ProcessRunInfo runInfo)
         {
-            Process process = runInfo.Start();
+            using Process process = runInfo.Start();
             
             // An unset ThrowException counts as true. The exit code is written into the run info's
             // own Output object, and that same object is returned.
@@ -218,8 +218,8 @@ public static partial class SystemExtensions
             }
         }
       
-        var result = remoteExecutor.Execute("nslookup".ToProcessStartInfo(target));
-        return true;
+        var result = remoteExecutor.Execute("nslookup".ToProcessStartInfo(target).WithThrowException(throwException));
+        return result.ExitCode == 0;
     }
 
     /// <summary>
