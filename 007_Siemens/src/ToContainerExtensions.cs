@@ -21,7 +21,7 @@ public static class ToContainerExtensions
                     (s) => (_, args) =>
                     {
                         if (propertyNamePattern == null || args.PropertyName.CompareByWildcard(propertyNamePattern))
-                            s.SetResult(args);
+                            s.TrySetResult(args); // a second match before the wait goes on changes nothing
                     },
                            x => x.item.PropertyChanged += x.eventHandler,
                            x => x.item.PropertyChanged -= x.eventHandler, timeout);

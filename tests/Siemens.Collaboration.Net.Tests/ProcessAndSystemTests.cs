@@ -91,6 +91,7 @@ public class ProcessAndSystemTests
 
             Assert.True(Api.Create.Function(() => Process.GetProcesses().All(p => p.Id != id)).WaitUntilTrue(5.Seconds(), null, false));
         }
+        File.Delete(Path.Combine(Path.GetTempPath(), "issue16child"));
     }
 
     [Fact]

@@ -65,12 +65,12 @@ public class TaskEventStreamTests
         var context = SynchronizationContext.Current;
         SynchronizationContext.SetSynchronizationContext(new Later());
 #pragma warning disable CS0618 // the older helper; its change is raised twice before the wait goes on
-        waiting = source.AwaitPropertyChangedAsync("Name");
+        var both = new[] { source.AwaitPropertyChangedAsync("Name"), source.Events().AwaitPropertyChangedAsync("Name") };
 #pragma warning restore CS0618
         SynchronizationContext.SetSynchronizationContext(context);
         source.Raise("Name");
         source.Raise("Name");
-        Assert.Equal("Name", await waiting);
+        Assert.Equal(new[] { "Name", "Name" }, await Task.WhenAll(both));
     }
 
     [Fact]
