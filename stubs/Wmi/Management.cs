@@ -13,10 +13,11 @@ namespace System.Management
         public string QueryString { get; set; }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly ObjectQuery query;
         public ManagementObjectSearcher(ObjectQuery query) { this.query = query; }
+        public void Dispose() { }
 
         public ManagementObjectCollection Get()
         {
@@ -30,7 +31,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject> { }
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable { public void Dispose() { } }
 
     public class ManagementObject
     {

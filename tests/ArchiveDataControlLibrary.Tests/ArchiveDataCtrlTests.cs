@@ -185,6 +185,12 @@ namespace ArchiveDataControlLibrary.Tests
             Assert.Equal(0, Grid(Temp).RowCount);
             Click("btnExport");
             Assert.Equal(new[] { "localTimestamp,RealValue,ValueName" }, File.ReadAllLines(Path.Combine(dir, "empty.csv")));
+            // No tag chosen: the all-in-one tab is the only grid, and in both views it gets one header.
+            Choose(48, 50);
+            C<ComboBox>("cmbView").SelectedIndex = 2;
+            Click("btnReadvalues");
+            Click("btnExport");
+            Assert.Equal(new[] { "localTimestamp" }, File.ReadAllLines(Path.Combine(dir, "empty.csv")));
         }
 
         [Fact]
@@ -220,6 +226,29 @@ namespace ArchiveDataControlLibrary.Tests
             Assert.Equal(custom, lines.Contains(Stamp(1, "yyyy-MM-dd HH:mm:ss") + ",1.1000,20.5000"));
         }
 
+        /// <summary>Adds a tab "Texts" whose unbound grid (columns c0, c1, ...) holds one row of these cells.</summary>
+        private void TextTab(params object[] cells)
+        {
+            var g = new DataGridView();
+            for (int i = 0; i < cells.Length; i++) g.Columns.Add("c" + i, "c" + i);
+            g.Rows.Add(cells);
+            var page = new TabPage("Texts");
+            page.Controls.Add(g);
+            C<TabControl>("tabControl").TabPages.Add(page);
+        }
+
+        [Fact]
+        public void Job4_ExportGridsToCsv_QuotesTextAndKeepsEmptyCells()
+        {
+            Open();
+            TextTab("08:00", "high, \"hot\"\nboiler", null, "x");
+            string file = Path.Combine(dir, "texts.csv");
+            C<TextBox>("tbExportFile").Text = file;
+            Assert.Empty(Click("btnExport"));
+            string nl = Environment.NewLine;
+            Assert.Equal("c0,c1,c2,c3" + nl + "08:00,\"high, \"\"hot\"\"\nboiler\",,x" + nl, File.ReadAllText(file));
+        }
+
         [Fact]
         public void Job5_ExportGridsToExcel()
         {
@@ -243,6 +272,19 @@ namespace ArchiveDataControlLibrary.Tests
         }
 
         [Fact]
+        public void Job5_ExportGridsToExcel_KeepsEmptyCells()
+        {
+            Open();
+            TextTab("08:00", null, "x");
+            string file = Path.Combine(dir, "texts.xlsx");
+            C<ComboBox>("cmbExportTo").Text = "Excel";
+            C<TextBox>("tbExportFile").Text = file;
+            Assert.Empty(Click("btnExport"));
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Open(file, false))
+                Assert.Equal(new[] { "08:00", "", "x" }, doc.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Row>().Last().Elements<Cell>().Select(c => c.CellValue.Text));
+        }
+
+        [Fact]
         public void Job6_ExportDirectlyToCsv_WithoutGrids()
         {
             Open();
@@ -260,6 +302,9 @@ namespace ArchiveDataControlLibrary.Tests
             Assert.Equal(Stamp(2) + ",21.0000," + Temp, lines[6]);
             Assert.Equal(new[] { "", "localTimestamp," + Press + "," + Temp, Stamp(0, "yyyy-MM-dd HH:mm:ss") + ",1.0000,20.0000" }, lines.Skip(7).Take(3));
             Assert.Equal(12, lines.Length);
+            C<TextBox>("tbExportFile").Text = Path.Combine(dir, "missing", "direct.csv");
+            Click("btnExport");
+            Assert.StartsWith("Export failed", C<Label>("lblStatus").Text);
         }
 
         [Fact]
@@ -361,9 +406,12 @@ namespace ArchiveDataControlLibrary.Tests
             DataGridView g = Grid(Temp);
             var table = (DataTable)g.DataSource;
             Assert.Equal(3, table.Rows.Count);
+            var second = new DataGridView();
+            g.Parent.Controls.Add(second);
             Click("btnReset");
             Assert.Empty(C<TabControl>("tabControl").TabPages);
             Assert.True(g.IsDisposed);
+            Assert.True(second.IsDisposed);
             Assert.Equal(0, table.Rows.Count);
         }
     }

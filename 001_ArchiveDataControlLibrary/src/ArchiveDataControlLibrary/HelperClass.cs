@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 
@@ -26,15 +27,15 @@ namespace ArchiveDataControlLibrary
                 // A DateTime of kind Unspecified is treated as local time here.
                 DateTime utc_time = dt.ToUniversalTime();
 
-                // The format specifiers get already-converted strings, so they do nothing: month 3
-                // gives "3", not "03". Example: 2024-03-05 07:04:09 becomes "2024-3-5 7:4:9".
+                // Month, day and time parts are zero-padded to two digits. Example: 2024-03-05
+                // 07:04:09 UTC gives "2024-03-05 07:04:09".
                 string dtString =
                     utc_time.Year.ToString() + "-" +
-                    String.Format("{0:MM}", utc_time.Month.ToString()) + "-" +
-                    String.Format("{0:dd}", utc_time.Day.ToString()) + " " +
-                    String.Format("{0:HH}", utc_time.Hour.ToString()) + ":" +
-                    String.Format("{0:mm}", utc_time.Minute.ToString()) + ":" +
-                    String.Format("{0:ss}", utc_time.Second.ToString());
+                    String.Format("{0:00}", utc_time.Month) + "-" +
+                    String.Format("{0:00}", utc_time.Day) + " " +
+                    String.Format("{0:00}", utc_time.Hour) + ":" +
+                    String.Format("{0:00}", utc_time.Minute) + ":" +
+                    String.Format("{0:00}", utc_time.Second);
 
                 return dtString;
             }
@@ -45,7 +46,8 @@ namespace ArchiveDataControlLibrary
                 // not found.
                 foreach (TabPage tabpage in tc.TabPages)
                 {
-                    foreach (Control ctrl in tabpage.Controls)
+                    // A copy is walked, because Dispose removes each grid from its tab page.
+                    foreach (Control ctrl in tabpage.Controls.Cast<Control>().ToList())
                     {
                         // An exact type match, so controls derived from DataGridView are skipped.
                         if (ctrl.GetType() == typeof(DataGridView))
@@ -57,8 +59,7 @@ namespace ArchiveDataControlLibrary
                             dgv.DataSource = null;
                             dgv.Rows.Clear();
                             dgv.Refresh();
-                            // After Dispose the grid stays in its tab page's Controls collection
-                            // but can no longer be used.
+                            // Dispose also removes the grid from its tab page.
                             dgv.Dispose();
                         }
                     }

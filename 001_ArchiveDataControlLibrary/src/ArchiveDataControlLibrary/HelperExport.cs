@@ -38,7 +38,7 @@ namespace ArchiveDataControlLibrary
             try
             {
                 int iCount = 0;
-                int iTotal = tabctrl.TabCount;
+                int iTotal = tabctrl.TabPages.Cast<TabPage>().Count(p => p.Text.Equals(allInOneTabTitle) ? bCustom : bStandard);
                 bool bCustomTabpage = false;
 
                 List<string> linesToWrite = new List<string>();
@@ -70,9 +70,9 @@ namespace ArchiveDataControlLibrary
                             string sLine = string.Empty;
 
                             // Standard tabs share one header, written only once, from the first
-                            // grid exported. This assumes all standard grids have the same
-                            // columns.
-                            if (bStandard && bUseHeader)
+                            // standard grid exported. This assumes all standard grids have the
+                            // same columns.
+                            if (bStandard && bUseHeader && !bCustomTabpage)
                             {
                                 for (int i = 0; i < ColumnCount; i++)
                                 {
@@ -86,8 +86,7 @@ namespace ArchiveDataControlLibrary
                             }
 
                             // The all-in-one tab gets its own header, after a blank line if other
-                            // grids came first. sLine may already hold the standard header, and
-                            // then the two headers are joined on one line.
+                            // grids came first.
                             if (bCustom && tabpage.Text.Equals(allInOneTabTitle))
                             {
                                 if (iCount > 0)
@@ -106,7 +105,7 @@ namespace ArchiveDataControlLibrary
                             foreach (DataGridViewRow row in dgv.Rows)
                             {
                                 // Skips the new-row placeholder and any row whose first cell is
-                                // empty. A null in a later cell throws.
+                                // empty. A null in a later cell gives an empty field.
                                 if (row.Cells[0].Value == null)
                                     continue;
 
@@ -123,8 +122,9 @@ namespace ArchiveDataControlLibrary
                                     }
                                     else
                                     {
-                                        //remove newlines
-                                        sLine2 = sLine2 + row.Cells[i].Value.ToString().Replace("\r\n", string.Empty);
+                                        //remove newlines; a value with a comma, quote or line feed is quoted
+                                        string sValue = Convert.ToString(row.Cells[i].Value).Replace("\r\n", string.Empty);
+                                        sLine2 = sLine2 + (sValue.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? sValue : "\"" + sValue.Replace("\"", "\"\"") + "\"");
                                     }
                                     if (i < ColumnCount - 1 - additional)
                                         sLine2 = sLine2 + ",";
@@ -138,8 +138,7 @@ namespace ArchiveDataControlLibrary
                             File.WriteAllLines(filePath, linesToWrite, Encoding.UTF8);
 
                             iCount++;
-                            // Only tabs that are exported add to the count, so progress may stop
-                            // below 100 when tabs are skipped. Example: 2 of 4 tabs gives 50.
+                            // iTotal counts only the tabs of the chosen views, so the last one gives 100.
                             int x = (int)(100 * (float)iCount / (float)iTotal); //calculate status in %: value / total * 100
                             bw.ReportProgress(x);
                         }
@@ -227,9 +226,8 @@ namespace ArchiveDataControlLibrary
                                 string[] sArr = tabpage.Text.Split('\\');
                                 string worksheetName = sArr[sArr.GetUpperBound(0)];
 
-                                // Excel rejects ':' in sheet names. Other invalid characters ([ ]
-                                // * ? / \) are not replaced here.
-                                worksheetName = worksheetName.Replace(':', ' '); //invalid character
+                                // Excel rejects : [ ] * ? / in sheet names (\ is split off above).
+                                worksheetName = string.Join(" ", worksheetName.Split(':', '[', ']', '*', '?', '/')); //invalid characters
                                 // Excel limits sheet names to 31 characters.
                                 if (worksheetName.Length > 31) //Note: worksheetname cannot be more than 31 chars
                                     worksheetName = worksheetName.Substring(0, 31); // tag name is max 40 so we need to shorten it
@@ -288,7 +286,7 @@ namespace ArchiveDataControlLibrary
                                 foreach (DataGridViewRow rows in dgv.Rows)
                                 {
                                     // Same skip rule as the CSV export: the first cell must be
-                                    // non-null, and a null in a later cell throws.
+                                    // non-null, and a null in a later cell gives an empty cell.
                                     if (rows.Cells[0].Value == null)
                                         continue;
                                     // Declare and instantiate the row.
@@ -311,7 +309,7 @@ namespace ArchiveDataControlLibrary
                                         else
                                         {
                                             // Declare and instantiate the cell.
-                                            Cell cell = new Cell() { DataType = new EnumValue<CellValues>(CellValues.String), CellValue = new CellValue((rows.Cells[i].Value).ToString()) };
+                                            Cell cell = new Cell() { DataType = new EnumValue<CellValues>(CellValues.String), CellValue = new CellValue(Convert.ToString(rows.Cells[i].Value)) };
                                             // Append the cell to the row.
                                             row.AppendChild(cell);
                                         }

@@ -452,7 +452,7 @@ namespace ArchiveDataControlLibrary
             try
             {
                 // Open a dialog to choose an export schedule
-                OpenFileDialog dlgTemplate = new OpenFileDialog();
+                using OpenFileDialog dlgTemplate = new OpenFileDialog();
 
                 dlgTemplate.Title = "Please select a schedule file";
                 dlgTemplate.Filter = "JSON files (*.json)|*.json";
@@ -499,7 +499,7 @@ namespace ArchiveDataControlLibrary
         {
             try
             {
-                OpenFileDialog dlgTemplate = new OpenFileDialog();
+                using OpenFileDialog dlgTemplate = new OpenFileDialog();
 
                 dlgTemplate.Title = "Please select a schedule file";
                 dlgTemplate.Filter = "JSON files (*.json)|*.json";

@@ -45,6 +45,10 @@ namespace BrivaZa
                 // completes.
                 MessageBox.Show("#E105:Error: Failed to retrieve the required data from the DataBase.\n" + ex.Message, @"Failed to connect to DataBase.", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, 0, false);
             }
+            finally
+            {
+                myConnection.Close();
+            }
         }
 
         /// <summary>

@@ -124,8 +124,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                             dtResult.Columns.Add(dt);
                         }
                         // Timestamp is the primary key, so adding a second row with an identical
-                        // timestamp throws. That exception is caught by the outer catch and ends
-                        // the whole export without a message.
+                        // timestamp throws. That exception ends the whole export and goes to the
+                        // caller.
                         dtResult.PrimaryKey = PrimaryKeys;
                     }
 
@@ -275,8 +275,7 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                                 newLine += GetWinccData._separator + row["ValueID"]?.ToString();
                                             }
 
-                                            // A failed write of one line is swallowed, but
-                                            // exportedRows is still counted for it.
+                                            // A failed write of one line ends the export.
                                             try
                                             {
                                                 writerTemp.Write(newLine);
@@ -284,6 +283,7 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                             }
                                             catch (Exception)
                                             {
+                                                throw;
                                             }
 
                                             exportedRows++;
@@ -359,6 +359,7 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                             }
                             catch (Exception)
                             {
+                                throw;
                             }
                         }
                     }
@@ -366,6 +367,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
             }
             catch (Exception)
             {
+                // The caller learns of the failure; the file holds the rows written so far.
+                throw;
             }
         }
 
@@ -620,7 +623,7 @@ namespace ArchiveDataControlLibrary.ThreadClasses
         ///
         private bool TestAvailableMemory()
         {
-            Process proc = Process.GetCurrentProcess();
+            using Process proc = Process.GetCurrentProcess();
             proc.Refresh();
             // The private size is shown in whole MB and is only logged. It does not affect the
             // result.
@@ -628,8 +631,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
 
             // memory level below lowMemLimit? Stop exporting !
             ObjectQuery winQuery = new ObjectQuery("SELECT * FROM Win32_OperatingSystem");
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(winQuery);
-            ManagementObjectCollection resultCollection = searcher.Get();
+            using ManagementObjectSearcher searcher = new ManagementObjectSearcher(winQuery);
+            using ManagementObjectCollection resultCollection = searcher.Get();
             foreach (ManagementObject result in resultCollection)
             {
                 Console.WriteLine("Process uses " + procSize.ToString() + " MB");
