@@ -180,8 +180,7 @@ public static class OpennessMarkerExtensions
         // If no candidate matches, the tuple is the default value and no file is returned.
         var codeBase = infoForTiaPortalVersion.assemblyName?.CodeBase;
 
-        var path = codeBase is null ? null : new Uri(codeBase).LocalPath.ToFileInfo();
-        return path;
+        return codeBase is null ? null : new Uri(codeBase).LocalPath.ToFileInfo();
     }
 
     private static IEnumerable<(FileInfo fileInfo, AssemblyName assemblyName)>
