@@ -38,7 +38,7 @@ namespace Siemens.Collaboration.Net
             // GetOrAdd may call the factory on several threads at once, but only one Lazy is
             // stored. Because getDefault runs inside the Lazy, only the stored one evaluates it.
             // With PublicationOnly, competing first reads may still each call getDefault.
-            var value = (Lazy<TValue>)InnerCache.GetOrAdd(key, k =>
+            return (Lazy<TValue>)InnerCache.GetOrAdd(key, k =>
                 new Lazy<TValue>(() =>
                 {
                     // Without a getDefault, the cached value is the default of TValue, for example
@@ -49,8 +49,6 @@ namespace Siemens.Collaboration.Net
                     onValueAdded?.Invoke(k, result);
                     return result;
                 }, _valueAccessThreadSafetyMode));
-
-            return value;
         }
 
         /// <summary>

@@ -24,10 +24,7 @@ namespace Siemens.Collaboration.Net
     {
         IExtendableObject Cache { get; }
     }
-}
 
-namespace Siemens.Collaboration.Net
-{
     /// <summary>
     /// An extendable object typed by the source it extends.
     /// </summary>

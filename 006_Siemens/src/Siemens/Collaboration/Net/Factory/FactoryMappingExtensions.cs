@@ -25,7 +25,7 @@ namespace Siemens.Collaboration.Net.Factory
             var factory = DefaultFactory<TDefault, TInterface>.Instance;
             // A BeforeObjectCreated handler for TInterface can replace the created object;
             // otherwise a new TDefault is built.
-            return (factory.Create());
+            return factory.Create();
         }
 
         /// <summary>
@@ -50,8 +50,8 @@ namespace Siemens.Collaboration.Net.Factory
             var instance = factory.Create();
             // Initialize runs only when the result is a TDefault. A replacement object of another
             // type is returned uninitialized.
-            if (instance is TDefault _instance)
-            { _instance.Initialize(parameter); }
+            if (instance is TDefault defaultInstance)
+            { defaultInstance.Initialize(parameter); }
             return instance;
         }
     }

@@ -74,7 +74,7 @@ namespace Siemens.Collaboration.Net.Factory.Core
         private static Func<TInterface> _createFunction;
         private static Func<TInterface> CreateFunction => _createFunction ?? (_createFunction = () => new TDefault());
 
-        /// <summary> Initializes a new instance of the DefaultObjectFactory class. </summary>
+        /// <summary> Initializes a new instance of the DefaultFactory class. </summary>
         private DefaultFactory()
         {
         }
