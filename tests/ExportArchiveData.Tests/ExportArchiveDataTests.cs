@@ -177,7 +177,7 @@ public class ExportArchiveDataTests : IDisposable
         return Log("EAD_Auto_Log");
     }
 
-    // Exporter job 2, query: the UTC bounds are written in the query's yyyy-MM-dd HH:mm:ss form.
+    // Exporter: the UTC bounds are written in the query's yyyy-MM-dd HH:mm:ss form.
     [Fact]
     public void ConvertToUtcGivesQueryFormat()
     {
@@ -187,7 +187,7 @@ public class ExportArchiveDataTests : IDisposable
             Call(helper, Activator.CreateInstance(helper), "ConvertToUtc", local));
     }
 
-    // Exporter job 2, export: a result file that cannot be created fails the export, so the run
+    // Exporter: a result file that cannot be created fails the export, so the run
     // does not move the window on.
     [Fact]
     public void ExportToMissingFolderFails()
@@ -201,7 +201,7 @@ public class ExportArchiveDataTests : IDisposable
         Has(Log("EAD_Auto_Log"), "1", "Exception in method: ArchiveTagValuesToCsv");
     }
 
-    // Exporter job 1: no argument or more than one logs one argument error and touches nothing.
+    // Exporter: no argument or more than one logs one argument error and touches nothing.
     [Theory]
     [InlineData(0, "must be called with 1 parameters")]
     [InlineData(2, "2. param :  ")]
@@ -215,7 +215,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(before, File.ReadAllText(file));
     }
 
-    // Exporter job 2: a run marks the template running, fails at the WinCC lookup (no COM here),
+    // Exporter: a run marks the template running, fails at the WinCC lookup (no COM here),
     // logs it, and writes the template back with IsRunning false and the window unchanged.
     [Fact]
     public void ExporterRunEndsInWinccErrorAndKeepsWindow()

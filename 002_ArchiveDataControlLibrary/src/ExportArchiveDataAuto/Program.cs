@@ -124,7 +124,7 @@ namespace ExportArchiveDataAuto
         private static bool DoExportJob()
         {
             bool bSuccess = true;
-            HelperClass helperClass1 = new HelperClass();
+            HelperClass helperClass = new HelperClass();
 
             try
             {
@@ -155,11 +155,11 @@ namespace ExportArchiveDataAuto
                 // Each tag adds one name and one query at matching indexes; ArchiveTagValuesToCsv
                 // relies on that order to label values and fill columns. The connection string is
                 // the same for every tag, and the UTC bounds are the same for every tag too.
-                foreach (string tn in _scheduleTemplate.TagNames)
+                foreach (string tagName in _scheduleTemplate.TagNames)
                 {
-                    infoWorker.ActiveTagnames.Add(tn);
-                    UtcFrom = helperClass1.ConvertToUtc(localDateTimeFrom);
-                    UtcTo = helperClass1.ConvertToUtc(localDateTimeTo);
+                    infoWorker.ActiveTagnames.Add(tagName);
+                    UtcFrom = helperClass.ConvertToUtc(localDateTimeFrom);
+                    UtcTo = helperClass.ConvertToUtc(localDateTimeTo);
                     string aggrString = string.Empty;
                     // AggrType 0 gives raw values. Any other type appends
                     // ",'TIMESTEP=<interval>,<type>'", for example AggrInterval 3600 with AggrType
@@ -172,20 +172,20 @@ namespace ExportArchiveDataAuto
                     }
                     // Query string form: TAG:R,'<tag>','<utc from>','<utc to>' plus the optional
                     // timestep part.
-                    mySelectQuery = "TAG:R,'" + tn + "','" + UtcFrom + "','" + UtcTo + "'" + aggrString;
+                    mySelectQuery = "TAG:R,'" + tagName + "','" + UtcFrom + "','" + UtcTo + "'" + aggrString;
                     infoWorker.SelectQuerys.Add(mySelectQuery);
                     infoWorker.ConnectionString = "Provider=" + txtProvider + "; Data Source =" + _dbServerName + "; Catalog = " + _dbDatasourceNameRT + ";";
                 }
 
-                string tmpFile = _scheduleTemplate.ResultFile;
+                string resultFile = _scheduleTemplate.ResultFile;
                 // A four-character extension such as ".csv" is stripped, so "Report.csv" becomes
                 // "Report". The Substring call throws if ResultFile is shorter than four
                 // characters.
-                if (tmpFile.Substring(tmpFile.Length - 4).Substring(0, 1).Equals("."))
+                if (resultFile.Substring(resultFile.Length - 4).Substring(0, 1).Equals("."))
                 {
-                    tmpFile = tmpFile.Remove(tmpFile.Length - 4);
+                    resultFile = resultFile.Remove(resultFile.Length - 4);
                 }
-                infoWorkerExport.FileName = tmpFile;
+                infoWorkerExport.FileName = resultFile;
                 // The window is added to the name with dots instead of colons, because colons are
                 // not valid in Windows file names. For example "Report 2020-01-06 00.00.00 -
                 // 2020-01-13 00.00.00.csv".
@@ -253,9 +253,9 @@ namespace ExportArchiveDataAuto
             int _varNo = 0;
             uint _noOfRows = 0;
 
-            // Despite its name, this flag is true until the standard header has been written. It
+            // This flag is true until the standard header has been written. It
             // makes sure the header is written once only.
-            bool bHeaderWritten = true;
+            bool bWriteHeader = true;
             try
             {
                 string outLine;
@@ -303,7 +303,7 @@ namespace ExportArchiveDataAuto
                     foreach (string queryString in iw.SelectQuerys)
                     {
                         //Query archive tag
-                        if (iwe.bStandard & bHeaderWritten)
+                        if (iwe.bStandard & bWriteHeader)
                         {
                             if (iwe.ExtView)
                             {
@@ -322,7 +322,7 @@ namespace ExportArchiveDataAuto
                                 csvFile.Write("localTimestamp,RealValue,ValueName");
                             }
                             csvFile.Write(csvFile.NewLine);
-                            bHeaderWritten = false;
+                            bWriteHeader = false;
                         }
 
                         // A new connection is opened for each tag query; Fill opens and closes it
@@ -347,11 +347,11 @@ namespace ExportArchiveDataAuto
                                         // add new rows where no timestamp matches.
                                         if (_varNo == 0)
                                         {
-                                            foreach (DataRow dataRow2 in myTableTags.Rows)
+                                            foreach (DataRow myTableTagsRow in myTableTags.Rows)
                                             {
                                                 DataRow workRow = customTableTags.NewRow();
-                                                workRow["Timestamp"] = (DateTime)dataRow2["Timestamp"];
-                                                workRow[_varNo + 1]  = (Double)dataRow2["RealValue"];
+                                                workRow["Timestamp"] = (DateTime)myTableTagsRow["Timestamp"];
+                                                workRow[_varNo + 1]  = (Double)myTableTagsRow["RealValue"];
                                                 customTableTags.Rows.Add(workRow);
                                             }
                                         }
@@ -541,19 +541,19 @@ namespace ExportArchiveDataAuto
         {
             try
             {
-                ScheduleClass scheduleTimer = new ScheduleClass();
+                ScheduleClass scheduleTemplate = new ScheduleClass();
                 //Load template
-                scheduleTimer = JsonConvert.DeserializeObject<ScheduleClass>(File.ReadAllText(_scheduleTemplateFilename));
-                scheduleTimer.IsRunning = bValue;
+                scheduleTemplate = JsonConvert.DeserializeObject<ScheduleClass>(File.ReadAllText(_scheduleTemplateFilename));
+                scheduleTemplate.IsRunning = bValue;
                 if(!bValue & bAdjustTime)
                 {
-                    TimeSpan timeSpan = scheduleTimer.DtTo - scheduleTimer.DtFrom;
-                    scheduleTimer.DtFrom = scheduleTimer.DtTo;
-                    scheduleTimer.DtTo = scheduleTimer.DtTo + timeSpan;
-                    scheduleTimer.NextRun = scheduleTimer.NextRun.AddMonths(scheduleTimer.AddMonths);
-                    scheduleTimer.NextRun = scheduleTimer.NextRun.AddDays(scheduleTimer.AddDays);
-                    scheduleTimer.NextRun = scheduleTimer.NextRun.AddHours(scheduleTimer.AddHours);
-                    scheduleTimer.NextRun = scheduleTimer.NextRun.AddMinutes(scheduleTimer.AddMinutes);
+                    TimeSpan timeSpan = scheduleTemplate.DtTo - scheduleTemplate.DtFrom;
+                    scheduleTemplate.DtFrom = scheduleTemplate.DtTo;
+                    scheduleTemplate.DtTo = scheduleTemplate.DtTo + timeSpan;
+                    scheduleTemplate.NextRun = scheduleTemplate.NextRun.AddMonths(scheduleTemplate.AddMonths);
+                    scheduleTemplate.NextRun = scheduleTemplate.NextRun.AddDays(scheduleTemplate.AddDays);
+                    scheduleTemplate.NextRun = scheduleTemplate.NextRun.AddHours(scheduleTemplate.AddHours);
+                    scheduleTemplate.NextRun = scheduleTemplate.NextRun.AddMinutes(scheduleTemplate.AddMinutes);
                 }
 
                 //Save changes from logic
@@ -561,7 +561,7 @@ namespace ExportArchiveDataAuto
                 {
                     JsonSerializer serializer = new JsonSerializer();
                     serializer.Formatting = Newtonsoft.Json.Formatting.Indented;
-                    serializer.Serialize(sw, scheduleTimer);
+                    serializer.Serialize(sw, scheduleTemplate);
                 }
             }
             catch (Exception ex)
@@ -579,17 +579,17 @@ namespace ExportArchiveDataAuto
             {
                 // The runtime project is late-bound through COM by its ProgID. If runtime is not
                 // registered, the type is null and CreateInstance throws, which the catch logs.
-                Type calcType = Type.GetTypeFromProgID("WinCC-Runtime-Project");
-                object wccRuntimeProject = Activator.CreateInstance(calcType);
+                Type projectType = Type.GetTypeFromProgID("WinCC-Runtime-Project");
+                object wccRuntimeProject = Activator.CreateInstance(projectType);
 
-                object ret = calcType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null,
+                object serverName = projectType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null,
                                                     wccRuntimeProject, new object[] { @"@ServerName" });
-                if(ret != null) // Indicate if the CDispatch object is null.
+                if(serverName != null) // Indicate if the CDispatch object is null.
                 {
                     // The data source is "<server>\WINCC", the named SQL instance that is
                     // appended.
-                    _dbServerName = ret.ToString() + _dbServerInstance;
-                    _dbDatasourceNameRT = calcType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null,
+                    _dbServerName = serverName.ToString() + _dbServerInstance;
+                    _dbDatasourceNameRT = projectType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null,
                                                                  wccRuntimeProject, new object[] { "@DatasourceNameRT" }).ToString();
                 }
                 else
