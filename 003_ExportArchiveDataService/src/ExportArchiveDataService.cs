@@ -90,14 +90,14 @@ namespace ExportArchiveDataService
             Process[] processesEAD = Process.GetProcessesByName("ExportArchiveDataAuto");
             if (processesEAD.Length > 0)
             {
-                foreach (Process procs in processesEAD)
+                foreach (Process proc in processesEAD)
                 {
-                    if (nPrevProcID == procs.Id)
+                    if (nPrevProcID == proc.Id)
                     {
-                        TimeSpan elapsedTime = DateTime.Now.Subtract(procs.StartTime);
+                        TimeSpan elapsedTime = DateTime.Now.Subtract(proc.StartTime);
                         if (elapsedTime.TotalMinutes > dblRunMaxMinutes)
                         {
-                            procs.Kill();
+                            proc.Kill();
 
                             nPrevProcID = 0;
                             eventLog1.WriteEntry("ExportArchiveDataAuto process killed automatically by \"EAD_Scheduler\" service.", EventLogEntryType.Error);
@@ -105,10 +105,10 @@ namespace ExportArchiveDataService
                     }
                     else if (!Array.Exists(processesEAD, p => p.Id == nPrevProcID))
                     {
-                        nPrevProcID = procs.Id;
+                        nPrevProcID = proc.Id;
                     }
                 }
-                foreach (Process procs in processesEAD) procs.Dispose();
+                foreach (Process proc in processesEAD) proc.Dispose();
             }
             else
             {
@@ -160,26 +160,26 @@ namespace ExportArchiveDataService
                                      DateTime.Now >= schedClass.NextRun &&
                                      DateTime.Now > schedClass.DtTo && schedClass.DtTo > schedClass.DtFrom)
                             {
-                                ProcessStartInfo eads = new ProcessStartInfo();
-                                eads.UseShellExecute = true;
+                                ProcessStartInfo startInfo = new ProcessStartInfo();
+                                startInfo.UseShellExecute = true;
                                 // If debugger is attached true, otherwise (when service is running) false
                                 if (Debugger.IsAttached)
                                 {
-                                    eads.FileName = "ExportArchiveDataAuto.exe";
+                                    startInfo.FileName = "ExportArchiveDataAuto.exe";
                                 }
                                 else
                                 {
-                                    eads.FileName = pathProgram + @"\ExportArchiveDataAuto.exe";
+                                    startInfo.FileName = pathProgram + @"\ExportArchiveDataAuto.exe";
                                 }
 
-                                eads.Arguments = "\"" + fileInfo.FullName + "\"";
+                                startInfo.Arguments = "\"" + fileInfo.FullName + "\"";
                                 try
                                 {
-                                    Process.Start(eads)?.Dispose();
+                                    Process.Start(startInfo)?.Dispose();
                                 }
                                 catch (Exception ex)
                                 {
-                                    string outputMsg = eads.FileName + "\n\n" + ex.Message;
+                                    string outputMsg = startInfo.FileName + "\n\n" + ex.Message;
                                     eventLog1.WriteEntry(outputMsg, System.Diagnostics.EventLogEntryType.Error);
                                 }
                             }

@@ -54,7 +54,7 @@ public class ExportArchiveDataTests : IDisposable
         return file;
     }
 
-    // Service job 4: the installer installs the service under the name it runs with, and sets up
+    // The installer installs the service under the name it runs with, and sets up
     // the event source the service logs to.
     [Fact]
     public void InstallerInstallsTheServiceUnderItsOwnName()
@@ -69,7 +69,7 @@ public class ExportArchiveDataTests : IDisposable
         }
     }
 
-    // Service job 1: start creates the schedules folder, logs the start and runs the 20 s timer;
+    // Service start creates the schedules folder, logs the start and runs the 20 s timer;
     // an expired subscription (bStopExecuting true) stops it again at once.
     [Theory]
     [InlineData(false)]
@@ -90,7 +90,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(expired, log.Any(e => e.Contains("service stopped")));
     }
 
-    // Service job 1, start-up: ResetIsRunning clears IsRunning left by an interrupted run and skips
+    // Service start-up: ResetIsRunning clears IsRunning left by an interrupted run and skips
     // files that are not JSON or empty.
     [Fact]
     public void ResetIsRunningClearsLeftFlagsAndSkipsBadFiles()
@@ -112,7 +112,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal("", File.ReadAllText(Path.Combine(schedules, "Empty.json")));
     }
 
-    // Service job 2: the tick's WinCC check cannot reach WinCC (no COM under Mono), logs why and
+    // The service tick's WinCC check cannot reach WinCC (no COM under Mono), logs why and
     // goes to sleep; no due schedule is started.
     [Fact]
     public void TickWithoutWinccLogsAndStartsNothing()
@@ -132,7 +132,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(before, File.ReadAllText(due));
     }
 
-    // Service job 2, watchdog: with two helper processes running, the one watched is killed once
+    // Service watchdog: with two helper processes running, the one watched is killed once
     // it is older than the limit.
     [Fact]
     public void TickKillsAnOverdueHelperOfTwo()
@@ -154,7 +154,7 @@ public class ExportArchiveDataTests : IDisposable
         finally { foreach (var p in helpers) { if (!p.HasExited) p.Kill(); p.Dispose(); } }
     }
 
-    // Service job 3: the subscription reminder logs a warning with the expiry date and sets the
+    // The subscription reminder logs a warning with the expiry date and sets the
     // reminder interval to 10 minutes.
     [Fact]
     public void SubscriptionReminderWarnsWithExpiryDate()
