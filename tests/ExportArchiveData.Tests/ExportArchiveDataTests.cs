@@ -54,7 +54,7 @@ public class ExportArchiveDataTests : IDisposable
         return file;
     }
 
-    // Service job 4: the installer installs the service under the name it runs with, and sets up
+    // The installer installs the service under the name it runs with, and sets up
     // the event source the service logs to.
     [Fact]
     public void InstallerInstallsTheServiceUnderItsOwnName()
@@ -69,7 +69,7 @@ public class ExportArchiveDataTests : IDisposable
         }
     }
 
-    // Service job 1: start creates the schedules folder, logs the start and runs the 20 s timer;
+    // Service start creates the schedules folder, logs the start and runs the 20 s timer;
     // an expired subscription (bStopExecuting true) stops it again at once.
     [Theory]
     [InlineData(false)]
@@ -90,7 +90,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(expired, log.Any(e => e.Contains("service stopped")));
     }
 
-    // Service job 1, start-up: ResetIsRunning clears IsRunning left by an interrupted run and skips
+    // Service start-up: ResetIsRunning clears IsRunning left by an interrupted run and skips
     // files that are not JSON or empty.
     [Fact]
     public void ResetIsRunningClearsLeftFlagsAndSkipsBadFiles()
@@ -112,7 +112,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal("", File.ReadAllText(Path.Combine(schedules, "Empty.json")));
     }
 
-    // Service job 2: the tick's WinCC check cannot reach WinCC (no COM under Mono), logs why and
+    // The service tick's WinCC check cannot reach WinCC (no COM under Mono), logs why and
     // goes to sleep; no due schedule is started.
     [Fact]
     public void TickWithoutWinccLogsAndStartsNothing()
@@ -132,7 +132,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(before, File.ReadAllText(due));
     }
 
-    // Service job 2, watchdog: with two helper processes running, the one watched is killed once
+    // Service watchdog: with two helper processes running, the one watched is killed once
     // it is older than the limit.
     [Fact]
     public void TickKillsAnOverdueHelperOfTwo()
@@ -154,7 +154,7 @@ public class ExportArchiveDataTests : IDisposable
         finally { foreach (var p in helpers) { if (!p.HasExited) p.Kill(); p.Dispose(); } }
     }
 
-    // Service job 3: the subscription reminder logs a warning with the expiry date and sets the
+    // The subscription reminder logs a warning with the expiry date and sets the
     // reminder interval to 10 minutes.
     [Fact]
     public void SubscriptionReminderWarnsWithExpiryDate()
@@ -177,7 +177,7 @@ public class ExportArchiveDataTests : IDisposable
         return Log("EAD_Auto_Log");
     }
 
-    // Exporter job 2, query: the UTC bounds are written in the query's yyyy-MM-dd HH:mm:ss form.
+    // Exporter: the UTC bounds are written in the query's yyyy-MM-dd HH:mm:ss form.
     [Fact]
     public void ConvertToUtcGivesQueryFormat()
     {
@@ -187,7 +187,7 @@ public class ExportArchiveDataTests : IDisposable
             Call(helper, Activator.CreateInstance(helper), "ConvertToUtc", local));
     }
 
-    // Exporter job 2, export: a result file that cannot be created fails the export, so the run
+    // Exporter: a result file that cannot be created fails the export, so the run
     // does not move the window on.
     [Fact]
     public void ExportToMissingFolderFails()
@@ -201,7 +201,7 @@ public class ExportArchiveDataTests : IDisposable
         Has(Log("EAD_Auto_Log"), "1", "Exception in method: ArchiveTagValuesToCsv");
     }
 
-    // Exporter job 1: no argument or more than one logs one argument error and touches nothing.
+    // Exporter: no argument or more than one logs one argument error and touches nothing.
     [Theory]
     [InlineData(0, "must be called with 1 parameters")]
     [InlineData(2, "2. param :  ")]
@@ -215,7 +215,7 @@ public class ExportArchiveDataTests : IDisposable
         Assert.Equal(before, File.ReadAllText(file));
     }
 
-    // Exporter job 2: a run marks the template running, fails at the WinCC lookup (no COM here),
+    // Exporter: a run marks the template running, fails at the WinCC lookup (no COM here),
     // logs it, and writes the template back with IsRunning false and the window unchanged.
     [Fact]
     public void ExporterRunEndsInWinccErrorAndKeepsWindow()
