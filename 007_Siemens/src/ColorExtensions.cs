@@ -28,8 +28,7 @@ public static class ColorExtensions
         // colour is rebuilt.
         v *= brightnessFactor;
         // The result is always fully opaque, so the alpha of the input colour is lost.
-        var rgb = ToRgb(h, s, v);
-        return rgb;
+        return ToRgb(h, s, v);
     }
 
     private static void ToHsv(this Color color, out double hue, out double saturation, out double value)
@@ -80,10 +79,10 @@ public static class ColorExtensions
     {
         // Each channel is clamped to 0-255 because brightening can produce values Color.FromArgb
         // would reject.
-        return Color.FromArgb(ShrinkColorValue(alpha), ShrinkColorValue(red), ShrinkColorValue(green),ShrinkColorValue(blue));
+        return Color.FromArgb(ClampColorValue(alpha), ClampColorValue(red), ClampColorValue(green),ClampColorValue(blue));
     }
 
-    private static int ShrinkColorValue(int value)
+    private static int ClampColorValue(int value)
     {
         if (value < 0)
         {
@@ -124,11 +123,11 @@ public static class ColorExtensions
         var firstColor = Color.FromArgb(firstColorValue);
         var secondColor = Color.FromArgb(secondColorValue);
 
-        var a = Math.Pow(Convert.ToDouble(firstColor.R) - Convert.ToDouble(secondColor.R), 2);
-        var b = Math.Pow(Convert.ToDouble(firstColor.G) - Convert.ToDouble(secondColor.G), 2);
-        var c = Math.Pow(Convert.ToDouble(firstColor.B) - Convert.ToDouble(secondColor.B), 2);
+        var redSquare = Math.Pow(Convert.ToDouble(firstColor.R) - Convert.ToDouble(secondColor.R), 2);
+        var greenSquare = Math.Pow(Convert.ToDouble(firstColor.G) - Convert.ToDouble(secondColor.G), 2);
+        var blueSquare = Math.Pow(Convert.ToDouble(firstColor.B) - Convert.ToDouble(secondColor.B), 2);
 
-        var distance = Math.Sqrt(c + b + a);
+        var distance = Math.Sqrt(blueSquare + greenSquare + redSquare);
 
         // Euclidean RGB distance, strictly below the limit; e.g. a difference of 60 in each
         // channel gives about 103.9, not similar at the default 100.
@@ -178,12 +177,10 @@ public static class ColorExtensions
     /// <returns>The distance between the two <see cref="Color"/>s.</returns>
     public static double GetColorDistance(this Color firstColor, Color secondColor)
     {
-        var a = Math.Pow(Convert.ToDouble(firstColor.R) - (double)secondColor.R, 2);
-        var b = Math.Pow(Convert.ToDouble(firstColor.G) - (double)secondColor.G, 2);
-        var c = Math.Pow(Convert.ToDouble(firstColor.B) - (double)secondColor.B, 2);
+        var redSquare = Math.Pow(Convert.ToDouble(firstColor.R) - (double)secondColor.R, 2);
+        var greenSquare = Math.Pow(Convert.ToDouble(firstColor.G) - (double)secondColor.G, 2);
+        var blueSquare = Math.Pow(Convert.ToDouble(firstColor.B) - (double)secondColor.B, 2);
 
-        var distance = Math.Sqrt(c + b + a);
-
-        return distance;
+        return Math.Sqrt(blueSquare + greenSquare + redSquare);
     }
 }
