@@ -92,7 +92,6 @@ public static class CustomCollectionExtensions
     /// <exception cref="ArgumentOutOfRangeException">Thrown if the <paramref name="oldIndex"/> is higher than the count of <see cref="IList{T}"/> or if it is lower than zero.</exception>
     public static T Move<T>(this IList<T> collection, int oldIndex, int newIndex, bool checkForImplementation = true)
     {
-        // if same index nothing to do!
         IObservableConcurrentCollection<T> observableCollection;
         // The check for an identical index is left to the specialized types; the
         // ObservableCollection branch runs even when both indices are equal.
@@ -190,10 +189,10 @@ public static class CustomCollectionExtensions
             var movedItems = new T[moveInstructions.Count];
 
             var index = 0;
-            foreach (var path in moveInstructions)
+            foreach (var instruction in moveInstructions)
             {
-                moveAction(path.Value, path.TargetIndex);
-                movedItems[index] = path.Value;
+                moveAction(instruction.Value, instruction.TargetIndex);
+                movedItems[index] = instruction.Value;
                 index++;
             }
 
