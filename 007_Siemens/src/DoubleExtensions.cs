@@ -13,9 +13,9 @@ public static class DoubleExtensions
         return byteValue / Math.Pow(1024, 1);
     }
 
-    public static double MegaBytes(this double kiloByteValue)
+    public static double MegaBytes(this double megaByteValue)
     {
-        return kiloByteValue * Math.Pow(1024, 2);
+        return megaByteValue * Math.Pow(1024, 2);
     }
 
     public static double ToMegaBytes(this double byteValue)
@@ -23,9 +23,9 @@ public static class DoubleExtensions
         return byteValue / Math.Pow(1024, 2);
     }
 
-    public static double GigaBytes(this double kiloByteValue)
+    public static double GigaBytes(this double gigaByteValue)
     {
-        return kiloByteValue * Math.Pow(1024, 3);
+        return gigaByteValue * Math.Pow(1024, 3);
     }
 
     public static double ToGigaBytes(this double byteValue)
@@ -72,8 +72,8 @@ public static class DoubleExtensions
     public static string ToFormattedString(this double value, IFormatProvider givenValueFormat = null, int? decimalPlaceCount = null)
     {
         // The leading "0.0" keeps one decimal digit unless the count is 0, so 3 prints as "3.0"; a count of n gives at most n decimals.
-        var formatedString = decimalPlaceCount == 0 ? "0" : "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
-        return value.ToString(formatedString, givenValueFormat ?? CultureInfo.InvariantCulture);
+        var format = decimalPlaceCount == 0 ? "0" : "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
+        return value.ToString(format, givenValueFormat ?? CultureInfo.InvariantCulture);
     }
 
     public static TimeSpan Hours(this double value)
