@@ -28,13 +28,13 @@ public static class ExceptionExtensions
     {
         // Dashes grow by one per level and the message is indented two further, keeping multi-line
         // text under its header.
-        return exception.Hierarchy(true).Select(x => string.Format("{0}> {1} [{2}]: {3}", EnumerableExtensions.Repeat('-', x.Item2).ToStringValue(), x.Item1.GetType().Name, x.Item3, x.Item1.MessageWithoutDuplicates().Indent(x.Item2 + 2))).Aggregate(Environment.NewLine);
+        return exception.Hierarchy(true).Select(x => string.Format("{0}> {1} [{2}]: {3}", EnumerableExtensions.Repeat('-', x.Level).ToStringValue(), x.Exception.GetType().Name, x.Counter, x.Exception.MessageWithoutDuplicates().Indent(x.Level + 2))).Aggregate(Environment.NewLine);
     }
 
     /// <summary> Enumerates the hierarchy of stacktraces, indented, separated with newlines </summary>
     public static string FullStacktrace(this Exception exception)
     {
-        return exception.Hierarchy(true).Select(x => string.Format("{0}> {1} [{2}]: {3}", EnumerableExtensions.Repeat('-', x.Item2).ToStringValue(), x.Item1.GetType().Name, x.Item3, x.Item1.StackTrace.SurroundWithNewline().Indent(x.Item2 + 2))).Aggregate(Environment.NewLine);
+        return exception.Hierarchy(true).Select(x => string.Format("{0}> {1} [{2}]: {3}", EnumerableExtensions.Repeat('-', x.Level).ToStringValue(), x.Exception.GetType().Name, x.Counter, x.Exception.StackTrace.SurroundWithNewline().Indent(x.Level + 2))).Aggregate(Environment.NewLine);
     }
 
     /// <summary> Returns all the Messages from the exception and its inner exceptions </summary>
