@@ -91,13 +91,11 @@ public static class PointExtensions
     {
         // Both corners are inclusive, hence the +1; e.g. corners (2,3) and (5,3) give width 4,
         // height 1.
-        var rect = new Rectangle(
+        return new Rectangle(
                 Math.Min(baseCorner.X, oppositeCorner.X),
                 Math.Min(baseCorner.Y, oppositeCorner.Y),
                 Math.Abs((oppositeCorner.X - baseCorner.X)) + 1,
                 Math.Abs((oppositeCorner.Y - baseCorner.Y)) + 1);
-
-        return rect;
     }
 
     /// <summary>
@@ -142,8 +140,7 @@ public static class PointExtensions
         var xDiff = second.X - first.X;
         var yDiff = second.Y - first.Y;
 
-        var distance = Math.Sqrt(Math.Pow(xDiff, 2) + Math.Pow(yDiff, 2));
-        return distance;
+        return Math.Sqrt(Math.Pow(xDiff, 2) + Math.Pow(yDiff, 2));
     }
 
     /// <summary>
@@ -156,10 +153,8 @@ public static class PointExtensions
     {
         // Right wins over Left and Down over Up if both flags are set; Down is +1 because Y grows
         // downwards in screen coordinates.
-        var result = new Point(point.X + (direction.HasFlagGeneric(Directions.Right) ? 1 : (direction.HasFlagGeneric(Directions.Left) ? -1 : 0)),
+        return new Point(point.X + (direction.HasFlagGeneric(Directions.Right) ? 1 : (direction.HasFlagGeneric(Directions.Left) ? -1 : 0)),
             point.Y + (direction.HasFlagGeneric(Directions.Down) ? 1 : (direction.HasFlagGeneric(Directions.Up) ? -1 : 0)));
-
-        return result;
     }
 
     /// <summary>
@@ -177,8 +172,7 @@ public static class PointExtensions
 
         // Combined flags describe diagonals, e.g. Right | Up for a point to the upper right;
         // identical points give None.
-        var direction = horizontalDirection | verticalDirection;
-        return direction;
+        return horizontalDirection | verticalDirection;
     }
 
     /// <summary>
