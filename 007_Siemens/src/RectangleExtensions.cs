@@ -44,15 +44,15 @@ public static class RectangleExtensions
     /// </summary>
     public static IEnumerable<Point> BorderPoints(this Rectangle rectangle)
     {
-        var x     = Enumerable.Range(rectangle.X, rectangle.Width);
-        var first = x.Select(x1 => new Point(x1, rectangle.Y));
-        var last  = x.Select(x1 => new Point(x1, rectangle.Y + rectangle.Height));
+        var xValues    = Enumerable.Range(rectangle.X, rectangle.Width);
+        var topEdge    = xValues.Select(x => new Point(x, rectangle.Y));
+        var bottomEdge = xValues.Select(x => new Point(x, rectangle.Y + rectangle.Height));
 
-        var y          = Enumerable.Range(rectangle.Y, rectangle.Height);
-        var vertical1S = y.Select(y1 => new Point(rectangle.X, y1));
-        var vertical2S = y.Select(y1 => new Point(rectangle.X + rectangle.Width, y1));
+        var yValues   = Enumerable.Range(rectangle.Y, rectangle.Height);
+        var leftEdge  = yValues.Select(y => new Point(rectangle.X, y));
+        var rightEdge = yValues.Select(y => new Point(rectangle.X + rectangle.Width, y));
 
-        return first.Concat(vertical2S).Concat(last.Reverse()).Concat(vertical1S.Reverse());
+        return topEdge.Concat(rightEdge).Concat(bottomEdge.Reverse()).Concat(leftEdge.Reverse());
     }
 
     public static Rectangle Union(this Rectangle rectangle, Rectangle second)
@@ -132,14 +132,12 @@ public static class RectangleExtensions
     public static Point Center(this Rectangle rectangle)
     {
         // Integer division truncates, so a width of 5 puts the center 2 right of X.
-        var center = new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
-        return center;
+        return new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
     }
 
     public static PointF Center(this RectangleF rectangle)
     {
-        var center = new PointF(rectangle.X + rectangle.Width / 2f, rectangle.Y + rectangle.Height / 2f);
-        return center;
+        return new PointF(rectangle.X + rectangle.Width / 2f, rectangle.Y + rectangle.Height / 2f);
     }
 
     /// <summary>
@@ -208,14 +206,14 @@ public static class RectangleExtensions
         if (keepAspectRatio != AspectRatioMode.None)
         {
             // check whether width or height is decisive
-            var opponent1 = keepAspectRatio == AspectRatioMode.Source ? sourceAspectRatio : targetAspectRatio;
-            var opponent2 = keepAspectRatio == AspectRatioMode.Source ? targetAspectRatio : sourceAspectRatio;
+            var chosenAspectRatio = keepAspectRatio == AspectRatioMode.Source ? sourceAspectRatio : targetAspectRatio;
+            var otherAspectRatio  = keepAspectRatio == AspectRatioMode.Source ? targetAspectRatio : sourceAspectRatio;
             // When the other ratio is smaller, the width decides and the height is letterboxed.
             // Otherwise the height decides and the width is padded.
-            var keepHeight  = opponent2 < opponent1;
+            var widthDecides = otherAspectRatio < chosenAspectRatio;
 
             // calc offset and transformer for width / height
-            if (keepHeight)
+            if (widthDecides)
             {
                 xOffset               = 0d;
                 yOffset               = (targetFrame.Height - targetFrame.Width / sourceAspectRatio) / 2;
@@ -232,10 +230,8 @@ public static class RectangleExtensions
         }
 
         // Midpoints round away from zero, so 2.5 becomes 3 and -2.5 becomes -3.
-        var result = new Point((int) Math.Round(horizontalTransformer * location.X + xOffset, MidpointRounding.AwayFromZero),
+        return new Point((int) Math.Round(horizontalTransformer * location.X + xOffset, MidpointRounding.AwayFromZero),
             (int) Math.Round(verticalTransformer                       * location.Y + yOffset, MidpointRounding.AwayFromZero));
-
-        return result;
     }
 
 
@@ -244,12 +240,10 @@ public static class RectangleExtensions
     {
         // Both corners are transformed separately, so the size reflects the rounding of each
         // corner.
-        var left   = location.Location.Transform(sourceFrame, targetFrame, keepAspectRatio);
-        var right  = location.BottomRightLocation().Transform(sourceFrame, targetFrame, keepAspectRatio);
-        var size   = new Size(right.X - left.X, right.Y - left.Y);
-        var result = new Rectangle(left, size);
-
-        return result;
+        var topLeft     = location.Location.Transform(sourceFrame, targetFrame, keepAspectRatio);
+        var bottomRight = location.BottomRightLocation().Transform(sourceFrame, targetFrame, keepAspectRatio);
+        var size        = new Size(bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
+        return new Rectangle(topLeft, size);
     }
 
     /// <summary>
