@@ -24,8 +24,7 @@ public static class StreamExtensions
   {
     using (var md5 = MD5.Create())
     {
-      var hash = md5.ComputeHash(stream);
-      return hash;
+      return md5.ComputeHash(stream);
     }
   }
 
@@ -62,10 +61,9 @@ public static class StreamExtensions
     bool endPatternExpected = false,
     int? bufferSize = null)
   {
-    var e = encoding ?? Encoding.UTF8;
+    var finalEncoding = encoding ?? Encoding.UTF8;
     var data = stream.Read(endPatternExpected, bufferSize);
-    var result = e.GetString(data);
-    return result;
+    return finalEncoding.GetString(data);
   }
   public static byte[] Read(this NetworkStream stream, bool endPatternExpected = false, int? bufferSize = null)
   {
@@ -131,8 +129,7 @@ public static class StreamExtensions
           throw Api.Create.Exception("Data was available but no bytes has been read.");
         }
       }
-      var result = ms.ToArray();
-      return result;
+      return ms.ToArray();
     }
   }
   static async Task<byte[]> ReadAsync<TStream>(
@@ -162,8 +159,7 @@ public static class StreamExtensions
           throw Api.Create.Exception("Data was available but no bytes has been read.");
         }
       }
-      var result = ms.ToArray();
-      return result;
+      return ms.ToArray();
     }
   }
 
@@ -175,9 +171,9 @@ public static class StreamExtensions
   {
     var endPatternStart = bytesRead - endpattern.Length;
     if (endPatternStart < 0) return false;
-    foreach (var pattern in endpattern)
+    foreach (var patternByte in endpattern)
     {
-      if (buffer[endPatternStart] != pattern) return false;
+      if (buffer[endPatternStart] != patternByte) return false;
       endPatternStart++;
     }
 
@@ -186,8 +182,8 @@ public static class StreamExtensions
 
   public static void Write(this Stream stream, string value, Encoding encoding = null)
   {
-    var e = encoding ?? Encoding.UTF8;
-    stream.Write(e.GetBytes(value), false);
+    var finalEncoding = encoding ?? Encoding.UTF8;
+    stream.Write(finalEncoding.GetBytes(value), false);
   }
 
   /// <summary>
@@ -224,8 +220,7 @@ public static class StreamExtensions
     using (var ms = new MemoryStream())
     {
       input.CopyTo(ms);
-      var result = ms.ToArray();
-      return result;
+      return ms.ToArray();
     }
   }
 
@@ -246,8 +241,7 @@ public static class StreamExtensions
     var handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
     try
     {
-      var value = (TStruct)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(TStruct));
-      return value;
+      return (TStruct)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(TStruct));
     }
     finally
     {
