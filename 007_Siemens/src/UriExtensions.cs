@@ -21,10 +21,7 @@ public static class UriExtensions
             target = new Uri(defaultRoot, target);
         var relativeUri = source.MakeRelativeUri(target);
 
-        var relativeUriPath = relativeUri.OriginalString;
-        // Now  relativeUriPath holds the relative path
-
-        return relativeUriPath;
+        return relativeUri.OriginalString;
     }
 
     public static async Task DownloadAsFileAsync(this Uri uri, DirectoryInfo directory)
