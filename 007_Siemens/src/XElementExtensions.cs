@@ -71,9 +71,7 @@ public static class XElementExtensions
         // Each name is resolved under the element found for the previous name; without
         // createIfNotExists a missing level yields null and every later step also returns null
         // instead of throwing.
-        var result = subNames.Aggregate(element, (current, subName) => current.AddOrGetElement(subName, createIfNotExists));
-
-        return result;
+        return subNames.Aggregate(element, (current, subName) => current.AddOrGetElement(subName, createIfNotExists));
     }
 
     /// <summary>
@@ -136,9 +134,7 @@ public static class XElementExtensions
 
         // Element returns the first match only; creation happens only when no child of that name
         // exists.
-        var result = element.Element(name) ?? (createIfNotExists ? element.AddElement(name, nextSiblingNames) : null);
-
-        return result;
+        return element.Element(name) ?? (createIfNotExists ? element.AddElement(name, nextSiblingNames) : null);
     }
 
     /// <summary>
@@ -158,12 +154,10 @@ public static class XElementExtensions
 
         // Sibling names use the same namespace rule as the new name, so they match only siblings
         // in that namespace.
-        var result = element.AddOrGetElement(
+        return element.AddOrGetElement(
             element.CreateXName(name, namespaceName),
             createIfNotExists,
-            nextSiblingNames.Select(nsn => element.CreateXName(nsn, namespaceName)).ToArray());
-
-        return result;
+            nextSiblingNames.Select(siblingName => element.CreateXName(siblingName, namespaceName)).ToArray());
     }
 
     /// <summary>
@@ -194,11 +188,9 @@ public static class XElementExtensions
 
     public static XElement AddElement(this XElement element, string name, string nextSiblingName = null, string namespaceName = null)
     {
-        var result = element.AddElement(
+        return element.AddElement(
             element.CreateXName(name, namespaceName),
             new [] {nextSiblingName == null ? null : element.CreateXName(nextSiblingName, namespaceName) });
-
-        return result;
     }
 
     public static XName CreateXName(this XElement element, string name, string namespaceName = null)
