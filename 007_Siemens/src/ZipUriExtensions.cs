@@ -15,9 +15,9 @@ public static class ZipUriExtensions
 
         using var httpClient = Api.Create.HttpClient(true, CertificateCheckMode.Default, null, true, null);
 
-        var chromeDriverZip = await httpClient.GetByteArrayAsync(uri);
+        var zipData = await httpClient.GetByteArrayAsync(uri);
 
-        await Task.Run(() => chromeDriverZip.ZipArchive(a => a.Unzip(targetDirectory)));
+        await Task.Run(() => zipData.ZipArchive(a => a.Unzip(targetDirectory)));
         return targetDirectory;
     }
 }
