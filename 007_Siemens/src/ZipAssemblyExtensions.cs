@@ -22,7 +22,7 @@ public static class ZipAssemblyExtensions
             resourceNamePattern.StartsWith("*") || resourceNamePattern.StartsWith(assembly.GetName().Name)
                 ? resourceNamePattern : "*." + resourceNamePattern;
 
-        return assembly.ZipArchives(zipOperation, finalPattern == null ? null : rn => rn.CompareByWildcard(finalPattern)).Single();
+        return assembly.ZipArchives(zipOperation, finalPattern == null ? null : resourceName => resourceName.CompareByWildcard(finalPattern)).Single();
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ public static class ZipAssemblyExtensions
     public static IEnumerable<TResult> ZipArchives<TResult>(this Assembly assembly, Func<ZipArchive, TResult> zipOperation,
         Func<string, bool> resourceNameFilter = null)
     {
-        resourceNameFilter = resourceNameFilter ?? (rn => rn.EndsWith(".zip"));
+        resourceNameFilter = resourceNameFilter ?? (resourceName => resourceName.EndsWith(".zip"));
 
         var zippedResourceInfos = assembly.GetResourceStreamInfos()
             .Where(i => resourceNameFilter(i.ResourceName)).ToArray();
