@@ -24,7 +24,7 @@ public static class ZipArchiveExtensions
     public static FileInfo[] ZipDirectory(this ZipArchive archive, DirectoryInfo directory, CompressionLevel? compressionLevel = null,
         Action<(ZipArchive archive, FileInfo file)> createEntry = null, params string[] filePatterns)
     {
-        var zippedFiles = directory
+        return directory
             .EnumerateFiles(SearchOption.AllDirectories, filePatterns)
             .Select(x =>
             {
@@ -36,8 +36,6 @@ public static class ZipArchiveExtensions
                 return x;
             })
             .ToArray();
-
-        return zippedFiles;
     }
 
     public static MemoryStream ExtractToStream(this ZipArchiveEntry entry)
@@ -108,8 +106,7 @@ public static class ZipArchiveExtensions
                 var objectGraphEntry = new ZipObjectEntry(entry);
 
                 using var entryStream = objectGraphEntry.Entry.Open();
-                var objectGraph = deserializeObject((entryStream, objectGraphEntry.Type));
-                return objectGraph;
+                return deserializeObject((entryStream, objectGraphEntry.Type));
             })
             .ToArray();
 
@@ -118,7 +115,7 @@ public static class ZipArchiveExtensions
     /// </summary>
     public static string[] ZipObjects(this ZipArchive zipArchive, IEnumerable<object> graphs, Action<Stream, object> serialize)
     {
-        var zippedObjectNames = graphs
+        return graphs
             .Select((graph, index) =>
             {
                 var entry = new ZipObjectEntry(zipArchive, graph.GetType(), index);
@@ -129,8 +126,6 @@ public static class ZipArchiveExtensions
                 return entry.Entry.FullName;
             })
             .ToArray();
-
-        return zippedObjectNames;
     }
 
     public static DirectoryInfo Unzip(this ZipArchive archive, DirectoryInfo outputDirectory, bool? overwrite = null,
@@ -141,7 +136,7 @@ public static class ZipArchiveExtensions
         if (overwrite == false)
             filter = e => passedFilter?.Invoke(e) ?? !e.file.Exists;
 
-        var unzippedEntryInfo = archive
+        var unzippedRoots = archive
             .Unzip(outputDirectory, filter, overwrite)
             .Roots(x => x.Path)
             .Take(2)
@@ -149,8 +144,8 @@ public static class ZipArchiveExtensions
 
         var rootDirectory = outputDirectory;
 
-        if (unzippedEntryInfo.Length == 1)
-            rootDirectory = outputDirectory.CombineDirectory(unzippedEntryInfo.Single().Key);
+        if (unzippedRoots.Length == 1)
+            rootDirectory = outputDirectory.CombineDirectory(unzippedRoots.Single().Key);
 
         return rootDirectory;
     }
@@ -208,7 +203,7 @@ public static class ZipArchiveExtensions
                 FileSystemInfo fileSystemInfo = e.IsFolder() ? targetDirectory.CombineDirectory(e.NormalizedFullName()).Inside(targetDirectory)
                     : targetDirectory.CombineFile(e.NormalizedFullName()).Inside(targetDirectory);
 
-                return (Path: fileSystemInfo, e);
+                return (Path: fileSystemInfo, Entry: e);
             })
             .ToArray();
 
@@ -216,7 +211,7 @@ public static class ZipArchiveExtensions
             targetEntries = targetEntries
                 .Select(x => x.Path)
                 .Reduce(targetDirectory)
-                .Zip(targetEntries, (f, e) => (f, e.e))
+                .Zip(targetEntries, (f, e) => (f, e.Entry))
                 .ToArray();
 
         var entryList = new List<ZipEntryData>();
@@ -229,11 +224,11 @@ public static class ZipArchiveExtensions
                     targetDirectoryInfo.EnsureExists();
                     break;
                 case FileInfo targetFileInfo:
-                    info.e.ExtractToFile(targetFileInfo, overwrite ?? false);
+                    info.Entry.ExtractToFile(targetFileInfo, overwrite ?? false);
                     break;
             }
 
-            var entry = info.e;
+            var entry = info.Entry;
             entryList.Add(new ZipEntryData(info.Path, entry.FullName, entry.Name, entry.Length, entry.CompressedLength, entry.LastWriteTime));
         }
 

@@ -18,8 +18,6 @@ public static class ZipFileInfoExtensions
         bool? overwrite = null, Func<(ZipArchiveEntry entry, FileInfo file), bool> filter = null)
     {
         var outputDirectory = targetDirectory ?? zipFile.Directory;
-        var outputDirectoryRoot = zipFile.ZipArchive(archive => archive.Unzip(outputDirectory, overwrite, filter), ZipArchiveMode.Read);
-
-        return outputDirectoryRoot;
+        return zipFile.ZipArchive(archive => archive.Unzip(outputDirectory, overwrite, filter), ZipArchiveMode.Read);
     }
 }
