@@ -64,16 +64,16 @@ public static class DoubleExtensions
     }
 
     [Obsolete("Use ToFormattedString instead")]
-    public static string ToFormatedString(this double value, IFormatProvider givenValueFormat = null, int? decimalPlaceCount = null)
+    public static string ToFormatedString(this double value, IFormatProvider formatProvider = null, int? decimalPlaceCount = null)
     {
-        return value.ToFormattedString(givenValueFormat, decimalPlaceCount);
+        return value.ToFormattedString(formatProvider, decimalPlaceCount);
     }
 
-    public static string ToFormattedString(this double value, IFormatProvider givenValueFormat = null, int? decimalPlaceCount = null)
+    public static string ToFormattedString(this double value, IFormatProvider formatProvider = null, int? decimalPlaceCount = null)
     {
         // The leading "0.0" keeps one decimal digit unless the count is 0, so 3 prints as "3.0"; a count of n gives at most n decimals.
         var format = decimalPlaceCount == 0 ? "0" : "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
-        return value.ToString(format, givenValueFormat ?? CultureInfo.InvariantCulture);
+        return value.ToString(format, formatProvider ?? CultureInfo.InvariantCulture);
     }
 
     public static TimeSpan Hours(this double value)
