@@ -13,9 +13,9 @@ public static class DoubleExtensions
         return byteValue / Math.Pow(1024, 1);
     }
 
-    public static double MegaBytes(this double kiloByteValue)
+    public static double MegaBytes(this double megaByteValue)
     {
-        return kiloByteValue * Math.Pow(1024, 2);
+        return megaByteValue * Math.Pow(1024, 2);
     }
 
     public static double ToMegaBytes(this double byteValue)
@@ -23,9 +23,9 @@ public static class DoubleExtensions
         return byteValue / Math.Pow(1024, 2);
     }
 
-    public static double GigaBytes(this double kiloByteValue)
+    public static double GigaBytes(this double gigaByteValue)
     {
-        return kiloByteValue * Math.Pow(1024, 3);
+        return gigaByteValue * Math.Pow(1024, 3);
     }
 
     public static double ToGigaBytes(this double byteValue)
@@ -64,16 +64,16 @@ public static class DoubleExtensions
     }
 
     [Obsolete("Use ToFormattedString instead")]
-    public static string ToFormatedString(this double value, IFormatProvider givenValueFormat = null, int? decimalPlaceCount = null)
+    public static string ToFormatedString(this double value, IFormatProvider formatProvider = null, int? decimalPlaceCount = null)
     {
-        return value.ToFormattedString(givenValueFormat, decimalPlaceCount);
+        return value.ToFormattedString(formatProvider, decimalPlaceCount);
     }
 
-    public static string ToFormattedString(this double value, IFormatProvider givenValueFormat = null, int? decimalPlaceCount = null)
+    public static string ToFormattedString(this double value, IFormatProvider formatProvider = null, int? decimalPlaceCount = null)
     {
         // The leading "0.0" keeps one decimal digit unless the count is 0, so 3 prints as "3.0"; a count of n gives at most n decimals.
-        var formatedString = decimalPlaceCount == 0 ? "0" : "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
-        return value.ToString(formatedString, givenValueFormat ?? CultureInfo.InvariantCulture);
+        var format = decimalPlaceCount == 0 ? "0" : "0.0" + (decimalPlaceCount is null ? "###############################" : EnumerableExtensions.Repeat('#', Math.Max(0, decimalPlaceCount.Value - 1)).ToStringValue());
+        return value.ToString(format, formatProvider ?? CultureInfo.InvariantCulture);
     }
 
     public static TimeSpan Hours(this double value)
