@@ -66,7 +66,6 @@ namespace ArchiveDataControlLibrary
                         {
                             DataGridView dgv = (DataGridView)ctrl;
                             int ColumnCount = dgv.ColumnCount;
-                            int RowCount = dgv.RowCount;
                             string sLine = string.Empty;
 
                             // Standard tabs share one header, written only once, from the first
@@ -139,8 +138,8 @@ namespace ArchiveDataControlLibrary
 
                             iCount++;
                             // iTotal counts only the tabs of the chosen views, so the last one gives 100.
-                            int x = (int)(100 * (float)iCount / (float)iTotal); //calculate status in %: value / total * 100
-                            bw.ReportProgress(x);
+                            int percent = (int)(100 * (float)iCount / (float)iTotal); //calculate status in %: value / total * 100
+                            bw.ReportProgress(percent);
                         }
                     }
 
@@ -176,9 +175,9 @@ namespace ArchiveDataControlLibrary
                     // Add Sheets to the Workbook.
                     Sheets sheets = spreadsheetDocument.WorkbookPart.Workbook.AppendChild(new Sheets());
 
-                    List<string> duplicatedNames = new List<string>();
+                    List<string> usedSheetNames = new List<string>();
                     int id = 0;
-                    int temp = 0;
+                    int percent = 0;
                     foreach (TabPage tabpage in tabctrl.TabPages)
                     {
 
@@ -187,8 +186,8 @@ namespace ArchiveDataControlLibrary
                             if (!bStandard)
                             {
                                 iCount++;
-                                temp = (int)(100 * (float)iCount / (float)iTotal);
-                                bw.ReportProgress(temp);
+                                percent = (int)(100 * (float)iCount / (float)iTotal);
+                                bw.ReportProgress(percent);
                                 continue;
                             }
                             else
@@ -199,8 +198,8 @@ namespace ArchiveDataControlLibrary
                             if (!bCustom)
                             {
                                 iCount++;
-                                temp = (int)(100 * (float)iCount / (float)iTotal);
-                                bw.ReportProgress(temp);
+                                percent = (int)(100 * (float)iCount / (float)iTotal);
+                                bw.ReportProgress(percent);
                                 continue;
                             }
                             else
@@ -214,8 +213,6 @@ namespace ArchiveDataControlLibrary
                             {
                                 DataGridView dgv = (DataGridView)ctrl;
                                 int ColumnCount = dgv.ColumnCount;
-                                int RowCount = dgv.RowCount;
-                                string sLine = string.Empty;
 
                                 // Add a WorksheetPart to the WorkbookPart.
                                 WorksheetPart worksheetPart = workbookpart.AddNewPart<WorksheetPart>();
@@ -223,8 +220,8 @@ namespace ArchiveDataControlLibrary
 
                                 // Uses the text after the last backslash in the tab title as the
                                 // sheet name.
-                                string[] sArr = tabpage.Text.Split('\\');
-                                string worksheetName = sArr[sArr.GetUpperBound(0)];
+                                string[] titleParts = tabpage.Text.Split('\\');
+                                string worksheetName = titleParts[titleParts.GetUpperBound(0)];
 
                                 // Excel rejects : [ ] * ? / in sheet names (\ is split off above).
                                 worksheetName = string.Join(" ", worksheetName.Split(':', '[', ']', '*', '?', '/')); //invalid characters
@@ -232,7 +229,7 @@ namespace ArchiveDataControlLibrary
                                 if (worksheetName.Length > 31) //Note: worksheetname cannot be more than 31 chars
                                     worksheetName = worksheetName.Substring(0, 31); // tag name is max 40 so we need to shorten it
 
-                                if (duplicatedNames.Contains(worksheetName))
+                                if (usedSheetNames.Contains(worksheetName))
                                 {
                                     // Drops 5 characters to make room for the suffix. The suffix
                                     // "_(n)" is 4 characters for n < 10, so a 31-character name
@@ -244,7 +241,7 @@ namespace ArchiveDataControlLibrary
                                     worksheetName = worksheetName + "_(" + id.ToString() + ")";  //handle duplicte tablenames
                                 }
 
-                                duplicatedNames.Add(worksheetName);
+                                usedSheetNames.Add(worksheetName);
 
                                 // Add Sheets to the Workbook.
 
@@ -283,11 +280,11 @@ namespace ArchiveDataControlLibrary
                                 sheetData.Append(row);
                                 rowindex += 1;
 
-                                foreach (DataGridViewRow rows in dgv.Rows)
+                                foreach (DataGridViewRow gridRow in dgv.Rows)
                                 {
                                     // Same skip rule as the CSV export: the first cell must be
                                     // non-null, and a null in a later cell gives an empty cell.
-                                    if (rows.Cells[0].Value == null)
+                                    if (gridRow.Cells[0].Value == null)
                                         continue;
                                     // Declare and instantiate the row.
                                     row = new Row() { RowIndex = rowindex };
@@ -296,7 +293,7 @@ namespace ArchiveDataControlLibrary
                                     {
                                         if (bCustomTabpage && i == 0)   //handle the Timestamp value because it is shown in localtimezone       
                                         {
-                                            DateTime datetime = (DateTime)rows.Cells[i].Value;
+                                            DateTime datetime = (DateTime)gridRow.Cells[i].Value;
                                             // Declare and instantiate the cell.
                                             Cell cell = new Cell()
                                             {
@@ -309,7 +306,7 @@ namespace ArchiveDataControlLibrary
                                         else
                                         {
                                             // Declare and instantiate the cell.
-                                            Cell cell = new Cell() { DataType = new EnumValue<CellValues>(CellValues.String), CellValue = new CellValue(Convert.ToString(rows.Cells[i].Value)) };
+                                            Cell cell = new Cell() { DataType = new EnumValue<CellValues>(CellValues.String), CellValue = new CellValue(Convert.ToString(gridRow.Cells[i].Value)) };
                                             // Append the cell to the row.
                                             row.AppendChild(cell);
                                         }
@@ -324,8 +321,8 @@ namespace ArchiveDataControlLibrary
 
                         // Runs once for each tab that is exported, even if the tab holds no grid.
                         iCount++;
-                        temp = (int)(100 * (float)iCount / (float)iTotal); //calculate status in %: value / total * 100
-                        bw.ReportProgress(temp);
+                        percent = (int)(100 * (float)iCount / (float)iTotal); //calculate status in %: value / total * 100
+                        bw.ReportProgress(percent);
                         
                     }
 
