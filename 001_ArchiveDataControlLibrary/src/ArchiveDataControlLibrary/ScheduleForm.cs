@@ -53,14 +53,11 @@ namespace ArchiveDataControlLibrary
                                      new dblArray("COUNT_INTERPOLATED", 263)
                                     };
 
-            {
-                var withBlock = cmbAggreg;
-                // The numeric code (SelectedValue), not the list position, is stored as AggrType:
-                // ExportArchiveDataAuto sends it as the TIMESTEP type, e.g. 257 for FIRST_INTERPOLATED.
-                withBlock.DataSource = lstAggTypes;
-                withBlock.ValueMember = "No";
-                withBlock.DisplayMember = "Name";
-            }
+            // The numeric code (SelectedValue), not the list position, is stored as AggrType:
+            // ExportArchiveDataAuto sends it as the TIMESTEP type, e.g. 257 for FIRST_INTERPOLATED.
+            cmbAggreg.DataSource = lstAggTypes;
+            cmbAggreg.ValueMember = "No";
+            cmbAggreg.DisplayMember = "Name";
 
             // Determine the path for export schedules
             pathSchedules = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + @"\" + subdirSchedules;
@@ -205,11 +202,11 @@ namespace ArchiveDataControlLibrary
             schInfo.TagNames.Clear();
             
             // Only selected entries are stored, in list box order.
-            foreach (object tmp in lsbTags.Items)
+            foreach (object item in lsbTags.Items)
             {
-                if (lsbTags.SelectedItems.Contains(tmp))
+                if (lsbTags.SelectedItems.Contains(item))
                 {
-                    schInfo.TagNames.Add(tmp.ToString());
+                    schInfo.TagNames.Add(item.ToString());
                 }
             }
 
@@ -268,8 +265,7 @@ namespace ArchiveDataControlLibrary
         {
             // Null, empty, and names with invalid file name characters fail. Periods pass and are
             // checked separately.
-            bool flag = !String.IsNullOrEmpty(fileName) && fileName.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
-            return flag;
+            return !String.IsNullOrEmpty(fileName) && fileName.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
         }
 
         private void CalculateNextRun()
