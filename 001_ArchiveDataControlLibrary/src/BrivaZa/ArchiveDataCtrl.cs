@@ -161,12 +161,12 @@ namespace BrivaZa
             if (!string.IsNullOrEmpty(ConnectionString)) return ConnectionString;
             try
             {
-                Type calcType = Type.GetTypeFromProgID("WinCC-Runtime-Project");
-                object wccRuntimeProject = Activator.CreateInstance(calcType);
-                object ret = calcType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null, wccRuntimeProject, new object[] { @"@ServerName" });
-                if (ret == null) throw new InvalidOperationException("WinCC Runtime is not activated !");
-                object catalog = calcType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null, wccRuntimeProject, new object[] { "@DatasourceNameRT" });
-                return "Provider=WinCCOLEDBProvider.1; Data Source =" + ret + @"\WINCC; Catalog = " + catalog + ";";
+                Type projectType = Type.GetTypeFromProgID("WinCC-Runtime-Project");
+                object wccRuntimeProject = Activator.CreateInstance(projectType);
+                object serverName = projectType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null, wccRuntimeProject, new object[] { @"@ServerName" });
+                if (serverName == null) throw new InvalidOperationException("WinCC Runtime is not activated !");
+                object catalog = projectType.InvokeMember("GetValue", BindingFlags.InvokeMethod, null, wccRuntimeProject, new object[] { "@DatasourceNameRT" });
+                return "Provider=WinCCOLEDBProvider.1; Data Source =" + serverName + @"\WINCC; Catalog = " + catalog + ";";
             }
             catch (Exception ex)
             {
