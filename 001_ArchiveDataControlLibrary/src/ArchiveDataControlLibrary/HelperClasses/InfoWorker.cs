@@ -97,31 +97,31 @@ namespace ArchiveDataControlLibrary.ThreadClasses
 
             try
             {
-                using (StreamWriter writerTemp = new StreamWriter(iwe.FileName, false, Encoding.UTF8))
+                using (StreamWriter writer = new StreamWriter(iwe.FileName, false, Encoding.UTF8))
                 {
                     // Custom folding (multiple tags into one file opened with EXCEL) means Standard folding needed memory for local datatable and next to the harddisk output !!!
                     DataTable dtResult = new DataTable("customTableTags");
                     if (iwe.bCustom == true)
                     {
-                        DataColumn dt;
+                        DataColumn column;
                         DataColumn[] PrimaryKeys = new DataColumn[1];
-                        dt = new DataColumn();
-                        dt.DataType = Type.GetType("System.DateTime");
-                        dt.ColumnName = "Timestamp";
-                        dt.Caption = "TimeStamp";
-                        dt.ReadOnly = false;
-                        dtResult.Columns.Add(dt);
-                        PrimaryKeys[0] = dt;
+                        column = new DataColumn();
+                        column.DataType = Type.GetType("System.DateTime");
+                        column.ColumnName = "Timestamp";
+                        column.Caption = "TimeStamp";
+                        column.ReadOnly = false;
+                        dtResult.Columns.Add(column);
+                        PrimaryKeys[0] = column;
 
                         // clmn for each tag
                         for (int i = 0; i < iw.ActiveTagnames.Count; i++)
                         {
-                            dt = new DataColumn();
-                            dt.DataType = Type.GetType("System.Double");
-                            dt.ColumnName = iw.ActiveTagnames[i];
-                            dt.Caption = iw.ActiveTagnames[i];
-                            dt.ReadOnly = false;
-                            dtResult.Columns.Add(dt);
+                            column = new DataColumn();
+                            column.DataType = Type.GetType("System.Double");
+                            column.ColumnName = iw.ActiveTagnames[i];
+                            column.Caption = iw.ActiveTagnames[i];
+                            column.ReadOnly = false;
+                            dtResult.Columns.Add(column);
                         }
                         // Timestamp is the primary key, so adding a second row with an identical
                         // timestamp throws. That exception ends the whole export and goes to the
@@ -138,14 +138,14 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                         {
                             if (iwe.ExtView == true)
                             {
-                                writerTemp.Write("localTimestamp,RealValue,ValueName,Quality,Flags,ValueID");
+                                writer.Write("localTimestamp,RealValue,ValueName,Quality,Flags,ValueID");
                             }
                             else
                             {
-                                writerTemp.Write("localTimestamp,RealValue,ValueName");
+                                writer.Write("localTimestamp,RealValue,ValueName");
                             }
 
-                            writerTemp.Write(writerTemp.NewLine);
+                            writer.Write(writer.NewLine);
                             headline = false;
                         }
 
@@ -205,12 +205,12 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                                 // reads the #...# literal the same on every regional
                                                 // setting. Example: 12:00:05.300 gives the range
                                                 // 12:00:04.300 to 12:00:06.300.
-                                                string temp = "Timestamp >= #" + dtWinccNew.AddSeconds(-1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "# AND Timestamp <= #" + dtWinccNew.AddSeconds(1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "#";
-                                                DataRow[] select = dtResult.Select(temp);
-                                                if (select.Length > 0)   // some timestamps are near to archive timestamp
+                                                string filter = "Timestamp >= #" + dtWinccNew.AddSeconds(-1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "# AND Timestamp <= #" + dtWinccNew.AddSeconds(1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "#";
+                                                DataRow[] nearRows = dtResult.Select(filter);
+                                                if (nearRows.Length > 0)   // some timestamps are near to archive timestamp
                                                 {
                                                     bool foundOne = false;
-                                                    foreach (DataRow dr in select)
+                                                    foreach (DataRow dr in nearRows)
                                                     {
                                                         // Within the window only a row whose seconds field
                                                         // equals the new one is merged. A row at :04.900
@@ -278,8 +278,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                             // A failed write of one line ends the export.
                                             try
                                             {
-                                                writerTemp.Write(newLine);
-                                                writerTemp.Write(writerTemp.NewLine);
+                                                writer.Write(newLine);
+                                                writer.Write(writer.NewLine);
                                             }
                                             catch (Exception)
                                             {
@@ -296,8 +296,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
 
                         // Overall progress is queries done out of the total. Example: 3 of 4
                         // queries reports 75.
-                        int intValue = (int)((float)idx / (float)selectsTotal * 100);
-                        bw.ReportProgress(intValue);
+                        int percent = (int)((float)idx / (float)selectsTotal * 100);
+                        bw.ReportProgress(percent);
 
                         // Memory is checked after each query. When it is too low the method
                         // returns, the using block closes the file, and only the rows written so
@@ -316,7 +316,7 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                         // local datatable filled must stored on Harddisk
                         if (iwe.bStandard == true)  // new line between standard and custom view !
                         {
-                            writerTemp.Write(writerTemp.NewLine);
+                            writer.Write(writer.NewLine);
                         }
 
                         string newLine = string.Empty;
@@ -329,8 +329,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                             if (i < (iw.ActiveTagnames.Count - 1))
                             { newLine += ","; }
                         }
-                        writerTemp.Write(newLine);
-                        writerTemp.Write(writerTemp.NewLine);
+                        writer.Write(newLine);
+                        writer.Write(writer.NewLine);
 
                         // now: row by row
                         string sortOrder = "Timestamp ASC";
@@ -354,8 +354,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                             }
                             try
                             {
-                                writerTemp.Write(newLine);
-                                writerTemp.Write(writerTemp.NewLine);
+                                writer.Write(newLine);
+                                writer.Write(writer.NewLine);
                             }
                             catch (Exception)
                             {
@@ -427,15 +427,15 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                     // single tags viewed all in one table ?
                                     if (bAllInOneView == true)
                                     {
-                                        string temp = "localTimestamp >=#" + dtWinccNew.AddSeconds(-1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "# AND localTimestamp <=#" + dtWinccNew.AddSeconds(1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "#";
+                                        string filter = "localTimestamp >=#" + dtWinccNew.AddSeconds(-1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "# AND localTimestamp <=#" + dtWinccNew.AddSeconds(1).ToString(GetWinccData._formatDtHmsmsec, CultureInfo.InvariantCulture) + "#";
                                         // The last table in the list is the merged view. With
                                         // bAllInOneView it needs a column named after each tag
                                         // table.
-                                        DataRow[] select = (listTableTagsModify[listTableTagsModify.Count - 1]).Select(temp);
-                                        if (select.Length > 0)   // some timestamps are near to archive timestamp
+                                        DataRow[] nearRows = (listTableTagsModify[listTableTagsModify.Count - 1]).Select(filter);
+                                        if (nearRows.Length > 0)   // some timestamps are near to archive timestamp
                                         {
                                             bool foundOne = false;
-                                            foreach (DataRow dr in select)
+                                            foreach (DataRow dr in nearRows)
                                             {
                                                 // ItemArray[0] of the merged table is cast to
                                                 // DateTime, so its first column must hold DateTime
@@ -487,8 +487,8 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                 }
                 idx++;
 
-                int intValue = (int)((float)idx / (float)selectsTotal * 100);
-                bw.ReportProgress(intValue);
+                int percent = (int)((float)idx / (float)selectsTotal * 100);
+                bw.ReportProgress(percent);
 
                 // On low memory the remaining queries are skipped, and the tables keep what was
                 // read so far.
@@ -535,16 +535,16 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                 DateTime dtWinccNew = DateTime.Parse(Row["DateTime"].ToString());
                                 dtWinccNew = dtWinccNew.ToLocalTime();
                                 newRow["localTimestamp"] = dtWinccNew.ToString(GetWinccData._formatDtHms, CultureInfo.InvariantCulture);
-                                // The message number is right-padded to width 10 so that text
+                                // The message number is padded on the left to width 10 so that text
                                 // sorting in a grid matches numeric order.
                                 newRow["MsgNo"] = string.Format("{0}", Row["MsgNr"]).PadLeft(10);
                                 // The cast requires State to arrive as a 16-bit integer. Any other
                                 // type throws an exception, and nothing here catches it.
-                                Int16 iValue = (short)Row["State"];
+                                Int16 stateCode = (short)Row["State"];
                                 // States 1, 2, 3 and 16 show the matching came, went or
                                 // acknowledge text. Any other state shows its hex code padded to
                                 // 10, for example 0x11.
-                                switch (iValue)
+                                switch (stateCode)
                                 {
                                     case 1:
                                         sState = Row["TxtCame"].ToString();
