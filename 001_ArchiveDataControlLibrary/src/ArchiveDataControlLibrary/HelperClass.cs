@@ -124,14 +124,14 @@ namespace ArchiveDataControlLibrary
         /// </summary>
         public void SetupDataGridTags(ref DataGridView myGrid, ref List<DataTable> listTableTagsModify, bool extView)
         {
-            // Declare DataColumn and DataRow variables.
+            // Declare the DataColumn variable.
             DataColumn column;
 
             // The table to configure is always the last entry, so the caller must append it before
             // calling.
             int idx = listTableTagsModify.Count - 1;
 
-            // Create new DataColumn, set DataType, ColumnName and Hidden
+            // Create each DataColumn with its name, type, caption and default value
             column = new DataColumn("localTimestamp", typeof(string));
             column.Caption = "LocalTimestamp";
             column.DefaultValue = string.Empty;
@@ -211,13 +211,13 @@ namespace ArchiveDataControlLibrary
         /// </summary>
         public void SetupDataGridAlarms(ref DataGridView myGrid, ref List<DataTable> listTableTagsModify)
         {
-            // Declare DataColumn and DataRow variables.
+            // Declare the DataColumn variable.
             DataColumn column;
             string sColName = string.Empty;
 
             int idx = listTableTagsModify.Count - 1;
 
-            // Create new DataColumn, set DataType, ColumnName and Hidden
+            // Create each DataColumn with its name, type, caption and default value
             column = new DataColumn("localTimeStamp", typeof(string));
             column.Caption = "localTimeStamp";
             column.DefaultValue = string.Empty;
