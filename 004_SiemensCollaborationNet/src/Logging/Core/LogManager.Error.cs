@@ -10,8 +10,8 @@ namespace Siemens.Collaboration.Net.Logging.Core
         /// </summary>
         public void Log(ILogger logger, Exception ex, string message, params object[] arguments)
         {
-            var text = ex.ToString();
-            Log(logger, LogType.Error, LogPriority.High, message + Environment.NewLine + (arguments.Length == 0 ? text : text.EscapeForFormat()), arguments);
+            var exceptionText = ex.ToString();
+            Log(logger, LogType.Error, LogPriority.High, message + Environment.NewLine + (arguments.Length == 0 ? exceptionText : exceptionText.EscapeForFormat()), arguments);
         }
     }
 }

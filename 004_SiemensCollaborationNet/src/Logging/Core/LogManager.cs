@@ -196,8 +196,7 @@ namespace Siemens.Collaboration.Net.Logging.Core
             // name, as a default ToString does, since it would add nothing.
             string parameterValue = parameterLogIgnores.HasFlag(LogIgnores.Value) || (firstCallParameterValue != null && firstCallParameterValue.ToString() == parameter.ParameterType.FullName) ? string.Empty : $" = {{{index}}}";
 
-            string parameterString = parameterType + parameterName + parameterValue;
-            return parameterString;
+            return parameterType + parameterName + parameterValue;
         }
 
         public static string GetMessage(string messagePattern, params object[] arguments)
@@ -218,8 +217,7 @@ namespace Siemens.Collaboration.Net.Logging.Core
                 }
             }
 
-            var result = String.Format(messagePattern, arguments);
-            return result;
+            return String.Format(messagePattern, arguments);
         }
 
     }

@@ -28,8 +28,7 @@ namespace Siemens.Collaboration.Net.Logging.Core
                 // assembly-level ones; with neither, default settings apply.
                 var typeSettings = context.GetCustomAttributes<LogCategoryAttribute>(true).Select(x => x.Settings).SingleOrDefault();
                 var assemblySettings = context.Assembly.GetCustomAttributes<LogCategoryAttribute>().Select(x => x.Settings).SingleOrDefault();
-                var settings = typeSettings ?? assemblySettings ?? new LoggerSettings();
-                return settings;
+                return typeSettings ?? assemblySettings ?? new LoggerSettings();
             }
             catch (Exception ex)
             {

@@ -160,16 +160,15 @@ public static class LogProviderExtensions
         string separator = null)
     {
         // When no tail length is given, the tail is as long as the head.
-        var length2 = lengthAtEnd ?? lengthAtBeginning;
-        var lengthOverall = lengthAtBeginning + length2;
+        var endLength = lengthAtEnd ?? lengthAtBeginning;
+        var lengthOverall = lengthAtBeginning + endLength;
         separator ??= trimBetweenDefaultSplitter;
         // Only strings longer than head plus tail are cut. For example, 10 and 10 on a 25-char
         // string keep chars 0-9, then the separator, then the last 10; a 20-char string comes back
         // unchanged.
-        var ret = value.Length > lengthOverall
-            ? value.Substring(0, lengthAtBeginning) + separator + value.Substring(value.Length - length2, length2)
+        return value.Length > lengthOverall
+            ? value.Substring(0, lengthAtBeginning) + separator + value.Substring(value.Length - endLength, endLength)
             : value;
-        return ret;
     }
 
     /// <summary>
@@ -373,8 +372,8 @@ public static class LoggingExtensions
 
         // Without an explicit choice, timing is on only while at least one BindToPerformanceLogs
         // registration is active on the logger's manager.
-        var measureTime2 = measureTime ?? logger.Manager.PerformanceLogRegistrationCounter > 0;
-        var stopwatch = measureTime2 ? new Stopwatch() : null;
+        var measuring = measureTime ?? logger.Manager.PerformanceLogRegistrationCounter > 0;
+        var stopwatch = measuring ? new Stopwatch() : null;
         stopwatch?.Start();
         return new Disposable(() =>
         {
@@ -407,16 +406,16 @@ public static class LoggingExtensions
         logger.Message("----- Environment Variables -------");
         // The name filter sees keys cast to string. Output is sorted by key so that runs can be
         // compared line by line.
-        foreach (var x in Environment.GetEnvironmentVariables().Cast<DictionaryEntry>().Where(x => nameFilter == null || nameFilter((string)x.Key)).OrderBy(x => x.Key))
+        foreach (var variable in Environment.GetEnvironmentVariables().Cast<DictionaryEntry>().Where(x => nameFilter == null || nameFilter((string)x.Key)).OrderBy(x => x.Key))
         {
             // A null value stays null and is still passed to valueConverter.
-            var value = x.Value?.ToString();
+            var value = variable.Value?.ToString();
             if (valueConverter != null)
             {
                 value = valueConverter(value);
             }
 
-            logger.Message($"{x.Key}: {value}");
+            logger.Message($"{variable.Key}: {value}");
         }
 
         logger.Message("----- Environment Variables -------");
@@ -536,13 +535,11 @@ public static class LoggingExtensions
         // A Func<object> argument is invoked here, once, at the time the entry is created. If it
         // returns null, the delegate's own ToString is used; null arguments become "<null>". This
         // throws if the array itself is null.
-        var parameters = messageParameters.Select(a =>
+        return messageParameters.Select(a =>
                 a != null
                     ? (a as Func<object>)?.Invoke()?.ToString() ?? a.ToString()
                     : "<null>")
             .ToArray();
-
-        return parameters;
     }
 
     /// <summary>
