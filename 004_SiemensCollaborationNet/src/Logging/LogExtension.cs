@@ -115,8 +115,8 @@ public static class LogExtension
     /// <param name="message">message as string.</param>
     public static void Message(this ILogger logger, string message)
     {
-        // The string goes through as a pattern with no arguments, so braces in it are still
-        // treated as format syntax and may need escaping.
+        // The string goes through as a pattern with no arguments, so it is printed as is and
+        // braces in it need no escaping.
         Message(logger, null, null, message);
     }
 
@@ -211,7 +211,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -230,7 +230,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -249,7 +249,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -267,7 +267,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -285,7 +285,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -304,7 +304,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -324,7 +324,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -342,7 +342,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -360,7 +360,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -378,7 +378,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -397,7 +397,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -415,7 +415,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -434,7 +434,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -452,7 +452,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -470,7 +470,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -489,7 +489,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -508,7 +508,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -526,7 +526,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -544,7 +544,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
@@ -562,7 +562,7 @@ public static class LogExtension
     }
 
     /// <summary>
-    /// Method which is called on a xml log.
+    /// Logs entering the given method now and leaving it when the returned object is disposed.
     /// </summary>
     /// <param name="logger">The logger.</param>
     /// <param name="method">The method.</param>
