@@ -15,7 +15,7 @@ namespace Siemens.Collaboration.Net.Logging.Core
         /// </summary>
         public IDisposable SuppressLogs(Func<ILogEntry, bool> filter=null)
         {
-            // Suppression is one process-wide flag, not nested: disposing any returned handle
+            // Suppression is one flag per manager, not nested: disposing any returned handle
             // clears it along with the filter.
             logsSuppressed = true;
             _filter = filter;
