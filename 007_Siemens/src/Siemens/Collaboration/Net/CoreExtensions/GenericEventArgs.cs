@@ -1,42 +1,92 @@
 using System;
-using System.ComponentModel;
+using System.Dynamic;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+using Siemens.Collaboration.Net.Extensions.ExplicitExtensions;
 
 namespace Siemens.Collaboration.Net.CoreExtensions
 {
-  /// <summary>
-  /// Disposable, so the owner must dispose it to release its Bindings.
-  /// </summary>
-  public interface IBindableProperty<TValue> : IProperty<TValue>, IValueProvider<TValue>, INotifyPropertyChanged, IDisposable
-  {
     /// <summary>
-    /// Raises the property changed event for this property
+    /// Runs onDispose at most once, then drops both the callback and Item. With a null onDispose,
+    /// Dispose does nothing and Item stays.
     /// </summary>
-    void RaiseChanged();
-    CoreBindingCollection Bindings { get; }
-  }
+    public class DisposableWrapper<T> : IDisposableWrapper<T>
+    {
+        public T Item { get; private set; }
+        bool IsDisposed { get; set; }
+        Action<T> OnDispose { get; set; }
 
-  public interface IReadOnlyProperty<out TValue> : IProperty
-  {
-    TValue Get();
-  }
+        public DisposableWrapper(T item, Action<T> onDispose)
+        {
+            Item = item;
+            OnDispose = onDispose;
+        }
 
-  public interface IWriteOnlyProperty<TValue> : IProperty
-  {
-    void Set(TValue value);
-    event EventHandler<GenericEventArgs<TValue>> ValueChanged;
-  }
+        public void Dispose()
+        {
+            if (!IsDisposed && OnDispose != null)
+            {
+                OnDispose(Item);
+                // Set only after the callback returns, so a throwing callback leaves the wrapper
+                // undisposed, and a later Dispose calls it again.
+                IsDisposed = true;
+                OnDispose = null;
+                Item = default;
+            }
+        }
 
-  public interface IReadOnlyValueProvider<out TValue>
-  {
-    TValue Value { get; }
-  }
+        /// <summary>
+        /// After Dispose this yields default(T).
+        /// </summary>
+        public static implicit operator T(DisposableWrapper<T> container)
+        {
+            return container.Item;
+        }
+    }
 
-  /// <summary>
-  /// Value is redeclared with new to add a setter, so the read-only and read-write Value are
-  /// separate interface members.
-  /// </summary>
-  public interface IValueProvider<TValue> : IReadOnlyValueProvider<TValue>
-  {
-    new TValue Value { get; set; }
-  }
+    public class GenericEventArgs<TArgument> : EventArgs
+    {
+        readonly TArgument m_argument;
+
+        public GenericEventArgs(TArgument argument)
+        {
+            m_argument = argument;
+        }
+
+        public TArgument Argument
+        {
+            get { return m_argument; }
+        }
+
+        public override string ToString()
+        {
+            return Argument.ToString();
+        }
+
+        public static implicit operator TArgument(GenericEventArgs<TArgument> eventArgs)
+        {
+            return eventArgs.Argument;
+        }
+
+        /// <summary>
+        /// Lets events be raised with a plain value, as the property classes do.
+        /// </summary>
+        public static implicit operator GenericEventArgs<TArgument>(TArgument argument)
+        {
+            return new GenericEventArgs<TArgument>(argument);
+        }
+    }
+
+    class DefaultPropertyProvider<TSource> : IExpressionPropertyProvider<TSource>
+    {
+        public IValueProvider<TValue> AsProperty<TValue>(TSource source, IStaticCachableExpression<Func<TSource, TValue>> expression,
+            Action<TSource, TValue> customSetter)
+        {
+            // Getter and setter are resolved on every access, and customSetter takes precedence
+            // over the expression's setter.
+            return new GenericProperty<TValue>(expression.SourceLocation.ExpressionText,
+                () => expression.GetGetter().Invoke(source),
+                v => (customSetter ?? expression.GetSetter()).Invoke(source, v));
+        }
+    }
 }
