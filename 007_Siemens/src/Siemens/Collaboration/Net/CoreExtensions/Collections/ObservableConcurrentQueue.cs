@@ -24,7 +24,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     {
       ReturnNullOnOutOfRangeAccess = returnNullOnOutOfRangeAccess;
       Dispatch = dispatch;
-      m_innerCollection = CreateBag(initialItems);
+      m_innerCollection = CreateQueue(initialItems);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -32,7 +32,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     public ObservableConcurrentQueue(IEnumerable<T> initialItems = null)
       : this(initialItems, false, null) { }
 
-    private static ConcurrentQueue<T> CreateBag(IEnumerable<T> initialItems = null)
+    private static ConcurrentQueue<T> CreateQueue(IEnumerable<T> initialItems = null)
     {
       return initialItems == null ? new ConcurrentQueue<T>() : new ConcurrentQueue<T>(initialItems);
     }
@@ -71,7 +71,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     /// </summary>
     public void Reset(IEnumerable<T> items, bool? disposeDisposableElements)
     {
-      var newCollection = CreateBag(items);
+      var newCollection = CreateQueue(items);
       lock (m_lock)
       {
         if (disposeDisposableElements ?? true)
@@ -223,7 +223,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     {
       lock (m_lock)
       {
-        m_innerCollection = CreateBag(modification(m_innerCollection));
+        m_innerCollection = CreateQueue(modification(m_innerCollection));
       }
     }
 
@@ -311,21 +311,21 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Collections
     public bool IsEmpty => m_innerCollection.IsEmpty;
 
     /// <summary>
-    /// io is captured before the move so that the Move event can carry both old and new positions.
+    /// oldIndex is captured before the move so that the Move event can carry both old and new positions.
     /// The list-level move's own notifications are suppressed.
     /// </summary>
     public void Move(T element, int index)
     {
-      int io;
+      int oldIndex;
       lock (m_lock)
       {
         using (SuppressNotifications())
         {
-          io = AsList.IndexOf(element);
+          oldIndex = AsList.IndexOf(element);
           AsList.Move(element, index, false);
         }
       }
-      RaiseCollectionChangedEventOnDispatcher(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, element, index, io));
+      RaiseCollectionChangedEventOnDispatcher(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, element, index, oldIndex));
     }
     /// <summary>
     /// Raises no Move event, because the list extension is told not to notify.
