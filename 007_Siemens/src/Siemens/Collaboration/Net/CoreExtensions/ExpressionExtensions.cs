@@ -35,8 +35,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 			// When the visit function hands back the replacement, the children of the matched node
 			// are not visited. Matching is by reference, so an equal-looking but separate node is
 			// left in place.
-			var updated = expression.Visit(x => (ReferenceEquals(x.node, expressionToReplace) ? newExpression : x.Visit(x.node)));
-			return updated;
+			return expression.Visit(x => (ReferenceEquals(x.node, expressionToReplace) ? newExpression : x.Visit(x.node)));
 		}
 
 		public static TExpression Visit<TExpression>(
@@ -90,8 +89,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 			// field access, and of the same type. Otherwise it throws here, before any lambda is
 			// built.
 			var propertyAssignment = Expression.Assign(left.Body, updatedRight.Body);
-			var lambdaExpression = Expression.Lambda<Func<TSource, TValue>>(propertyAssignment, left.Parameters);
-			return lambdaExpression;
+			return Expression.Lambda<Func<TSource, TValue>>(propertyAssignment, left.Parameters);
 		}
 
 		#endregion
@@ -141,8 +139,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 				// Only the first expression tree seen at a call site is stored. Later calls from
 				// the same site reuse it and ignore their own tree, so a tree that closes over a
 				// different local value each call keeps the first capture.
-				var expression = (IStaticCachableExpression<TDelegate>)ExpressionCache.Cache.GetOrAdd(expressionSource, k => new StaticCachedExpression<TDelegate>(expressionTree, k));
-				return expression;
+				return (IStaticCachableExpression<TDelegate>)ExpressionCache.Cache.GetOrAdd(expressionSource, k => new StaticCachedExpression<TDelegate>(expressionTree, k));
 			}
 
 
@@ -299,8 +296,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 			var cachableExpression = StaticCachedExpression<Func<TSource, TValue>>.Get(
 				lineNumber, expressionText, filePath, expression);
 
-			var endpoint = cachableExpression.ToBindingEndpoint<TSource, Func<TSource, TValue>, TValue>(source, customSetter);
-			return endpoint;
+			return cachableExpression.ToBindingEndpoint<TSource, Func<TSource, TValue>, TValue>(source, customSetter);
 		}
 
 		public static IExpression<TSource, Action<TSource>>
@@ -316,8 +312,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 			var cachableExpression = StaticCachedExpression<Action<TSource>>.Get(
 				lineNumber, expressionText, filePath, expression);
 
-			var endpoint = cachableExpression.ToBindingEndpoint<TSource, Action<TSource>>(source);
-			return endpoint;
+			return cachableExpression.ToBindingEndpoint<TSource, Action<TSource>>(source);
 		}
 
 		public static Action<TSource, TValue> CustomSetter<TSource, TValue>(this IExpression<TSource, Func<TSource, TValue>> expression)
@@ -501,7 +496,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 			// memberAccess.Type. The two are expected to be the same, or Lambda throws.
 			var valueParameter = Expression.Parameter(member.ReturnType(), "_v_");
 
-			var lambda = Expression.Lambda(
+			return Expression.Lambda(
 				typeof(Action<,>).MakeGenericType(
 					sourceType,
 					memberAccess.Type),
@@ -510,8 +505,6 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 				sourceParameter,
 				valueParameter
 			);
-
-			return lambda;
 		}
 
 		public static (Type GetType, Type SetType) GetSetDelegateTypes(this MemberInfo member, Type? customSourceType = default!)
@@ -540,8 +533,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 
 			// With throwException true, an unwritable body throws here from Expression.Assign.
 			var assignment = Expression.Assign(getter.Body, valueParameter);
-			var asaignmentLambda = Expression.Lambda<Action<TSource, TValue>>(assignment, getter.Parameters.Concat(new[] { valueParameter }));
-			return asaignmentLambda;
+			return Expression.Lambda<Action<TSource, TValue>>(assignment, getter.Parameters.Concat(new[] { valueParameter }));
 		}
 
 		public static bool CanWrite(this Expression expression) => expression is MemberExpression { Member: var member } && member.IsWritable();
@@ -575,8 +567,8 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 		}
 
 		/// <summary>
-		/// Traverses the lambda-expression and returns all members accessed for this expression from the tail onwards.
-		/// e.g. for expression _ => _.Foo.Bar.Baz returns the MemberInfoS of Baz, Bar, Foo
+		/// Traverses the lambda-expression and returns the last member accessed by this expression.
+		/// e.g. for expression _ => _.Foo.Bar.Baz returns the MemberInfo of Baz
 		/// </summary>
 		/// <typeparam name="TSource"></typeparam>
 		/// <typeparam name="TValue"></typeparam>
@@ -591,8 +583,8 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 		}
 
 		/// <summary>
-		/// Traverses the lambda-expression and returns all members accessed for this expression from the tail onwards.
-		/// e.g. for expression _ => _.Foo.Bar.Baz returns the MemberInfoS of Baz, Bar, Foo
+		/// Traverses the lambda-expression and returns the last member accessed by this expression.
+		/// e.g. for expression _ => _.Foo.Bar.Baz returns the MemberInfo of Baz
 		/// </summary>
 		/// <returns></returns>
 		public static MemberInfo GetMemberInfo(
@@ -602,19 +594,18 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 		}
 
 		/// <summary>
-		/// Traverses the lambda-expression and returns all members accessed for this expression from the tail onwards.
-		/// e.g. for expression _ => _.Foo.Bar.Baz returns the MemberInfoS of Baz, Bar, Foo
+		/// Traverses the lambda-expression and returns all members accessed for this expression in access order.
+		/// e.g. for expression _ => _.Foo.Bar.Baz returns the MemberInfos of Foo, Bar, Baz
 		/// </summary>
 		/// <returns></returns>
 		public static MemberInfo[] GetMemberInfos(
 			this LambdaExpression memberExpression)
 		{
-			var memberInfos = memberExpression.Body.GetMemberInfos().ToArray();
-			return memberInfos;
+			return memberExpression.Body.GetMemberInfos().ToArray();
 		}
 
 		/// <summary>
-		/// Traverses the expression for <see cref="MemberExpression"/>s closest to the input and returns them from the tail onwards.
+		/// Traverses the expression for <see cref="MemberExpression"/>s and returns them in access order, the one closest to the input first.
 		/// <para/>
 		/// It also checks for <see cref="MethodCallExpression"/> but they must not have arguments
 		/// </summary>
@@ -692,9 +683,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions
 					? unaryExpression.Operand
 					: propertyExpression.Body);
 
-			var property = (PropertyInfo)memberExpression.Member;
-
-			return property;
+			return (PropertyInfo)memberExpression.Member;
 		}
 
 		#endregion
