@@ -713,15 +713,13 @@ namespace Siemens.Collaboration
             }
 
             Process[] lastProcesses = null;
-            var process = Create.Function(() => childProcessSelector((lastProcesses = GetAppProcesses()).Except(appProcessesBefore, p => p.Id))).WaitUntil(
+            return Create.Function(() => childProcessSelector((lastProcesses = GetAppProcesses()).Except(appProcessesBefore, p => p.Id))).WaitUntil(
                 (p) => p != null,
                 20.Seconds(),
                 500.Milliseconds(),
                 true,
                 "The expected process has not been started. The processes recently found are: {0}", Create.Function(() => lastProcesses.Select((x) => (x.Id, ProcessName: x.ProcessName)).Aggregate(Environment.NewLine).SurroundWithNewline())
                 );
-
-            return process;
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]

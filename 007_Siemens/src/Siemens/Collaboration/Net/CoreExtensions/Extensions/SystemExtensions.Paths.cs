@@ -13,8 +13,7 @@ public static partial class SystemExtensions
 
     public static DirectoryInfo System32Directory(this ISystemMarker system)
     {
-        var result = Environment.SpecialFolder.System.Directory();
-        return result;
+        return Environment.SpecialFolder.System.Directory();
     }
 
     public static (FileInfo execInfo, Func<string, string> modifyArguments) ShellInfo(this ISystemMarker system)

@@ -32,8 +32,7 @@ public static partial class SystemExtensions
         var hostName = Dns.GetHostName();
         // Only addresses of the requested family are kept, IPv4 by default. An empty result means
         // the host has no address of that family.
-        var result = Dns.GetHostAddresses(hostName).Where(x => x.AddressFamily == addressFamily);
-        return result;
+        return Dns.GetHostAddresses(hostName).Where(x => x.AddressFamily == addressFamily);
     }
 
     public static int FindFreeTcpPort(this ISystemMarker system)
@@ -74,8 +73,7 @@ public static partial class SystemExtensions
         try
         {
             // LocalEndpoint holds the assigned port only after Start.
-            var ipEndPoint = (IPEndPoint)listener.LocalEndpoint;
-            return ipEndPoint;
+            return (IPEndPoint)listener.LocalEndpoint;
         }
         finally
         {
@@ -86,10 +84,9 @@ public static partial class SystemExtensions
     public static string HomePathEnvironmentVariableName(this ISystemMarker system)
     {
         // Any other platform value, including Win32NT, maps to USERPROFILE.
-        var result = Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX
+        return Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX
             ? "HOME"
             : "USERPROFILE";
-        return result;
     }
 
     public static DirectoryInfo HomeDirectory(this ISystemMarker system)
@@ -125,8 +122,7 @@ public static partial class SystemExtensions
     {
         return system.Get(() =>
         {
-            DirectoryInfo applicationData = Environment.SpecialFolder.ApplicationData.Directory();
-            return applicationData;
+            return Environment.SpecialFolder.ApplicationData.Directory();
         });
     }
 
@@ -134,15 +130,13 @@ public static partial class SystemExtensions
     {
         return system.Get(() =>
         {
-            DirectoryInfo applicationData = Environment.SpecialFolder.LocalApplicationData.Directory();
-            return applicationData;
+            return Environment.SpecialFolder.LocalApplicationData.Directory();
         });
     }
 
     public static DirectoryInfo GetProgramFilesX86Directory(this ISystemMarker system)
     {
-        DirectoryInfo programFiles = Environment.SpecialFolder.ProgramFilesX86.Directory();
-        return programFiles;
+        return Environment.SpecialFolder.ProgramFilesX86.Directory();
     }
 
     public static bool Is64BitMachine(this ISystemMarker system)
@@ -167,8 +161,7 @@ public static partial class SystemExtensions
     {
         // With no executor given, the process runs on this machine.
         var executor = remoteExecution ?? new LocalProcessExecutor();
-        var result = executor.Execute(runInfo);
-        return result;
+        return executor.Execute(runInfo);
     }
 
     public static IProcessExecutor Local(this ISystemMarker system)

@@ -45,13 +45,11 @@ public static class TaskExtensions
     }
     public static async Task<TResult> ToParallelExecutedTask<TElement,TResult>(this IEnumerable<Task<TElement>> tasks, Func<IEnumerable<TElement>,TResult> postOperation, int? degreeOfParallelism = null, bool aggregateExceptions = false)
     {
-        TResult result = await DoToParallelExecutedTask(tasks, postOperation, degreeOfParallelism, aggregateExceptions);
-        return result;
+        return await DoToParallelExecutedTask(tasks, postOperation, degreeOfParallelism, aggregateExceptions);
     }
     public static async Task<TResult[]> ToParallelExecutedTask<TResult>(this IEnumerable<Task<TResult>> tasks, int? degreeOfParallelism = null, bool aggregateExceptions = false)
     {
-        TResult[] result = await DoToParallelExecutedTask(tasks, x=>x.ToArray(), degreeOfParallelism, aggregateExceptions);
-        return result;
+        return await DoToParallelExecutedTask(tasks, x=>x.ToArray(), degreeOfParallelism, aggregateExceptions);
     }
 
     public static IDisposable ChangeDefaultDegreeOfParallelism(this IGlobal @global, int degreeOfParallelism)

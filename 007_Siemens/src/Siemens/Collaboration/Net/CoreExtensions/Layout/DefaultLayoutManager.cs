@@ -34,7 +34,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Layout
             var screenControls = Screen.LayoutItems.ToArray();
 
             var screenDesignerLocation = Screen.Surface.Location;
-            var controlsBounds = screenControls.Select(i =>
+            return screenControls.Select(i =>
                     {
                         var bounds = i.Bounds();
                         bounds.Offset(screenDesignerLocation.X, screenDesignerLocation.Y);
@@ -46,7 +46,6 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Layout
                         return (name, rectangle);
                     }
                 ).ToList();
-            return controlsBounds;
         });
 
         public void SetSize(ILayoutItem item, int? width, int? height)
@@ -64,8 +63,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Layout
 
         public Size GetSize(ILayoutItem screenItem)
         {
-            var minimumSize = new Size(screenItem.Width.Get(), screenItem.Height.Get());
-            return minimumSize;
+            return new Size(screenItem.Width.Get(), screenItem.Height.Get());
         }
 
         public void SetPosition(ILayoutItem screenItem, Point position)
