@@ -394,7 +394,7 @@ namespace Siemens.Collaboration
 
             if (changeToCommandLineRun)
             {
-                var cmd = Global.System().ShellInfo().Item1.FullName;
+                var cmd = Global.System().ShellInfo().execInfo.FullName;
                 if (cmd == startInfo.FileName)
                 {
                     return runInfo;
@@ -409,9 +409,9 @@ namespace Siemens.Collaboration
                     startInfo.Arguments = string.Empty;
                 }
 
-                var competeArgs = escapeQuotes ? state.Arguments.Select((x) => x.Replace(@"""", @"\""")).ToArray() : state.Arguments.ToArray();
+                var completeArgs = escapeQuotes ? state.Arguments.Select((x) => x.Replace(@"""", @"\""")).ToArray() : state.Arguments.ToArray();
                 state.Arguments.Clear();
-                state.Arguments.Add($"/s /c \" {fileName} {competeArgs.Aggregate(" ")} \"");
+                state.Arguments.Add($"/s /c \" {fileName} {completeArgs.Aggregate(" ")} \"");
             }
 
             if (standardOutputFile != null)
@@ -456,7 +456,7 @@ namespace Siemens.Collaboration
                 errorBindingNecessary = false;
                 standardOutBindingNecessary = false;
 
-                if (!startInfo.FileName.Equals(Global.System().ShellInfo().Item1.FullName))
+                if (!startInfo.FileName.Equals(Global.System().ShellInfo().execInfo.FullName))
                 {
                     runInfo.WithCommandPrompt(runInfo.State.OnStandardOutput, runInfo.State.OnErrorOutput);
                 }

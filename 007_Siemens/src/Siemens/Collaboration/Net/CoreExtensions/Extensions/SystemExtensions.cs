@@ -198,7 +198,7 @@ public static partial class SystemExtensions
             try
             {
                 // See: https://stackoverflow.com/questions/21527320/how-do-i-perform-an-nslookup-command-in-c-sharp
-                var entry = Dns.GetHostEntry(target).NotNull();
+                Dns.GetHostEntry(target).NotNull();
                 return true;
             }
             catch (SocketException)

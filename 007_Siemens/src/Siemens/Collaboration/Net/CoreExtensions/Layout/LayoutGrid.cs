@@ -132,7 +132,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Layout
             // dropped too.
             occupiedLocationList.RemoveRange(
                 occupiedLocationList
-                    .Where(l => itemNames.Any(id => id == l.Item1))
+                    .Where(l => itemNames.Any(id => id == l.id))
                     .ToArray());
             // Items are placed in array order, each into the first slot left free by the ones
             // before.
@@ -156,7 +156,7 @@ namespace Siemens.Collaboration.Net.CoreExtensions.Layout
             // A slot is free only if a rectangle of the item's size plus margins at that point
             // overlaps no occupied rectangle.
             var freePoint = Slots.First(s =>
-                    !occupiedLocationList.Any(il => il.Item2.IntersectsWith(new Rectangle(s, slotSize))),
+                    !occupiedLocationList.Any(il => il.rectangle.IntersectsWith(new Rectangle(s, slotSize))),
                 "No free slot could be found. Screen grid is full.");
 
             layoutManager.SetPosition(screenItem, freePoint);

@@ -64,7 +64,7 @@ namespace Siemens.Collaboration.Net.Extensions.ExplicitExtensions
             // Base types are walked explicitly because GetMember does not return private members
             // declared on base classes. The runtime type comes first, so its member wins over a
             // same-named base member.
-            return new[] {type.As<Type>()}.Concat(type.BaseTypes()).SelectMany(t => t.GetMember(memberName,
+            return new[] {type}.Concat(type.BaseTypes()).SelectMany(t => t.GetMember(memberName,
                 bindingFlags ?? defaultBinding)).First(f => f != null,
                 "No member with name '{0}' could not be found on type '{1}'.", memberName, type);
         }
