@@ -394,7 +394,7 @@ namespace Siemens.Collaboration
 
             if (changeToCommandLineRun)
             {
-                var cmd = Global.System().ShellInfo().Item1.FullName;
+                var cmd = Global.System().ShellInfo().execInfo.FullName;
                 if (cmd == startInfo.FileName)
                 {
                     return runInfo;
@@ -409,9 +409,9 @@ namespace Siemens.Collaboration
                     startInfo.Arguments = string.Empty;
                 }
 
-                var competeArgs = escapeQuotes ? state.Arguments.Select((x) => x.Replace(@"""", @"\""")).ToArray() : state.Arguments.ToArray();
+                var completeArgs = escapeQuotes ? state.Arguments.Select((x) => x.Replace(@"""", @"\""")).ToArray() : state.Arguments.ToArray();
                 state.Arguments.Clear();
-                state.Arguments.Add($"/s /c \" {fileName} {competeArgs.Aggregate(" ")} \"");
+                state.Arguments.Add($"/s /c \" {fileName} {completeArgs.Aggregate(" ")} \"");
             }
 
             if (standardOutputFile != null)
@@ -456,7 +456,7 @@ namespace Siemens.Collaboration
                 errorBindingNecessary = false;
                 standardOutBindingNecessary = false;
 
-                if (!startInfo.FileName.Equals(Global.System().ShellInfo().Item1.FullName))
+                if (!startInfo.FileName.Equals(Global.System().ShellInfo().execInfo.FullName))
                 {
                     runInfo.WithCommandPrompt(runInfo.State.OnStandardOutput, runInfo.State.OnErrorOutput);
                 }
@@ -713,15 +713,13 @@ namespace Siemens.Collaboration
             }
 
             Process[] lastProcesses = null;
-            var process = Create.Function(() => childProcessSelector((lastProcesses = GetAppProcesses()).Except(appProcessesBefore, p => p.Id))).WaitUntil(
+            return Create.Function(() => childProcessSelector((lastProcesses = GetAppProcesses()).Except(appProcessesBefore, p => p.Id))).WaitUntil(
                 (p) => p != null,
                 20.Seconds(),
                 500.Milliseconds(),
                 true,
                 "The expected process has not been started. The processes recently found are: {0}", Create.Function(() => lastProcesses.Select((x) => (x.Id, ProcessName: x.ProcessName)).Aggregate(Environment.NewLine).SurroundWithNewline())
                 );
-
-            return process;
         }
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
