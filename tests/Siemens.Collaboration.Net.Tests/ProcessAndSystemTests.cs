@@ -66,19 +66,19 @@ public class ProcessAndSystemTests
     [Fact]
     public void ProcessRunner_MissingExecutable()
     {
-        Assert.Null("no-such-tool-issue5".ToProcessStartInfo().ResolveExecutable());
+        Assert.Null("no-such-tool".ToProcessStartInfo().ResolveExecutable());
         Assert.True("bash".ToProcessStartInfo().ResolveExecutable().Exists);
-        Assert.Throws<Win32Exception>(() => "no-such-tool-issue5".ToProcessStartInfo().WithOutput().StartAndWait());
+        Assert.Throws<Win32Exception>(() => "no-such-tool".ToProcessStartInfo().WithOutput().StartAndWait());
 
-        "no-such-tool-issue5".ToProcessStartInfo().WithThrowException(false).StartAndWait(out var started);
+        "no-such-tool".ToProcessStartInfo().WithThrowException(false).StartAndWait(out var started);
         Assert.False(started);
     }
 
     [Fact]
     public void ProcessRunner_SessionKillsTheProcessOnDispose()
     {
-        File.Copy("/bin/sleep", Path.Combine(Path.GetTempPath(), "issue16child"), true); // a child of the shell, chosen by name
-        var shell = Bash($"sleep 0.7; PATH={Path.GetTempPath()}:$PATH; issue16child 30; true").WithChildProcessSelector("issue16child");
+        File.Copy("/bin/sleep", Path.Combine(Path.GetTempPath(), "sleepchild"), true); // a child of the shell, chosen by name
+        var shell = Bash($"sleep 0.7; PATH={Path.GetTempPath()}:$PATH; sleepchild 30; true").WithChildProcessSelector("sleepchild");
         foreach (var run in new[] { "sleep".ToProcessStartInfo("30"), shell })
         {
             int id;
@@ -91,7 +91,7 @@ public class ProcessAndSystemTests
 
             Assert.True(Api.Create.Function(() => Process.GetProcesses().All(p => p.Id != id)).WaitUntilTrue(5.Seconds(), null, false));
         }
-        File.Delete(Path.Combine(Path.GetTempPath(), "issue16child"));
+        File.Delete(Path.Combine(Path.GetTempPath(), "sleepchild"));
     }
 
     [Fact]
@@ -129,13 +129,13 @@ public class ProcessAndSystemTests
         temp.Delete();
         Assert.False(new UnknownHost().TryResolveHostEntry("no-such-host.invalid", false));
 
-        Environment.SetEnvironmentVariable("ISSUE5_SET", "value");
-        Assert.Equal("value", system.GetEnvironmentVariable("ISSUE5_SET"));
-        Assert.Null(system.GetEnvironmentVariable("ISSUE5_UNSET", false));
-        Assert.Throws<ApiException>(() => system.GetEnvironmentVariable("ISSUE5_UNSET"));
+        Environment.SetEnvironmentVariable("LIBRARY_TEST_SET", "value");
+        Assert.Equal("value", system.GetEnvironmentVariable("LIBRARY_TEST_SET"));
+        Assert.Null(system.GetEnvironmentVariable("LIBRARY_TEST_UNSET", false));
+        Assert.Throws<ApiException>(() => system.GetEnvironmentVariable("LIBRARY_TEST_UNSET"));
         using (system.BindToEnvironmentVariableRequested(name => name + "!"))
         {
-            Assert.Equal("ISSUE5_UNSET!", system.GetEnvironmentVariable("ISSUE5_UNSET"));
+            Assert.Equal("LIBRARY_TEST_UNSET!", system.GetEnvironmentVariable("LIBRARY_TEST_UNSET"));
         }
     }
 }

@@ -14,7 +14,7 @@ using Xunit;
 // Jobs 8 and 18: zip helpers and URI helpers; downloads only from a server this test starts on loopback.
 public class ZipUriTests
 {
-    static DirectoryInfo NewFolder() => Api.Global.System().TempDirectory().CombineDirectory("issue5-" + Guid.NewGuid()).EnsureExists();
+    static DirectoryInfo NewFolder() => Api.Global.System().TempDirectory().CombineDirectory("ziptest-" + Guid.NewGuid()).EnsureExists();
 
     static DirectoryInfo DataFolder(DirectoryInfo root)
     {
