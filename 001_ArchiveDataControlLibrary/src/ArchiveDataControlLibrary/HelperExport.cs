@@ -108,7 +108,7 @@ namespace ArchiveDataControlLibrary
                                 if (row.Cells[0].Value == null)
                                     continue;
 
-                                string sLine2 = string.Empty;
+                                string sRowLine = string.Empty;
 
                                 for (int i = 0; i < ColumnCount; i++)
                                 {
@@ -117,20 +117,20 @@ namespace ArchiveDataControlLibrary
                                     if (bCustomTabpage && i == 0)   //handle the Timestamp value because it is shown in localtimezone       
                                     {
                                         DateTime datetime = (DateTime)row.Cells[i].Value;
-                                        sLine2 = sLine2 + datetime.ToString(_formatDtHms);
+                                        sRowLine = sRowLine + datetime.ToString(_formatDtHms);
                                     }
                                     else
                                     {
                                         //remove newlines; a value with a comma, quote or line feed is quoted
                                         string sValue = Convert.ToString(row.Cells[i].Value).Replace("\r\n", string.Empty);
-                                        sLine2 = sLine2 + (sValue.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? sValue : "\"" + sValue.Replace("\"", "\"\"") + "\"");
+                                        sRowLine = sRowLine + (sValue.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? sValue : "\"" + sValue.Replace("\"", "\"\"") + "\"");
                                     }
                                     if (i < ColumnCount - 1 - additional)
-                                        sLine2 = sLine2 + ",";
+                                        sRowLine = sRowLine + ",";
 
                                 }
 
-                                linesToWrite.Add(sLine2);
+                                linesToWrite.Add(sRowLine);
                             }
 
                             //write to csv file

@@ -451,18 +451,18 @@ namespace ArchiveDataControlLibrary.ThreadClasses
                                             }
                                             if (foundOne == false)
                                             {    // +-1 second timestamps aren't found in archive, so a new timestamp is stored
-                                                DataRow newRow2 = (listTableTagsModify[listTableTagsModify.Count - 1]).NewRow();
-                                                newRow2["localTimestamp"] = dtWinccNew;
-                                                newRow2[listTableTagsModify[idx].TableName] = newRow["RealValue"];
-                                                (listTableTagsModify[listTableTagsModify.Count - 1]).Rows.Add(newRow2);
+                                                DataRow allInOneRow = (listTableTagsModify[listTableTagsModify.Count - 1]).NewRow();
+                                                allInOneRow["localTimestamp"] = dtWinccNew;
+                                                allInOneRow[listTableTagsModify[idx].TableName] = newRow["RealValue"];
+                                                (listTableTagsModify[listTableTagsModify.Count - 1]).Rows.Add(allInOneRow);
                                             }
                                         }
                                         else    // create new seconds (no Archiv Datafield +-1 second)
                                         {
-                                            DataRow newRow2 = (listTableTagsModify[listTableTagsModify.Count - 1]).NewRow();
-                                            newRow2["localTimestamp"] = dtWinccNew;
-                                            newRow2[listTableTagsModify[idx].TableName] = newRow["RealValue"];
-                                            (listTableTagsModify[listTableTagsModify.Count - 1]).Rows.Add(newRow2);
+                                            DataRow allInOneRow = (listTableTagsModify[listTableTagsModify.Count - 1]).NewRow();
+                                            allInOneRow["localTimestamp"] = dtWinccNew;
+                                            allInOneRow[listTableTagsModify[idx].TableName] = newRow["RealValue"];
+                                            (listTableTagsModify[listTableTagsModify.Count - 1]).Rows.Add(allInOneRow);
                                         }
                                     }
 
